@@ -1,0 +1,11 @@
+using System;
+
+namespace MELVATIA.Infrastructure.Dtos.SELLEMEX
+{
+    public class SELLEMEXLaborCodeDifferentialDto
+    {
+        public DateTime ImplementationDate { get; set; }
+        public int ProjectId { get; set; }
+        public WBSSummarySheetDto WBSSummarySheet { get; set; }
+    }
+}

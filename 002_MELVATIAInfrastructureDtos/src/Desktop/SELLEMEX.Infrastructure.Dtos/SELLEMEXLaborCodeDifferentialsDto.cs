@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace MELVATIA.Infrastructure.Dtos.SELLEMEX
+{
+    public class SELLEMEXLaborCodeDifferentialsDto
+    {
+        public List<SELLEMEXLaborCodeDifferentialDto> SELLEMEXLaborCodeDifferentials { get; set; }
+    }
+}

@@ -1,0 +1,5 @@
+namespace MELVATIA.Infrastructure.Dtos.Gateway;
+
+public class CompaniesPageDto : ListPageDto<CompanyDto>
+{
+}

@@ -1,0 +1,8 @@
+using MELVATIA.Infrastructure.Dtos.Common;
+
+namespace MELVATIA.Infrastructure.Dtos.Gateway;
+
+public class CostCodePageDto : ListPageDto<CostCodeLookupDto>
+{
+    public CostCodeLookupDto Dto { get; set; }
+}

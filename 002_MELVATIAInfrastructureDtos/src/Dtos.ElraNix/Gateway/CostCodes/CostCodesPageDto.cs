@@ -1,0 +1,7 @@
+using MELVATIA.Infrastructure.Dtos.Common;
+
+namespace MELVATIA.Infrastructure.Dtos.Gateway;
+
+public class CostCodesPageDto : ListPageDto<CostCodeLookupDto>
+{
+}

@@ -1,0 +1,7 @@
+using MELVATIA.Infrastructure.Dtos.Contacts;
+
+namespace MELVATIA.Infrastructure.Dtos.Gateway;
+
+public class ContactCompaniesPageDto : ListPageDto<CustomerDto>
+{
+}

@@ -1,0 +1,8 @@
+using MELVATIA.Model.SELLEMEX;
+
+namespace MELVATIA.Infrastructure.Dtos.SELLEMEX
+{
+    public class WBSTaskNoteDto
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using MELVATIA.Model;
+
+namespace MELVATIA.Infrastructure.Dtos.ChangeLog
+{
+    public class ChangeLogNoteDto : ChangeLogNoteBase
+    {
+        public AuditFieldsDto AuditFieldsDto { get; set; }
+        public bool AllowDelete { get; set; }
+        public string DateTimeAndName { get { return $"{AuditFieldsDto.CreatedDateTime.ToLocalTime().ToMELVATIADateTimeString()} ({AuditFieldsDto.CreatedByName})"; } }
+    }
+}

@@ -1,0 +1,13 @@
+using MELVATIA.Model;
+using FluentValidation;
+
+namespace MELVATIA.Infrastructure.Dtos.ChangeLog
+{
+    public class ChangeLogStatusTypeLookupDtoValidator : AbstractValidator<ChangeLogStatusTypeLookupDto>
+    {
+        public ChangeLogStatusTypeLookupDtoValidator()
+        {
+            RuleFor(x => x.ChangeLogStatusTypeId).NotNull().WithMessage("Change Order Status Mapping is required.");
+        }
+    }
+}

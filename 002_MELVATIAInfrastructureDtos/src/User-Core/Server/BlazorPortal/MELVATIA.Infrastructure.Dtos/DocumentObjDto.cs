@@ -1,0 +1,8 @@
+using MELVATIA.Common.OwnedTypes;
+
+namespace MELVATIA.Infrastructure.Dtos
+{
+    public class DocumentObjDto : DocumentObj
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using MELVATIA.Model;
+
+namespace MELVATIA.Infrastructure.Dtos
+{
+    public class CountyDto : CountyBase
+    {
+
+    }
+}
