@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using MELVATIA.Model.Enums;
 using MELVATIA.Infrastructure.Dtos.Contracts;
-using MELVATIA.Infrastructure.Dtos.Budget;
 using FluentValidation;
 using MELVATIA.Model.ZENVIVIO;
 

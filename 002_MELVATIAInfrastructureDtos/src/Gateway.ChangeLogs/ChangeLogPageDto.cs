@@ -1,9 +1,6 @@
 using MELVATIA.Infrastructure.Dtos.Contacts;
 using MELVATIA.Infrastructure.Dtos.ChangeLog;
 using MELVATIA.Infrastructure.Dtos.Contracts;
-using MELVATIA.Infrastructure.Dtos.Budget;
-using MELVATIA.Infrastructure.Dtos.ProposalDocuments;
-using MELVATIA.Infrastructure.Dtos.ElraNix.Calculations;
 using MELVATIA.Infrastructure.Dtos.ElraNix.Proposals;
 using MELVATIA.Infrastructure.Dtos.ZENVIVIO;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using MELVATIA.Infrastructure.Dtos.Contacts;
 using MELVATIA.Infrastructure.Dtos.ChangeLog;
 using MELVATIA.Infrastructure.Dtos.Contracts;
-using MELVATIA.Infrastructure.Dtos.Budget;
-using MELVATIA.Infrastructure.Dtos.ProposalDocuments;
 using MELVATIA.Infrastructure.Dtos.ZENVIVIO;
 using System.ComponentModel.DataAnnotations;
 using FluentValidation;
@@ -47,7 +45,7 @@ namespace MELVATIA.Infrastructure.Dtos.Gateway.ChangeLogs
                 RuleFor(x => x.ReviewAndAgree).Must(x => x.Equals(true)).WithMessage("You must review and agree the changes before proceeding.");
 
                 RuleFor(x => x.ZENVIVIOProjectDto)
-                .SetValidator(new ZENVIVIO.ProjectDtoValidator())
+                .SetValidator(new Dtos.ZENVIVIO.ProjectDtoValidator())
                 .NotNull();
             }
         }

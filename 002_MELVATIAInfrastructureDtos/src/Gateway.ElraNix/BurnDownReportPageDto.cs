@@ -1,10 +1,6 @@
 using MELVATIA.Infrastructure.Dtos.Contacts;
 using MELVATIA.Infrastructure.Dtos.Contracts;
-using MELVATIA.Infrastructure.Dtos.FeeSchedules;
-using MELVATIA.Infrastructure.Dtos.Budget;
-using MELVATIA.Infrastructure.Dtos.ProposalDocuments;
 using MELVATIA.Infrastructure.Dtos.Reports;
-using MELVATIA.Infrastructure.Dtos.ProposalLogs;
 using MELVATIA.Infrastructure.Dtos.Outputs;
 
 namespace MELVATIA.Infrastructure.Dtos.Gateway.ElraNix

@@ -3,11 +3,6 @@ using FluentValidation;
 using MELVATIA.Infrastructure.Dtos.Contacts;
 using MELVATIA.Infrastructure.Dtos.Contracts;
 using MELVATIA.Infrastructure.Dtos.ElraNix.Proposals;
-using MELVATIA.Infrastructure.Dtos.FeeSchedules;
-using MELVATIA.Infrastructure.Dtos.ElraNix.Calculations;
-using MELVATIA.Infrastructure.Dtos.Budget;
-using MELVATIA.Infrastructure.Dtos.ProposalDocuments;
-using MELVATIA.Infrastructure.Dtos.ElraNix.Dashboard;
 using System.Collections.Generic;
 
 namespace MELVATIA.Infrastructure.Dtos.Gateway.ElraNix

@@ -1,7 +1,6 @@
 using MELVATIA.Infrastructure.Dtos.Contacts;
 using MELVATIA.Infrastructure.Dtos.Gateway.ChangeLogs;
 using MELVATIA.Infrastructure.Dtos.ElraNix.Proposals;
-using MELVATIA.Infrastructure.Dtos.Reports.Billing;
 using System.Collections.Generic;
 
 namespace MELVATIA.Infrastructure.Dtos.Gateway.ElraNix

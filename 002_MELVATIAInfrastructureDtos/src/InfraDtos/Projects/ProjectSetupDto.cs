@@ -1,6 +1,7 @@
 using MELVATIA.Common;
 using MELVATIA.Common.Constants;
 using MELVATIA.Common.Enums;
+using MELVATIA.Common.Helpers;
 using MELVATIA.Common.OwnedTypes;
 using MELVATIA.Infrastructure.Dtos.Contacts;
 using MELVATIA.Infrastructure.Dtos.Contracts;

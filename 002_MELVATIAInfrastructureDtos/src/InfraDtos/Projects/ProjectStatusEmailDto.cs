@@ -1,5 +1,4 @@
 using MELVATIA.Common.Enums;
-using MELVATIA.Infrastructure.Dtos.Elranix;
 using MELVATIA.Infrastructure.Dtos.Users;
 
 namespace MELVATIA.Infrastructure.Dtos.Projects

@@ -1,4 +1,5 @@
 using MELVATIA.Model.ElraNix;
+using MELVATIA.Common;
 using MELVATIA.Model.ElraNix.SerializedObjects;
 
 namespace MELVATIA.Infrastructure.Dtos.ElraNix.Reports;

@@ -1,4 +1,3 @@
-using MELVATIA.Model.Common.Interfaces;
 using MELVATIA.Model.SELLEMEX;
 using FluentValidation;
 

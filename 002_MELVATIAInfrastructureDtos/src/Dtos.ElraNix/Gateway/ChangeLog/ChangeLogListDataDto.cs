@@ -1,6 +1,5 @@
 using MELVATIA.Infrastructure.Dtos.ChangeLog;
 using MELVATIA.Infrastructure.Dtos.ChangeOrders;
-using MELVATIA.Infrastructure.Dtos.Common;
 using MELVATIA.Infrastructure.Dtos.Helpers;
 using MELVATIA.Infrastructure.Dtos.Projects;
 using System.Collections.Generic;

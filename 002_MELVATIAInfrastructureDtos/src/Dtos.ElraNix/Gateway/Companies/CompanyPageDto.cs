@@ -1,4 +1,3 @@
-using MELVATIA.Infrastructure.Dtos.Common;
 using System.Collections.Generic;
 
 namespace MELVATIA.Infrastructure.Dtos.Gateway;

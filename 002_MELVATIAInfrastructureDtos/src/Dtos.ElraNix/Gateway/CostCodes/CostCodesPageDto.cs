@@ -1,4 +1,3 @@
-using MELVATIA.Infrastructure.Dtos.Common;
 
 namespace MELVATIA.Infrastructure.Dtos.Gateway;
 

@@ -1,4 +1,3 @@
-using MELVATIA.Infrastructure.Dtos.Interfaces;
 using MELVATIA.Model;
 using System.IO;
 

@@ -1,4 +1,5 @@
 using MELVATIA.Model;
+using static MELVATIA.Common.Constants.DisplaySchemes;
 
 namespace MELVATIA.Infrastructure.Dtos.ChangeLog
 {

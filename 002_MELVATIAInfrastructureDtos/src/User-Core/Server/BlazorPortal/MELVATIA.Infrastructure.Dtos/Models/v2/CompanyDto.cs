@@ -1,5 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 
+using MELVATIA.Common;
 using MELVATIA.Common.SerializedObjects;
 using MELVATIA.Model;
 

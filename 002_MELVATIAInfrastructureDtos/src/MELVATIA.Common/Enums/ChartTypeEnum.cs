@@ -1,0 +1,8 @@
+namespace MELVATIA.Common.Enums;
+
+/// <summary>
+/// Chart types.
+/// </summary>
+public enum ChartTypeEnum
+{
+}

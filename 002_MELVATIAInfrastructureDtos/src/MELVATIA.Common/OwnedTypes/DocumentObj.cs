@@ -1,0 +1,8 @@
+namespace MELVATIA.Common.OwnedTypes;
+
+/// <summary>
+/// An owned document.
+/// </summary>
+public class DocumentObj
+{
+}

@@ -1,0 +1,8 @@
+namespace MELVATIA.Infrastructure.Dtos.Enums;
+
+/// <summary>
+/// Chart axis data types.
+/// </summary>
+public enum AxisDataTypeEnum
+{
+}

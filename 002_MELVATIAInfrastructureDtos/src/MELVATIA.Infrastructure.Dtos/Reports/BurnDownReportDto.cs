@@ -1,0 +1,8 @@
+namespace MELVATIA.Infrastructure.Dtos.Reports;
+
+/// <summary>
+/// Burn down report.
+/// </summary>
+public class BurnDownReportDto
+{
+}

@@ -1,0 +1,8 @@
+namespace MELVATIA.Model;
+
+/// <summary>
+/// County entity.
+/// </summary>
+public class County : CountyBase
+{
+}

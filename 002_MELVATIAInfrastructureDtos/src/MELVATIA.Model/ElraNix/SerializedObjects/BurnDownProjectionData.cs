@@ -1,0 +1,8 @@
+namespace MELVATIA.Model.ElraNix.SerializedObjects;
+
+/// <summary>
+/// Serialized data of a burn down projection.
+/// </summary>
+public class BurnDownProjectionData
+{
+}

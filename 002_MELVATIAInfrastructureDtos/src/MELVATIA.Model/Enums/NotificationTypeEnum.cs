@@ -1,0 +1,8 @@
+namespace MELVATIA.Model.Enums;
+
+/// <summary>
+/// Notification types.
+/// </summary>
+public enum NotificationTypeEnum
+{
+}

@@ -1,0 +1,8 @@
+namespace MELVATIA.Model;
+
+/// <summary>
+/// Governing district entity.
+/// </summary>
+public class GoverningDistrict : GoverningDistrictBase
+{
+}

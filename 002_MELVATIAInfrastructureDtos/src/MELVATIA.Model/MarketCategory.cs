@@ -1,0 +1,8 @@
+namespace MELVATIA.Model;
+
+/// <summary>
+/// Market category entity.
+/// </summary>
+public class MarketCategory : MarketCategoryBase
+{
+}

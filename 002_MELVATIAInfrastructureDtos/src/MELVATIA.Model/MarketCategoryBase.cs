@@ -1,0 +1,17 @@
+namespace MELVATIA.Model;
+
+/// <summary>
+/// Base entity of a market category.
+/// </summary>
+public class MarketCategoryBase
+{
+    /// <summary>
+    /// Gets or sets the id.
+    /// </summary>
+    public int Id { get; set; }
+
+    /// <summary>
+    /// Gets or sets the name.
+    /// </summary>
+    public string Name { get; set; }
+}

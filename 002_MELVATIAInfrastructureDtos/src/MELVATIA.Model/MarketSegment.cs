@@ -1,0 +1,8 @@
+namespace MELVATIA.Model;
+
+/// <summary>
+/// Market segment entity.
+/// </summary>
+public class MarketSegment : MarketSegmentBase
+{
+}

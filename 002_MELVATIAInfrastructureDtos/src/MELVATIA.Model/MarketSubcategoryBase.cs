@@ -1,0 +1,8 @@
+namespace MELVATIA.Model;
+
+/// <summary>
+/// Base entity of a market subcategory.
+/// </summary>
+public class MarketSubcategoryBase
+{
+}

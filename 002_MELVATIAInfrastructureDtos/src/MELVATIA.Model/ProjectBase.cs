@@ -1,0 +1,8 @@
+namespace MELVATIA.Model;
+
+/// <summary>
+/// Base entity of a project.
+/// </summary>
+public class ProjectBase
+{
+}

@@ -1,0 +1,12 @@
+namespace MELVATIA.Model.SELLEMEX.SerializedObjects;
+
+/// <summary>
+/// Serialized data of a work breakdown structure change.
+/// </summary>
+public class WBSChangeData
+{
+    /// <summary>
+    /// Gets or sets the task changes.
+    /// </summary>
+    public List<WBSDataChange> Changes { get; set; }
+}

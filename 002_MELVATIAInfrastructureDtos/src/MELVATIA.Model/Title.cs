@@ -1,0 +1,8 @@
+namespace MELVATIA.Model;
+
+/// <summary>
+/// Title entity.
+/// </summary>
+public class Title
+{
+}

@@ -1,0 +1,8 @@
+namespace MELVATIA.Model.UserIdentity;
+
+/// <summary>
+/// Base entity of a role.
+/// </summary>
+public class RoleBase
+{
+}

@@ -1,0 +1,8 @@
+namespace MELVATIA.Model;
+
+/// <summary>
+/// Version entity.
+/// </summary>
+public class Version
+{
+}
