@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace MELVATIA.Model;
 
 /// <summary>
@@ -5,4 +7,8 @@ namespace MELVATIA.Model;
 /// </summary>
 public class CountryBase
 {
+    public int CountryId { get; set; }
+
+    [Display(Name = "Country")]
+    public string Name { get; set; }
 }

@@ -1,0 +1,61 @@
+// Stand-in for the MELVATIA backend gateway, which cannot be had here.
+using MELVATIA.Infrastructure.Dtos;
+using MELVATIA.Infrastructure.Dtos.ChangeLog;
+using MELVATIA.Infrastructure.Dtos.Contacts;
+using MELVATIA.Infrastructure.Dtos.Gateway;
+using MELVATIA.Infrastructure.Dtos.Users;
+
+namespace MELVATIA.Gateway;
+
+/// <summary>
+/// The gateway stand-in's records, loaded from seed.json and kept in memory. Each page DTO is assembled from them.
+/// </summary>
+public class GatewayData
+{
+    public List<CompanyDto> Companies { get; set; } = [];
+
+    public List<SubsidiaryDto> Subsidiaries { get; set; } = [];
+
+    public List<DivisionDto> Divisions { get; set; } = [];
+
+    public List<UserDto> Users { get; set; } = [];
+
+    /// <summary>
+    /// Contact companies.
+    /// </summary>
+    public List<CustomerDto> Customers { get; set; } = [];
+
+    /// <summary>
+    /// Contact people.
+    /// </summary>
+    public List<PersonDto> People { get; set; } = [];
+
+    /// <summary>
+    /// Cost codes and labor codes (the labor ones have the NACS code type).
+    /// </summary>
+    public List<CostCodeLookupDto> CostCodes { get; set; } = [];
+
+    public List<WorkTypeLookupDto> WorkTypes { get; set; } = [];
+
+    public List<ChangeLogStatusTypeLookupDto> ChangeLogStatusTypes { get; set; } = [];
+
+    /// <summary>
+    /// Projects, each with its setup, team and module data.
+    /// </summary>
+    public List<ProjectSetupDataDto> Projects { get; set; } = [];
+
+    public List<ChangeLogDto> ChangeLogs { get; set; } = [];
+
+    public List<ContactCardDto> ContactCards { get; set; } = [];
+
+    public List<CountryDto> Countries { get; set; } = [];
+
+    public List<GoverningDistrictDto> GoverningDistricts { get; set; } = [];
+
+    public List<CountyDto> Counties { get; set; } = [];
+
+    /// <summary>
+    /// The next free id after the given ones.
+    /// </summary>
+    public static int NextId(IEnumerable<int> ids) => ids.DefaultIfEmpty().Max() + 1;
+}

@@ -1,0 +1,96 @@
+// Stand-in for MELVATIA's sign-in service (an OIDC provider), which cannot be had here: it signs in
+// the one user that the app's configuration names, and keeps the sign-in for the browser session.
+using System.Security.Claims;
+
+using Microsoft.AspNetCore.Components.Authorization;
+using Microsoft.AspNetCore.Components.WebAssembly.Authentication;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
+using Microsoft.JSInterop;
+
+namespace MELVATIA.SignIn;
+
+/// <summary>
+/// Signs the configured user in and out for <c>RemoteAuthenticatorView</c>, and tells the app who is signed in.
+/// </summary>
+public class SignInStandIn(IJSRuntime jsRuntime, IConfiguration configuration) : AuthenticationStateProvider, IRemoteAuthenticationService<RemoteAuthenticationState>
+{
+    private const string StorageKey = "MELVATIA.SignIn";
+
+    private static readonly ClaimsPrincipal Anonymous = new(new ClaimsIdentity());
+
+    private ClaimsPrincipal? user;
+
+    /// <inheritdoc />
+    public override async Task<AuthenticationState> GetAuthenticationStateAsync()
+    {
+        user ??= await jsRuntime.InvokeAsync<string?>("sessionStorage.getItem", StorageKey) == "1" ? ConfiguredUser() : Anonymous;
+        return new AuthenticationState(user);
+    }
+
+    /// <inheritdoc />
+    public async Task<RemoteAuthenticationResult<RemoteAuthenticationState>> SignInAsync(RemoteAuthenticationContext<RemoteAuthenticationState> context)
+    {
+        await jsRuntime.InvokeVoidAsync("sessionStorage.setItem", StorageKey, "1");
+        return Changed(ConfiguredUser(), context);
+    }
+
+    /// <inheritdoc />
+    public async Task<RemoteAuthenticationResult<RemoteAuthenticationState>> SignOutAsync(RemoteAuthenticationContext<RemoteAuthenticationState> context)
+    {
+        await jsRuntime.InvokeVoidAsync("sessionStorage.removeItem", StorageKey);
+        return Changed(Anonymous, context);
+    }
+
+    /// <inheritdoc />
+    public Task<RemoteAuthenticationResult<RemoteAuthenticationState>> CompleteSignInAsync(RemoteAuthenticationContext<RemoteAuthenticationState> context) =>
+        Task.FromResult(new RemoteAuthenticationResult<RemoteAuthenticationState> { Status = RemoteAuthenticationStatus.OperationCompleted });
+
+    /// <inheritdoc />
+    public Task<RemoteAuthenticationResult<RemoteAuthenticationState>> CompleteSignOutAsync(RemoteAuthenticationContext<RemoteAuthenticationState> context) =>
+        Task.FromResult(new RemoteAuthenticationResult<RemoteAuthenticationState> { Status = RemoteAuthenticationStatus.OperationCompleted });
+
+    private RemoteAuthenticationResult<RemoteAuthenticationState> Changed(ClaimsPrincipal principal, RemoteAuthenticationContext<RemoteAuthenticationState> context)
+    {
+        user = principal;
+        NotifyAuthenticationStateChanged(Task.FromResult(new AuthenticationState(principal)));
+        return new RemoteAuthenticationResult<RemoteAuthenticationState>
+        {
+            Status = RemoteAuthenticationStatus.Success,
+            State = new RemoteAuthenticationState { ReturnUrl = context.InteractiveRequest?.ReturnUrl ?? context.State?.ReturnUrl }
+        };
+    }
+
+    /// <summary>
+    /// The user of the "SignIn" configuration section: UserId, FirstName, LastName, CompanyId, CompanySettingsData (JSON) and one Permission claim per entry of Permissions.
+    /// </summary>
+    private ClaimsPrincipal ConfiguredUser()
+    {
+        var section = configuration.GetSection("SignIn");
+        var claims = new List<Claim> { new(ClaimTypes.Name, $"{section["FirstName"]} {section["LastName"]}") };
+        claims.AddRange(new[] { "UserId", "FirstName", "LastName", "CompanyId", "CompanySettingsData" }
+            .Where(name => section[name] is not null)
+            .Select(name => new Claim(name, section[name]!)));
+        claims.AddRange(section.GetSection("Permissions").GetChildren().Select(permission => new Claim("Permission", permission.Value!)));
+        return new ClaimsPrincipal(new ClaimsIdentity(claims, "MELVATIA.SignIn"));
+    }
+}
+
+/// <summary>
+/// Registers the sign-in stand-in in place of the OIDC provider.
+/// </summary>
+public static class SignInStandInServiceCollectionExtensions
+{
+    /// <summary>
+    /// Registers <see cref="SignInStandIn"/> as the authentication state provider and the remote authentication service.
+    /// </summary>
+    public static IServiceCollection AddSignInStandIn(this IServiceCollection services)
+    {
+        services.TryAddScoped<SignInStandIn>();
+        services.TryAddScoped<AuthenticationStateProvider>(sp => sp.GetRequiredService<SignInStandIn>());
+        services.TryAddScoped<IRemoteAuthenticationService<RemoteAuthenticationState>>(sp => sp.GetRequiredService<SignInStandIn>());
+        services.AddRemoteAuthentication<RemoteAuthenticationState, RemoteUserAccount, object>();
+        return services;
+    }
+}
