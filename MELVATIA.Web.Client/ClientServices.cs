@@ -1,5 +1,3 @@
-using System.Reflection;
-
 using Blazored.LocalStorage;
 using Blazored.Modal;
 using Blazored.Toast;
@@ -7,6 +5,7 @@ using Blazored.Toast;
 using MELVATIA.SignIn;
 using MELVATIA.Web.Client.Core.Services;
 using MELVATIA.Web.Common;
+using MELVATIA.Web.Common.UserIdentity;
 
 namespace MELVATIA.Web.Client;
 
@@ -31,7 +30,7 @@ public static class ClientServices
         services.AddSignInStandIn();
         services.AddAuthorizationCore(options =>
         {
-            foreach (var policy in typeof(PolicyCode).GetFields(BindingFlags.Public | BindingFlags.Static).Select(f => (string)f.GetValue(null)!))
+            foreach (var policy in PolicyCode.All)
             {
                 options.AddPolicy(policy, p => p.RequireClaim(UserClaimBuilder.PermissionClaim, policy));
             }

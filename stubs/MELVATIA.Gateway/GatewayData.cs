@@ -35,6 +35,11 @@ public class GatewayData
     /// </summary>
     public List<CostCodeLookupDto> CostCodes { get; set; } = [];
 
+    /// <summary>
+    /// The cost codes that a cost or labor code can be mapped to (CostCodeId and Name).
+    /// </summary>
+    public List<CostCodeLookupDto> StandardCostCodes { get; set; } = [];
+
     public List<WorkTypeLookupDto> WorkTypes { get; set; } = [];
 
     public List<ChangeLogStatusTypeLookupDto> ChangeLogStatusTypes { get; set; } = [];
@@ -53,6 +58,8 @@ public class GatewayData
     public List<GoverningDistrictDto> GoverningDistricts { get; set; } = [];
 
     public List<CountyDto> Counties { get; set; } = [];
+
+    public List<Infrastructure.Dtos.ElraNix.Proposals.ProposalDto> Proposals { get; set; } = [];
 
     /// <summary>
     /// The next free id after the given ones.

@@ -2,11 +2,11 @@
 // the one user that the app's configuration names, and keeps the sign-in for the browser session.
 using System.Security.Claims;
 
+using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.WebAssembly.Authentication;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.JSInterop;
 
 namespace MELVATIA.SignIn;
@@ -14,7 +14,7 @@ namespace MELVATIA.SignIn;
 /// <summary>
 /// Signs the configured user in and out for <c>RemoteAuthenticatorView</c>, and tells the app who is signed in.
 /// </summary>
-public class SignInStandIn(IJSRuntime jsRuntime, IConfiguration configuration) : AuthenticationStateProvider, IRemoteAuthenticationService<RemoteAuthenticationState>
+public class SignInStandIn(IJSRuntime jsRuntime, IConfiguration configuration, NavigationManager navigation) : AuthenticationStateProvider, IRemoteAuthenticationService<RemoteAuthenticationState>
 {
     private const string StorageKey = "MELVATIA.SignIn";
 
@@ -33,14 +33,14 @@ public class SignInStandIn(IJSRuntime jsRuntime, IConfiguration configuration) :
     public async Task<RemoteAuthenticationResult<RemoteAuthenticationState>> SignInAsync(RemoteAuthenticationContext<RemoteAuthenticationState> context)
     {
         await jsRuntime.InvokeVoidAsync("sessionStorage.setItem", StorageKey, "1");
-        return Changed(ConfiguredUser(), context);
+        return Changed(ConfiguredUser(), context, null);
     }
 
     /// <inheritdoc />
     public async Task<RemoteAuthenticationResult<RemoteAuthenticationState>> SignOutAsync(RemoteAuthenticationContext<RemoteAuthenticationState> context)
     {
         await jsRuntime.InvokeVoidAsync("sessionStorage.removeItem", StorageKey);
-        return Changed(Anonymous, context);
+        return Changed(Anonymous, context, navigation.ToAbsoluteUri("authentication/logged-out").ToString());
     }
 
     /// <inheritdoc />
@@ -51,15 +51,15 @@ public class SignInStandIn(IJSRuntime jsRuntime, IConfiguration configuration) :
     public Task<RemoteAuthenticationResult<RemoteAuthenticationState>> CompleteSignOutAsync(RemoteAuthenticationContext<RemoteAuthenticationState> context) =>
         Task.FromResult(new RemoteAuthenticationResult<RemoteAuthenticationState> { Status = RemoteAuthenticationStatus.OperationCompleted });
 
-    private RemoteAuthenticationResult<RemoteAuthenticationState> Changed(ClaimsPrincipal principal, RemoteAuthenticationContext<RemoteAuthenticationState> context)
+    /// <summary>
+    /// Like the real provider, returns to the app with a full page load, so that the whole app starts again with the new user.
+    /// </summary>
+    private RemoteAuthenticationResult<RemoteAuthenticationState> Changed(ClaimsPrincipal principal, RemoteAuthenticationContext<RemoteAuthenticationState> context, string returnUrl)
     {
         user = principal;
         NotifyAuthenticationStateChanged(Task.FromResult(new AuthenticationState(principal)));
-        return new RemoteAuthenticationResult<RemoteAuthenticationState>
-        {
-            Status = RemoteAuthenticationStatus.Success,
-            State = new RemoteAuthenticationState { ReturnUrl = context.InteractiveRequest?.ReturnUrl ?? context.State?.ReturnUrl }
-        };
+        navigation.NavigateTo(returnUrl ?? context.InteractiveRequest?.ReturnUrl ?? context.State?.ReturnUrl ?? navigation.BaseUri, forceLoad: true);
+        return new RemoteAuthenticationResult<RemoteAuthenticationState> { Status = RemoteAuthenticationStatus.Redirect };
     }
 
     /// <summary>
@@ -87,10 +87,10 @@ public static class SignInStandInServiceCollectionExtensions
     /// </summary>
     public static IServiceCollection AddSignInStandIn(this IServiceCollection services)
     {
-        services.TryAddScoped<SignInStandIn>();
-        services.TryAddScoped<AuthenticationStateProvider>(sp => sp.GetRequiredService<SignInStandIn>());
-        services.TryAddScoped<IRemoteAuthenticationService<RemoteAuthenticationState>>(sp => sp.GetRequiredService<SignInStandIn>());
         services.AddRemoteAuthentication<RemoteAuthenticationState, RemoteUserAccount, object>();
+        services.AddScoped<SignInStandIn>();
+        services.AddScoped<AuthenticationStateProvider>(sp => sp.GetRequiredService<SignInStandIn>());
+        services.AddScoped<IRemoteAuthenticationService<RemoteAuthenticationState>>(sp => sp.GetRequiredService<SignInStandIn>());
         return services;
     }
 }

@@ -23,6 +23,7 @@ public class Root<TItem> : ComponentBase
     private readonly Dictionary<string, Func<TItem, object?>> sortKeys = new();
     private SmartishTableSettings? appliedSettings;
     private List<TItem>? view;
+    private IEnumerable<TItem>? rows;
 
     internal readonly Paginator Paginator;
     internal string? SortPath { get; private set; }
@@ -38,6 +39,9 @@ public class Root<TItem> : ComponentBase
     protected override void OnParametersSet()
     {
         view = null;
+        // New rows from the page count as a data update too (the dashboard keeps its settings through it).
+        if (rows is not null && !ReferenceEquals(Items ?? Data, rows)) Update(false, true);
+        rows = Items ?? Data;
         if (Settings is null || ReferenceEquals(Settings, appliedSettings)) return;
         appliedSettings = Settings;
         if (Settings.ColumnSorts?.FirstOrDefault() is { Field: not null } sort)

@@ -42,13 +42,13 @@ public class CompanyBase
     public string Logo { get; set; }
 
     [Display(Name = "Max Number Of Divisions")]
-    public int? MaxNumberOfDivisions { get; set; }
+    public int MaxNumberOfDivisions { get; set; }
 
     [Display(Name = "Max Number Of Subsidiaries")]
-    public int? MaxNumberOfSubsidiaries { get; set; }
+    public int MaxNumberOfSubsidiaries { get; set; }
 
     [Display(Name = "Max Number Of Users")]
-    public int? MaxNumberOfUsers { get; set; }
+    public int MaxNumberOfUsers { get; set; }
 
     [Display(Name = "SELLEMEX Company Id")]
     public int? SellemexCompanyId { get; set; }

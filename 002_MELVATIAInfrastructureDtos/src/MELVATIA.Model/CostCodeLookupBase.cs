@@ -25,9 +25,10 @@ public class CostCodeLookupBase
     [Display(Name = "Cost Code Mapped To")]
     public int? CostCodeId { get; set; }
 
-    public int SortOrder { get; set; }
+    [Display(Name = "Sort Order")]
+    public int? SortOrder { get; set; }
 
     public ChartSettings ChartSettings { get; set; }
 
-    public CostCodeData Data { get; set; }
+    public CostCodeLookupData Data { get; set; }
 }

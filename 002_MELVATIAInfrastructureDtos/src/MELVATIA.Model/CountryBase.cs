@@ -11,4 +11,8 @@ public class CountryBase
 
     [Display(Name = "Country")]
     public string Name { get; set; }
+
+    public string GoverningDistrictName { get; set; }
+
+    public string PostalCodeMask { get; set; }
 }

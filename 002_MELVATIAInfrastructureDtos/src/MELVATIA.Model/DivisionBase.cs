@@ -25,4 +25,8 @@ public class DivisionBase
     [Range(1, int.MaxValue, ErrorMessage = "{0} is required.")]
     [Display(Name = "Subsidiary")]
     public int SubsidiaryId { get; set; }
+
+    public bool IsActive { get; set; }
+
+    public bool IsDeleted { get; set; }
 }

@@ -1,8 +1,12 @@
 // Stand-in for the MELVATIA backend gateway, which cannot be had here.
+using MELVATIA.Infrastructure.Dtos;
+using MELVATIA.Infrastructure.Dtos.Gateway;
+using MELVATIA.Model.Enums;
+
 namespace MELVATIA.Gateway.Endpoints;
 
 /// <summary>
-/// The gateway calls of the CostCodes pages.
+/// The gateway calls of the CostCodes pages: cost codes and labor codes (code type NACS) are both cost code lookups.
 /// </summary>
 public static class CostCodesEndpoints
 {
@@ -11,5 +15,51 @@ public static class CostCodesEndpoints
     /// </summary>
     public static void MapCostCodesEndpoints(this WebApplication app)
     {
+        app.MapGet("laborcodes/page", (GatewayData data) => new CostCodesPageDto { List = Codes(data, CodeTypeEnum.NACS) });
+        app.MapGet("costcodes/page", (GatewayData data) => new CostCodesPageDto { List = Codes(data, CodeTypeEnum.NOT_ASSIGNED) });
+        app.MapGet("laborcode/page/{id:int}", (int id, GatewayData data) => Page(data, id, CodeTypeEnum.NACS));
+        app.MapGet("costcode/page/{id:int}", (int id, GatewayData data) => Page(data, id, CodeTypeEnum.NOT_ASSIGNED));
+        app.MapPost("costcode", (CostCodeLookupDto dto, GatewayData data) =>
+        {
+            if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
+            lock (data)
+            {
+                var audit = dto.AuditFieldsDto ??= new();
+                audit.UpdatedDateTime = DateTime.UtcNow;
+                if (dto.CostCodeLookupId == 0)
+                {
+                    audit.CreatedDateTime = audit.UpdatedDateTime;
+                    dto.CostCodeLookupId = GatewayData.NextId(data.CostCodes.Select(c => c.CostCodeLookupId));
+                    dto.SortOrder ??= Codes(data, dto.CodeType).Max(c => c.SortOrder).GetValueOrDefault() + 1;
+                }
+                dto.CostCodeName = data.StandardCostCodes.FirstOrDefault(c => c.CostCodeId == dto.CostCodeId)?.Name;
+                dto.IsUpdated = false;
+                data.CostCodes.RemoveAll(c => c.CostCodeLookupId == dto.CostCodeLookupId);
+                data.CostCodes.Add(dto);
+            }
+            return Results.Ok(dto);
+        });
+        app.MapPost("costcodes/sortorder", (List<CostCodeLookupDto> list, GatewayData data) =>
+        {
+            lock (data)
+            {
+                foreach (var item in list)
+                    if (data.CostCodes.FirstOrDefault(c => c.CostCodeLookupId == item.CostCodeLookupId) is { } stored) stored.SortOrder = item.SortOrder;
+                return Codes(data, list.FirstOrDefault()?.CodeType ?? CodeTypeEnum.NOT_ASSIGNED);
+            }
+        });
     }
+
+    /// <summary>
+    /// The stored codes of the kind, in sort order.
+    /// </summary>
+    private static List<CostCodeLookupDto> Codes(GatewayData data, CodeTypeEnum codeType) =>
+        data.CostCodes.Where(c => c.CodeType == codeType).OrderBy(c => c.SortOrder ?? int.MaxValue).ThenBy(c => c.Name).ToList();
+
+    private static IResult Page(GatewayData data, int id, CodeTypeEnum codeType) =>
+        (id == 0
+            ? new CostCodeLookupDto { CompanyId = data.Companies.FirstOrDefault()?.Id ?? 0, CodeType = codeType, IsActive = true, ChartSettings = new(), AuditFieldsDto = new() }
+            : data.CostCodes.FirstOrDefault(c => c.CostCodeLookupId == id && c.CodeType == codeType)) is { } dto
+            ? Results.Ok(new CostCodePageDto { Dto = dto, List = data.StandardCostCodes })
+            : Results.NotFound();
 }

@@ -1,8 +1,13 @@
 // Stand-in for the MELVATIA backend gateway, which cannot be had here.
+using MELVATIA.Infrastructure.Dtos;
+using MELVATIA.Infrastructure.Dtos.Gateway;
+using MELVATIA.Infrastructure.Dtos.Helpers;
+
 namespace MELVATIA.Gateway.Endpoints;
 
 /// <summary>
-/// The gateway calls of the Divisions pages.
+/// The gateway calls of the Divisions and Subsidiaries pages. A save of a record marked deleted removes it
+/// (a subsidiary with its divisions).
 /// </summary>
 public static class DivisionsEndpoints
 {
@@ -11,5 +16,95 @@ public static class DivisionsEndpoints
     /// </summary>
     public static void MapDivisionsEndpoints(this WebApplication app)
     {
+        app.MapGet("divisions/page", (GatewayData data) => new DivisionsPageDto { List = data.Divisions });
+        app.MapGet("division/page/{id:int}", (int id, GatewayData data) =>
+            (id == 0 ? new DivisionDto { CompanyId = CompanyId(data), IsActive = true, AuditFieldsDto = new() } : data.Divisions.FirstOrDefault(d => d.Id == id)) is { } division
+                ? Results.Ok(new DivisionPageDto
+                {
+                    DivisionDto = division,
+                    Subsidiaries = data.Subsidiaries.Where(s => s.IsActive || s.Id == division.SubsidiaryId)
+                        .Select(s => new SelectOptionDto<int> { Value = s.Id, Text = s.Name }).ToList(),
+                })
+                : Results.NotFound());
+        app.MapPost("division/page", (DivisionDto dto, GatewayData data) =>
+        {
+            if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
+            lock (data)
+            {
+                if (dto.IsDeleted) data.Divisions.RemoveAll(d => d.Id == dto.Id);
+                else StoreDivision(data, dto);
+            }
+            return Results.Ok(dto);
+        });
+
+        app.MapGet("subsidiaries/page", (GatewayData data) =>
+        {
+            lock (data)
+            {
+                foreach (var subsidiary in data.Subsidiaries) subsidiary.DivisionCount = data.Divisions.Count(d => d.SubsidiaryId == subsidiary.Id);
+                return new SubsidiariesPageDto { List = data.Subsidiaries, MaxSubsidiaries = data.Companies.FirstOrDefault()?.MaxNumberOfSubsidiaries ?? 0 };
+            }
+        });
+        app.MapGet("subsidiary/page/{id:int}", (int id, GatewayData data) => id == 0
+            ? Results.Ok(new SubsidiaryPageDto
+            {
+                SubsidiaryDto = new() { CompanyId = CompanyId(data), IsActive = true, AuditFieldsDto = new() },
+                DivisionDto = new() { CompanyId = CompanyId(data), IsActive = true, AuditFieldsDto = new() },
+            })
+            : data.Subsidiaries.Any(s => s.Id == id) ? Results.Ok(SubsidiaryPage(data, id)) : Results.NotFound());
+        app.MapPost("subsidiary/page", (SubsidiaryPageDto page, GatewayData data) =>
+        {
+            if (GatewayApp.Invalid(page) is { } invalid) return invalid;
+            var dto = page.SubsidiaryDto;
+            lock (data)
+            {
+                if (dto.IsDeleted)
+                {
+                    data.Subsidiaries.RemoveAll(s => s.Id == dto.Id);
+                    data.Divisions.RemoveAll(d => d.SubsidiaryId == dto.Id);
+                    return Results.Ok(new SubsidiaryPageDto { SubsidiaryDto = dto, Divisions = [] });
+                }
+                var isNew = dto.Id == 0;
+                Stamp(dto.AuditFieldsDto ??= new(), isNew);
+                if (isNew) dto.Id = GatewayData.NextId(data.Subsidiaries.Select(s => s.Id));
+                data.Subsidiaries.RemoveAll(s => s.Id == dto.Id);
+                data.Subsidiaries.Add(dto);
+                foreach (var division in data.Divisions.Where(d => d.SubsidiaryId == dto.Id)) division.SubsidiaryName = dto.Name;
+                if (isNew && page.DivisionDto is { } first)
+                {
+                    first.SubsidiaryId = dto.Id;
+                    StoreDivision(data, first);
+                }
+                return Results.Ok(SubsidiaryPage(data, dto.Id));
+            }
+        });
+    }
+
+    private static int CompanyId(GatewayData data) => data.Companies.FirstOrDefault()?.Id ?? 0;
+
+    private static SubsidiaryPageDto SubsidiaryPage(GatewayData data, int id)
+    {
+        var divisions = data.Divisions.Where(d => d.SubsidiaryId == id).ToList();
+        var subsidiary = data.Subsidiaries.First(s => s.Id == id);
+        subsidiary.DivisionCount = divisions.Count;
+        return new SubsidiaryPageDto { SubsidiaryDto = subsidiary, Divisions = divisions };
+    }
+
+    /// <summary>
+    /// Names the division's subsidiary, stamps the audit times, gives a new division its id and replaces the stored one of that id (or adds it).
+    /// </summary>
+    private static void StoreDivision(GatewayData data, DivisionDto dto)
+    {
+        dto.SubsidiaryName = data.Subsidiaries.FirstOrDefault(s => s.Id == dto.SubsidiaryId)?.Name;
+        Stamp(dto.AuditFieldsDto ??= new(), dto.Id == 0);
+        if (dto.Id == 0) dto.Id = GatewayData.NextId(data.Divisions.Select(d => d.Id));
+        data.Divisions.RemoveAll(d => d.Id == dto.Id);
+        data.Divisions.Add(dto);
+    }
+
+    private static void Stamp(AuditFieldsDto audit, bool isNew)
+    {
+        audit.UpdatedDateTime = DateTime.UtcNow;
+        if (isNew) audit.CreatedDateTime = audit.UpdatedDateTime;
     }
 }

@@ -426,6 +426,7 @@ public class Company : ComponentBase
                     authBuilder.AddAttribute(276, "Value", Dto.CompanySettingsDataObj.Modules[item.Key].IsActive);
                     authBuilder.AddAttribute(277, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => Dto.CompanySettingsDataObj.Modules[item.Key].IsActive = value));
                     authBuilder.AddAttribute(278, "ValueExpression", (Expression<Func<bool>>)(() => Dto.CompanySettingsDataObj.Modules[item.Key].IsActive));
+                    authBuilder.AddAttribute(289, "name", item.Key.ToString());
                     authBuilder.CloseComponent();
                 }
                 authBuilder.CloseElement();
@@ -439,7 +440,7 @@ public class Company : ComponentBase
             {
                 int tempIndex = i;
                 formBuilder.OpenComponent<EditCheckbox>(283);
-                formBuilder.AddAttribute(284, "LabelTextOverride", EnumExtensions.GetDisplayName(EnumExtensions.GetList<DayOfWeek>(DayOfWeek.Sunday)[tempIndex]));
+                formBuilder.AddAttribute(284, "LabelTextOverride", EnumExtensions.GetDisplayName(Enum.GetValues<DayOfWeek>()[tempIndex]));
                 formBuilder.AddAttribute(285, "DivCss", "d-inline-block mb-2 me-3");
                 formBuilder.AddAttribute(286, "Value", Dto.CompanySettingsDataObj.WorkingDays[tempIndex].IsActive);
                 formBuilder.AddAttribute(287, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => Dto.CompanySettingsDataObj.WorkingDays[tempIndex].IsActive = value));
@@ -464,7 +465,7 @@ public class Company : ComponentBase
             DtoOriginal = PageDto.CompanyDto;
             if(DtoOriginal is not null)
             {
-                Dto = MELVATIA.Web.Common.TextJsonSerializer.DeserializeJson<MELVATIA.Infrastructure.Dtos.CompanyDto>(MELVATIA.Web.Common.TextJsonSerializer.SerializeJson(DtoOriginal));
+                Dto = MELVATIA.Common.TextJsonSerializer.DeserializeJson<MELVATIA.Infrastructure.Dtos.CompanyDto>(MELVATIA.Common.TextJsonSerializer.SerializeJson(DtoOriginal));
                 countryDto = PageDto.Countries?.FirstOrDefault(w => w.CountryId == Dto.CountryId);
                 editContext = new EditContext(Dto);
             }            
@@ -511,7 +512,7 @@ public class Company : ComponentBase
             {
                 DtoOriginal = apiResponse;
                 toastService.ShowSuccess("Save Successful");
-                Dto = MELVATIA.Web.Common.TextJsonSerializer.DeserializeJson<MELVATIA.Infrastructure.Dtos.CompanyDto>(MELVATIA.Web.Common.TextJsonSerializer.SerializeJson(DtoOriginal));
+                Dto = MELVATIA.Common.TextJsonSerializer.DeserializeJson<MELVATIA.Infrastructure.Dtos.CompanyDto>(MELVATIA.Common.TextJsonSerializer.SerializeJson(DtoOriginal));
                 editContext = new EditContext(Dto);
             }
         }

@@ -12,6 +12,7 @@ using SmartishTable;
 using SmartishTable.Filters;
 using SmartishTable.Paging;
 
+using MELVATIA.Common;
 using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Web.Common;
 using MELVATIA.Web.Client.Common.Helpers;

@@ -32,12 +32,7 @@ namespace MELVATIA.Web.Client.Core.Pages
   using MELVATIA.Infrastructure.Dtos.Gateway;
   using MELVATIA.Infrastructure.Dtos.Contacts;
   using MELVATIA.Model.Enums;
-  using MELVATIA.Common.Models;
-  using MELVATIA.Web.Common.Helpers;
-  using MELVATIA.Infrastructure.UserIdentity;
-  using MELVATIA.Infrastructure.UserIdentity.Dtos;
   using MELVATIA.Web.Client.Common.FormControls;
-  using MELVATIA.Web.Client.Common.EditContext;
   using MELVATIA.Web.Client.Common.Helpers;
   using MELVATIA.Web.Client.Common.UnsavedChangesNotification;
   using MELVATIA.Web.Client.Core.Services;

@@ -3,6 +3,7 @@ using System.Reflection;
 using Blazored.Modal;
 using Blazored.Modal.Services;
 
+using MELVATIA.Common;
 using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Web.Client.Common.SmartishTableHelpers;

@@ -1,6 +1,7 @@
 using System.Reflection;
 using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Infrastructure.Dtos.Gateway;
+using MELVATIA.Web.Client.Common.SmartishTableHelpers;
 using MELVATIA.Web.Client.Core.Services;
 using MELVATIA.Web.Common;
 using Microsoft.AspNetCore.Authorization;

@@ -33,4 +33,9 @@ public class UserDto
 
     [Display(Name = "Team Role")]
     public JobTypeEnum? TeamRoleJobTypeId { get; set; }
+
+    /// <summary>
+    /// The job types the user holds on projects.
+    /// </summary>
+    public List<JobTypeEnum> JobTypeIds { get; set; } = [];
 }

@@ -17,12 +17,12 @@ using MELVATIA.Infrastructure.Dtos.Projects;
 using MELVATIA.Model.Enums;
 using MELVATIA.Web.Client.Common;
 using MELVATIA.Web.Client.Common.LocalStorage;
+using MELVATIA.Web.Common;
 using MELVATIA.Web.Common.UserIdentity;
 
 namespace MELVATIA.Web.Client.Core.Pages
 {
   [Authorize]
-  [Route("/")]
   public partial class Index : ComponentBase
   {
     private JobTypeEnum? oldSelectedJobType;
@@ -36,7 +36,7 @@ namespace MELVATIA.Web.Client.Core.Pages
     #region Model
     private CoreDashboardPageDto dto;
 
-    private List<Model.Enums.JobTypeEnum> jobTypes;
+    private List<Model.Enums.JobTypeEnum> jobTypes = EnumExtensions.GetList<Model.Enums.JobTypeEnum>();
 
     private List<ProjectDashboardDto> projects;
     #endregion

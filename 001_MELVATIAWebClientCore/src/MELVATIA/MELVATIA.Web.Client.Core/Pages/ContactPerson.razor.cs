@@ -1,6 +1,6 @@
 using Blazored.FluentValidation;
 using Blazored.Toast.Services;
-using MELVATIA.Common.UserIdentity;
+using MELVATIA.Common;
 using MELVATIA.Infrastructure.Dtos.Contacts;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Web.Client.Core.Services;
@@ -8,7 +8,6 @@ using MELVATIA.Web.Client.Common.FormControls;
 using MELVATIA.Web.Client.Common.Helpers;
 using MELVATIA.Web.Client.Common.UnsavedChangesNotification;
 using MELVATIA.Web.Common;
-using MELVATIA.Web.Common.PropertyDB;
 using MELVATIA.Web.Common.UserIdentity;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;

@@ -4,11 +4,10 @@ using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Forms;
 using Blazored.LocalStorage;
 using Blazored.Modal.Services;
+using MELVATIA.Common;
 using MELVATIA.Common.Constants;
 using MELVATIA.Common.Enums;
 using MELVATIA.Common.Resources;
-using MELVATIA.Common.UserIdentity;
-using MELVATIA.Common.UserIdentity.HelperExtensions;
 using MELVATIA.Model.Enums;
 using MELVATIA.Infrastructure.Dtos.Charts;
 using MELVATIA.Infrastructure.Dtos.Enums;
@@ -16,6 +15,7 @@ using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Infrastructure.Dtos.Users;
 using MELVATIA.Web.Common.UserIdentity;
 using MELVATIA.Web.Client.Common.LocalStorage;
+using MELVATIA.Web.Client.Common.SmartishTableHelpers;
 using SmartishTable;
 using SmartishTable.Filters;
 using System.Linq;
@@ -236,7 +236,7 @@ namespace MELVATIA.Web.Client.Core.Pages
             {
                 if (SelectedJobType != null)
                 {
-                    queryable = queryable.Where(w => w.AllActiveTeamMembers != null && w.AllActiveTeamMembers.Any(ww => ww.UserId == SelectedUserId && ww.TeamRoleJobTypeId == (int?)SelectedJobType));
+                    queryable = queryable.Where(w => w.AllActiveTeamMembers != null && w.AllActiveTeamMembers.Any(ww => ww.UserId == SelectedUserId && ww.TeamRoleJobTypeId == SelectedJobType));
                 }
                 else
                 {

@@ -9,4 +9,8 @@ public class WBSTaskNamesData
     /// Gets or sets the task names, one per level.
     /// </summary>
     public List<Wrapper<string>> TaskNames { get; set; }
+
+    public override bool Equals(object? obj) => obj is WBSTaskNamesData other && (TaskNames ?? []).SequenceEqual(other.TaskNames ?? []);
+
+    public override int GetHashCode() => TaskNames?.Count ?? 0;
 }

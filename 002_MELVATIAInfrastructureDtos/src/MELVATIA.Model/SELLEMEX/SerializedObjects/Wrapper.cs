@@ -9,4 +9,8 @@ public class Wrapper<T>
     /// Gets or sets the wrapped value.
     /// </summary>
     public T Value { get; set; }
+
+    public override bool Equals(object? obj) => obj is Wrapper<T> other && EqualityComparer<T>.Default.Equals(other.Value, Value);
+
+    public override int GetHashCode() => Value?.GetHashCode() ?? 0;
 }

@@ -1,3 +1,4 @@
+using MELVATIA.Common.Enums;
 using MELVATIA.Common.SerializedObjects;
 
 namespace MELVATIA.Model.ZENVIVIO.SerializedObjects;
@@ -38,14 +39,14 @@ public class SinglePointOfReviewData
     public List<FinancialLineItemData> ContractFinancials { get; set; }
 
     /// <summary>
-    /// Gets or sets the original contract line item.
+    /// Gets the original contract line item (the contract line of the contract financials).
     /// </summary>
-    public FinancialLineItemData OriginalContractLineItem { get; set; }
+    public FinancialLineItemData OriginalContractLineItem => ContractFinancials?.FirstOrDefault(f => f.LineItemType == FinancialsLineItemType.Contract);
 
     /// <summary>
-    /// Gets or sets the revised contract line item.
+    /// Gets the revised contract line item (the total project line, change orders included, of the contract financials).
     /// </summary>
-    public FinancialLineItemData RevisedContractLineItem { get; set; }
+    public FinancialLineItemData RevisedContractLineItem => ContractFinancials?.FirstOrDefault(f => f.LineItemType == FinancialsLineItemType.TotalProject);
 
     /// <summary>
     /// Gets or sets the labor cost code figures.

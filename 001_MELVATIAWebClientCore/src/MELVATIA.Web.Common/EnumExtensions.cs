@@ -1,0 +1,30 @@
+using System.ComponentModel.DataAnnotations;
+using System.Reflection;
+
+namespace MELVATIA.Web.Common;
+
+/// <summary>
+/// Lists and display texts of enum values.
+/// </summary>
+public static class EnumExtensions
+{
+    /// <summary>
+    /// The distinct defined values of the enum in value order, without <paramref name="except"/>
+    /// (by default the zero value, e.g. the "no filter" operator). Aliases of one value count once.
+    /// </summary>
+    public static List<T> GetList<T>(T except = default) where T : struct, Enum =>
+        Enum.GetValues<T>().Distinct().Where(v => !v.Equals(except)).Order().ToList();
+
+    /// <summary>
+    /// The value's <see cref="DisplayAttribute"/> name, else its name.
+    /// </summary>
+    public static string GetDisplayName(this Enum value) => GetDisplay(value)?.GetName() ?? value.ToString();
+
+    /// <summary>
+    /// The value's <see cref="DisplayAttribute"/> description, else its name.
+    /// </summary>
+    public static string GetDescription(this Enum value) => GetDisplay(value)?.GetDescription() ?? value.ToString();
+
+    private static DisplayAttribute? GetDisplay(Enum value) =>
+        value.GetType().GetField(value.ToString())?.GetCustomAttribute<DisplayAttribute>();
+}

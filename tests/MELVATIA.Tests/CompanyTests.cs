@@ -1,0 +1,40 @@
+namespace MELVATIA.Tests;
+
+/// <summary>
+/// Job 3: company settings, through the page with the in-process gateway.
+/// </summary>
+public class CompanyTests
+{
+    [Fact]
+    public void EditedCompanyIsSaved()
+    {
+        using var harness = new ClientHarness();
+        var updated = harness.Data.Companies[0].AuditFieldsDto.UpdatedDateTime;
+        var cut = harness.Open("/company/1");
+        Assert.Equal("Lannonia Builders", cut.WaitForElement("input[name='Dto.Name']", TimeSpan.FromSeconds(10)).GetAttribute("value"));
+        Assert.Contains("Illinois", cut.Markup);
+
+        cut.Find("input[name='Dto.Name']").Change("Lannonia Builders West");
+        cut.WaitForAssertion(() => Assert.Contains("Unsaved changes", cut.Markup));
+        cut.Find("form").Submit();
+
+        cut.WaitForAssertion(() => Assert.Contains("Save Successful", cut.Markup));
+        var stored = harness.Data.Companies.Single();
+        Assert.Equal("Lannonia Builders West", stored.Name);
+        Assert.True(stored.AuditFieldsDto.UpdatedDateTime > updated);
+        Assert.DoesNotContain("Unsaved changes", cut.Markup);
+    }
+
+    [Fact]
+    public void EmptyNameShowsTheMessageAndStoresNothing()
+    {
+        using var harness = new ClientHarness();
+        var cut = harness.Open("/company/1");
+        cut.WaitForElement("input[name='Dto.Name']", TimeSpan.FromSeconds(10)).Change("");
+        cut.Find("form").Submit();
+
+        cut.WaitForAssertion(() => Assert.Contains("Company Name is required.", cut.Find(".validation-errors").TextContent));
+        Assert.Equal("Lannonia Builders", harness.Data.Companies.Single().Name);
+        Assert.DoesNotContain("Save Successful", cut.Markup);
+    }
+}
