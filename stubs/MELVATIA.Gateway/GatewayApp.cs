@@ -32,6 +32,7 @@ public static class GatewayApp
         app.MapCostCodesEndpoints();
         app.MapWorkTypesEndpoints();
         app.MapUsersEndpoints();
+        app.MapProjectHeaderEndpoints();
         app.MapProjectOverviewEndpoints();
         app.MapProjectSetupEndpoints();
         app.MapChangeLogEndpoints();

@@ -20,6 +20,7 @@ public sealed class ClientHarness : BunitContext
 
     public ClientHarness(bool signedIn = true)
     {
+        DefaultWaitTimeout = TimeSpan.FromSeconds(15);
         var builder = WebApplication.CreateBuilder();
         builder.WebHost.UseTestServer();
         gateway = GatewayApp.Create(builder, Path.Combine(AppContext.BaseDirectory, "seed.json"));

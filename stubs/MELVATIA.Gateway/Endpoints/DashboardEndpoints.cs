@@ -43,7 +43,7 @@ public static class DashboardEndpoints
         });
     }
 
-    private static ProjectDashboardDto Project(ProjectSetupDataDto project, GatewayData data)
+    internal static ProjectDashboardDto Project(ProjectSetupDataDto project, GatewayData data)
     {
         var setup = project.ProjectSetupDto;
         var contract = setup.ContractDto;
