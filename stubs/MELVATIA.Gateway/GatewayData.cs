@@ -20,6 +20,15 @@ public class GatewayData
 
     public List<UserDto> Users { get; set; } = [];
 
+    public List<TitleDto> Titles { get; set; } = [];
+
+    public List<Infrastructure.Dtos.Helpers.SelectOptionDto<Model.Enums.NotificationTypeEnum>> NotificationTypes { get; set; } = [];
+
+    /// <summary>
+    /// The e-mail addresses that a password reset e-mail was asked for.
+    /// </summary>
+    public List<string> PasswordResetEmails { get; set; } = [];
+
     /// <summary>
     /// Contact companies.
     /// </summary>
@@ -42,6 +51,8 @@ public class GatewayData
 
     public List<WorkTypeLookupDto> WorkTypes { get; set; } = [];
 
+    public List<WorkTypeLookupDto> StandardWorkTypes { get; set; } = [];
+
     public List<ChangeLogStatusTypeLookupDto> ChangeLogStatusTypes { get; set; } = [];
 
     /// <summary>
@@ -51,6 +62,8 @@ public class GatewayData
 
     public List<ChangeLogDto> ChangeLogs { get; set; } = [];
 
+    public List<Infrastructure.Dtos.ChangeOrders.ChangeOrderDto> ChangeOrders { get; set; } = [];
+
     public List<ContactCardDto> ContactCards { get; set; } = [];
 
     public List<CountryDto> Countries { get; set; } = [];
@@ -59,7 +72,18 @@ public class GatewayData
 
     public List<CountyDto> Counties { get; set; } = [];
 
+    public List<Infrastructure.Dtos.Contracts.ContractTypeDto> ContractTypes { get; set; } = [];
+
     public List<Infrastructure.Dtos.ElraNix.Proposals.ProposalDto> Proposals { get; set; } = [];
+
+    public List<Infrastructure.Dtos.SELLEMEX.SellemexProjectDto> SellemexProjects { get; set; } = [];
+
+    /// <summary>
+    /// Each project's link to a SELLEMEX project (or that it is not in SELLEMEX).
+    /// </summary>
+    public List<Infrastructure.Dtos.SELLEMEX.SELLEMEXDetailsDto> SellemexConnections { get; set; } = [];
+
+    public List<Infrastructure.Dtos.Outputs.ActionFlagDto> ActionFlags { get; set; } = [];
 
     /// <summary>
     /// The next free id after the given ones.

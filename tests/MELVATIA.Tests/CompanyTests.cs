@@ -11,7 +11,7 @@ public class CompanyTests
         using var harness = new ClientHarness();
         var updated = harness.Data.Companies[0].AuditFieldsDto.UpdatedDateTime;
         var cut = harness.Open("/company/1");
-        Assert.Equal("Lannonia Builders", cut.WaitForElement("input[name='Dto.Name']", TimeSpan.FromSeconds(10)).GetAttribute("value"));
+        Assert.Equal("Lannonia Builders", cut.WaitForElement("input[name='Dto.Name']").GetAttribute("value"));
         Assert.Contains("Illinois", cut.Markup);
 
         cut.Find("input[name='Dto.Name']").Change("Lannonia Builders West");
@@ -22,7 +22,7 @@ public class CompanyTests
         var stored = harness.Data.Companies.Single();
         Assert.Equal("Lannonia Builders West", stored.Name);
         Assert.True(stored.AuditFieldsDto.UpdatedDateTime > updated);
-        Assert.DoesNotContain("Unsaved changes", cut.Markup);
+        cut.WaitForAssertion(() => Assert.DoesNotContain("Unsaved changes", cut.Markup));
     }
 
     [Fact]
@@ -30,7 +30,7 @@ public class CompanyTests
     {
         using var harness = new ClientHarness();
         var cut = harness.Open("/company/1");
-        cut.WaitForElement("input[name='Dto.Name']", TimeSpan.FromSeconds(10)).Change("");
+        cut.WaitForElement("input[name='Dto.Name']").Change("");
         cut.Find("form").Submit();
 
         cut.WaitForAssertion(() => Assert.Contains("Company Name is required.", cut.Find(".validation-errors").TextContent));

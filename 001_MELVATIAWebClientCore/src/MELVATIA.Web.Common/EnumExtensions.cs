@@ -9,11 +9,14 @@ namespace MELVATIA.Web.Common;
 public static class EnumExtensions
 {
     /// <summary>
-    /// The distinct defined values of the enum in value order, without <paramref name="except"/>
-    /// (by default the zero value, e.g. the "no filter" operator). Aliases of one value count once.
+    /// The distinct defined values of the enum in value order. Aliases of one value count once.
     /// </summary>
-    public static List<T> GetList<T>(T except = default) where T : struct, Enum =>
-        Enum.GetValues<T>().Distinct().Where(v => !v.Equals(except)).Order().ToList();
+    public static List<T> GetList<T>() where T : struct, Enum => Enum.GetValues<T>().Distinct().Order().ToList();
+
+    /// <summary>
+    /// The distinct defined values of the enum in value order, without <paramref name="except"/> (e.g. the "no filter" operator).
+    /// </summary>
+    public static List<T> GetList<T>(T except) where T : struct, Enum => GetList<T>().Where(v => !v.Equals(except)).ToList();
 
     /// <summary>
     /// The value's <see cref="DisplayAttribute"/> name, else its name.

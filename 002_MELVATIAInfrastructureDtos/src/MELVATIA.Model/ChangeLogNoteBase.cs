@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace MELVATIA.Model;
 
 /// <summary>
@@ -5,4 +7,10 @@ namespace MELVATIA.Model;
 /// </summary>
 public class ChangeLogNoteBase
 {
+    public int ChangeLogNoteId { get; set; }
+
+    public int ChangeLogId { get; set; }
+
+    [Display(Name = "Note")]
+    public string Note { get; set; }
 }

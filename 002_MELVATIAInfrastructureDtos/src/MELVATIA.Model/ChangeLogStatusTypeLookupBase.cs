@@ -13,6 +13,7 @@ public class ChangeLogStatusTypeLookupBase
     public int CompanyId { get; set; }
 
     [Display(Name = "Name")]
+    [Required(ErrorMessage = "{0} is required.")]
     public string Name { get; set; }
 
     [Display(Name = "Change Order Status Mapped To")]

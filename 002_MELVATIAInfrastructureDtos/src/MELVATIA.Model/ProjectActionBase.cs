@@ -1,3 +1,5 @@
+using MELVATIA.Common.Enums;
+
 namespace MELVATIA.Model;
 
 /// <summary>
@@ -5,4 +7,8 @@ namespace MELVATIA.Model;
 /// </summary>
 public class ProjectActionBase
 {
+    /// <summary>
+    /// The project setup section the action is about (null: none).
+    /// </summary>
+    public ProjectSectionEnum? ProjectSection { get; set; }
 }

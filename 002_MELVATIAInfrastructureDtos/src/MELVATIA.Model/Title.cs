@@ -5,4 +5,7 @@ namespace MELVATIA.Model;
 /// </summary>
 public class Title
 {
+    public int Id { get; set; }
+
+    public string Name { get; set; }
 }

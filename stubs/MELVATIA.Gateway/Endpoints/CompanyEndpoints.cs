@@ -65,7 +65,7 @@ public static class CompanyEndpoints
             MultipleProposalTypeId = MultipleProposalTypeEnum.Separate,
             ChangeLogCalculationType = ChangeLogCalculationTypeEnum.CalculateTotalPrice,
             Modules = Enum.GetValues<ModulesEnum>().ToDictionary(m => m, _ => new ModuleData()),
-            WorkingDays = Enum.GetValues<DayOfWeek>().Select(_ => new WorkingDayData()).ToList()
+            WorkingDays = Enum.GetValues<DayOfWeek>().Where(d => d != DayOfWeek.Sunday).Select(_ => new WorkingDayData()).ToList()
         }
     };
 }

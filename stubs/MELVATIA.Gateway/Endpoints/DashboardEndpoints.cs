@@ -80,7 +80,7 @@ public static class DashboardEndpoints
         };
         dto.ProjectActions = [];
         if (MissingFinancials(dto)) dto.ProjectActions.Add(new ProjectActionDto { ActionDescription = "Enter the bid financials." });
-        if (Expired(dto)) dto.ProjectActions.Add(new ProjectActionDto { ActionDescription = "The end date has passed: update it or complete the project." });
+        if (Expired(dto)) dto.ProjectActions.Add(new ProjectActionDto { ActionDescription = "The end date has passed: update it or complete the project.", ProjectSection = Common.Enums.ProjectSectionEnum.ContractInformation });
         return dto;
     }
 

@@ -34,6 +34,7 @@ public static class ProjectHeaderEndpoints
                     ProjectStatusTypeId = setup.ProjectStatusTypeId,
                     PrimaryProposalId = proposal?.ProposalId,
                     PrimaryProposalNumber = proposal?.ProposalNumber,
+                    SELLEMEXProjectId = data.SellemexConnections.FirstOrDefault(c => c.ProjectId == projectId)?.SellemexProjectID,
                     Customer = setup.CustomerDto,
                     StartDate = setup.ContractDto?.StartDate,
                     EndDate = setup.ContractDto?.EndDate,

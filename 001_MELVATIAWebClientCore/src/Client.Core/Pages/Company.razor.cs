@@ -426,7 +426,6 @@ public class Company : ComponentBase
                     authBuilder.AddAttribute(276, "Value", Dto.CompanySettingsDataObj.Modules[item.Key].IsActive);
                     authBuilder.AddAttribute(277, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => Dto.CompanySettingsDataObj.Modules[item.Key].IsActive = value));
                     authBuilder.AddAttribute(278, "ValueExpression", (Expression<Func<bool>>)(() => Dto.CompanySettingsDataObj.Modules[item.Key].IsActive));
-                    authBuilder.AddAttribute(289, "name", item.Key.ToString());
                     authBuilder.CloseComponent();
                 }
                 authBuilder.CloseElement();
@@ -440,7 +439,7 @@ public class Company : ComponentBase
             {
                 int tempIndex = i;
                 formBuilder.OpenComponent<EditCheckbox>(283);
-                formBuilder.AddAttribute(284, "LabelTextOverride", EnumExtensions.GetDisplayName(Enum.GetValues<DayOfWeek>()[tempIndex]));
+                formBuilder.AddAttribute(284, "LabelTextOverride", EnumExtensions.GetDisplayName(EnumExtensions.GetList<DayOfWeek>(DayOfWeek.Sunday)[tempIndex]));
                 formBuilder.AddAttribute(285, "DivCss", "d-inline-block mb-2 me-3");
                 formBuilder.AddAttribute(286, "Value", Dto.CompanySettingsDataObj.WorkingDays[tempIndex].IsActive);
                 formBuilder.AddAttribute(287, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => Dto.CompanySettingsDataObj.WorkingDays[tempIndex].IsActive = value));

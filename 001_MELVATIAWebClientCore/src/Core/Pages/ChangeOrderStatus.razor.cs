@@ -2,6 +2,7 @@ using Blazored.FluentValidation;
 using Blazored.Modal;
 using Blazored.Modal.Services;
 using Blazored.Toast.Services;
+using MELVATIA.Common;
 using MELVATIA.Common.Enums;
 using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Infrastructure.Dtos.ChangeLog;

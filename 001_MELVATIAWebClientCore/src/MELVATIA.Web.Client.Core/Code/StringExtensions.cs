@@ -20,6 +20,12 @@ public static class StringExtensions
     } : string.Empty;
 
     /// <summary>
+    /// A ten-digit phone number as (555) 201-0001; any other text as it is.
+    /// </summary>
+    public static string FormatPhoneNumber(string phone) =>
+        phone?.Count(char.IsDigit) == 10 && new string(phone.Where(char.IsDigit).ToArray()) is var d ? $"({d[..3]}) {d[3..6]}-{d[6..]}" : phone;
+
+    /// <summary>
     /// The text cut to at most <paramref name="length"/> characters, ending in an ellipsis when cut.
     /// </summary>
     public static string TruncateWithEllipsis(this string text, int length) =>

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Blazored.Modal;
 using Blazored.Modal.Services;
 using Blazored.Toast.Services;
+using MELVATIA.Common;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Infrastructure.Dtos.Helpers;
 using MELVATIA.Infrastructure.Dtos.Users;

@@ -4,6 +4,7 @@ using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Model;
 using MELVATIA.Web.Client.Core.Services;
 using MELVATIA.Web.Client.Common.Helpers;
+using MELVATIA.Web.Client.Common.SmartishTableHelpers;
 using MELVATIA.Web.Common;
 using MELVATIA.Web.Client.Common;
 using Microsoft.AspNetCore.Authorization;

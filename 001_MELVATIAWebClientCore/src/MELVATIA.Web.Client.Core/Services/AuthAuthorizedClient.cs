@@ -5,4 +5,6 @@ namespace MELVATIA.Web.Client.Core.Services;
 /// </summary>
 public class AuthAuthorizedClient(HttpClient httpClient) : AuthorizedClientBase(httpClient)
 {
+    /// <summary>Sends the user a password reset e-mail; answers whether it was sent (false when the call fails).</summary>
+    public Task<bool> SendPasswordResetEmail(int userId) => Post<bool>($"user/{userId}/passwordresetemail", null);
 }

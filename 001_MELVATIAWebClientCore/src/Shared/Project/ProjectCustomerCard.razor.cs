@@ -8,6 +8,8 @@ using MELVATIA.Infrastructure.Dtos.Contacts;
 using MELVATIA.Model;
 using MELVATIA.Web.Client.Core.Services;
 using MELVATIA.Web.Client.Common.Helpers;
+using MELVATIA.Web.Client.Core.Code;
+using MELVATIA.Web.Common;
 
 namespace MELVATIA.Web.Client.Core.Shared.Project
 {
@@ -205,6 +207,7 @@ namespace MELVATIA.Web.Client.Core.Shared.Project
                 var epSavedResult = await coreAuthorizedClient.SaveContactCard(editedContactCard);
                 if (epSavedResult != null) 
                 { 
+                    (ContactCardDto.CustomerDto, ContactCardDto.PersonDto) = (epSavedResult.CustomerDto, epSavedResult.PersonDto);
                     ContactCardDto = epSavedResult;
                     EditMode = false;
                     toastService.ShowSuccess("Save Successful");

@@ -13,9 +13,24 @@ public static class NumberExtensions
     public static string ToValueString(this decimal value) => value.ToString("#,##0.##", CultureInfo.InvariantCulture);
 
     /// <summary>
+    /// Formats the number with thousands separators and at most two decimals.
+    /// </summary>
+    public static string ToValueString(this double value) => value.ToString("#,##0.##", CultureInfo.InvariantCulture);
+
+    /// <summary>
+    /// Formats the number with thousands separators and at most two decimals; empty for no number.
+    /// </summary>
+    public static string ToValueString(this double? value) => value?.ToValueString() ?? "";
+
+    /// <summary>
     /// Formats the number as US dollars.
     /// </summary>
     public static string ToCurrencyString(this decimal value) => value.ToString("C2", CultureInfo.GetCultureInfo("en-US"));
+
+    /// <summary>
+    /// Formats the number as US dollars.
+    /// </summary>
+    public static string ToCurrencyString(this double value) => value.ToString("C2", CultureInfo.GetCultureInfo("en-US"));
 
     /// <summary>
     /// Formats the number as whole US dollars.

@@ -1,3 +1,5 @@
+using System.Resources;
+
 namespace MELVATIA.Common.Resources;
 
 /// <summary>
@@ -5,4 +7,10 @@ namespace MELVATIA.Common.Resources;
 /// </summary>
 public class SharedResource
 {
+    private static readonly ResourceManager resourceManager = new(typeof(SharedResource));
+
+    /// <summary>
+    /// The localized name of the change log.
+    /// </summary>
+    public static string ChangeLog => resourceManager.GetString(nameof(ChangeLog));
 }

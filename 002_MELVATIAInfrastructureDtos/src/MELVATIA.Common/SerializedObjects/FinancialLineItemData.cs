@@ -18,4 +18,14 @@ public class FinancialLineItemData
     public decimal? LaborHours { get; set; }
 
     public FinancialsLineItemType LineItemType { get; set; }
+
+    /// <summary>
+    /// The version (of a proposal) that the figures are of.
+    /// </summary>
+    public string Version { get; set; }
+
+    /// <summary>
+    /// Labor cost per labor hour; 0 without labor hours.
+    /// </summary>
+    public decimal CompositeRate => LaborHours > 0 ? (LaborCost ?? 0) / LaborHours.Value : 0;
 }

@@ -38,4 +38,33 @@ public class UserDto
     /// The job types the user holds on projects.
     /// </summary>
     public List<JobTypeEnum> JobTypeIds { get; set; } = [];
+
+    [Display(Name = "Title")]
+    public int? TitleId { get; set; }
+
+    [Display(Name = "Is Active")]
+    public bool IsActive { get; set; }
+
+    [Display(Name = "Is Deleted")]
+    public bool IsDeleted { get; set; }
+
+    public bool IsUpdated { get; set; }
+
+    /// <summary>
+    /// The notification types the user receives.
+    /// </summary>
+    public List<NotificationTypeEnum> NotificationIds { get; set; } = [];
+
+    public AuditFieldsDto AuditFieldsDto { get; set; }
+
+    public override bool Equals(object obj) => obj is UserDto other
+        && other.UserId == UserId
+        && other.FirstName.IfNullThenEmptyString() == FirstName.IfNullThenEmptyString()
+        && other.LastName.IfNullThenEmptyString() == LastName.IfNullThenEmptyString()
+        && other.Email.IfNullThenEmptyString() == Email.IfNullThenEmptyString()
+        && other.TitleId == TitleId
+        && other.IsActive == IsActive
+        && other.IsDeleted == IsDeleted;
+
+    public override int GetHashCode() => base.GetHashCode();
 }

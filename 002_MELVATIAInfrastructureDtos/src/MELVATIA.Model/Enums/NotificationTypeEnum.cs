@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace MELVATIA.Model.Enums;
 
 /// <summary>
@@ -5,4 +7,12 @@ namespace MELVATIA.Model.Enums;
 /// </summary>
 public enum NotificationTypeEnum
 {
+    [Display(Name = "Project E-mails")]
+    ProjectEmail = 1,
+
+    [Display(Name = "Project Team Changes")]
+    ProjectTeamChange = 2,
+
+    [Display(Name = "Action Flags")]
+    ActionFlags = 3,
 }

@@ -1,3 +1,5 @@
+using MELVATIA.Common.SerializedObjects;
+
 namespace MELVATIA.Model.SerializedObjects;
 
 /// <summary>
@@ -7,7 +9,13 @@ public class ProjectData
 {
     public List<ProjectTypeData> ProjectTypes { get; set; }
 
-    public override bool Equals(object? obj) => obj is ProjectData other && (ProjectTypes ?? []).SequenceEqual(other.ProjectTypes ?? []);
+    /// <summary>
+    /// The project's working days, Sunday first.
+    /// </summary>
+    public List<WorkingDayData> WorkingDays { get; set; }
+
+    public override bool Equals(object? obj) => obj is ProjectData other && (ProjectTypes ?? []).SequenceEqual(other.ProjectTypes ?? [])
+        && (WorkingDays ?? []).Select(d => d.IsActive).SequenceEqual((other.WorkingDays ?? []).Select(d => d.IsActive));
 
     public override int GetHashCode() => ProjectTypes?.Count ?? 0;
 }

@@ -3,16 +3,16 @@ using Blazored.FluentValidation;
 using Blazored.Modal;
 using Blazored.Modal.Services;
 using Blazored.Toast.Services;
+using MELVATIA.Common;
 using MELVATIA.Common.Constants;
 using MELVATIA.Common.Enums;
-using MELVATIA.Common.Exceptions;
 using MELVATIA.Common.Resources;
+using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Infrastructure.Dtos.ChangeLog;
 using MELVATIA.Infrastructure.Dtos.ChangeOrders;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Infrastructure.Dtos.ElraNix.Proposals;
 using MELVATIA.Infrastructure.Dtos.Projects;
-using MELVATIA.Infrastructure.Validators;
 using MELVATIA.Model;
 using MELVATIA.Model.ZENVIVIO;
 using MELVATIA.Web.Client.Common.ChangeLogs;
@@ -21,7 +21,6 @@ using MELVATIA.Web.Client.Common.Layouts;
 using MELVATIA.Web.Client.Common.Modals;
 using MELVATIA.Web.Client.Common.Shared;
 using MELVATIA.Web.Client.Common.UnsavedChangesNotification;
-using MELVATIA.Web.Client.Core.Extensions;
 using MELVATIA.Web.Client.Core.Services;
 using MELVATIA.Web.Common.Extensions;
 using Microsoft.AspNetCore.Authorization;
@@ -80,7 +79,6 @@ namespace MELVATIA.Web.Client.Core.Pages
         {
             elranixUri = configuration.GetValue<string>("ElraNixUri");
 
-            Layout.DtoUpdated += DtoUpdated;
             Layout.SetProjectId(projectId);
 
             var changeLogPageDto = await coreAuthorizedClient.GetProjectChangeLogPage(projectId);
@@ -99,6 +97,7 @@ namespace MELVATIA.Web.Client.Core.Pages
                 Dto = DtoOriginal.SerializeJson().DeserializeJson<ProjectChangeLogsDto>();
 
                 editContext = new EditContext(Dto);
+                Layout.DtoUpdated += DtoUpdated;
 
                 if (Layout.Dto != null)
                 {
@@ -152,6 +151,18 @@ namespace MELVATIA.Web.Client.Core.Pages
             modalService.Show<ChangeLogDetailsDialog>($"{SharedLocalizer["ChangeLog"]} – Details", parameters, new ModalOptions() { UseCustomLayout = true });
         }
 
+        private void ShowChangeLogReportDialog()
+        {
+            var parameters = new ModalParameters {
+                {"ProjectNumber", Layout.Dto?.ProjectNumber ?? string.Empty},
+                {"ContractFinancials", ContractFinancials},
+                {"ChangeLogs", Dto.ChangeLogs.Where(x => !x.IsBlankLine && !x.Removed).ToList()},
+                {"StatusTypes", ListData.ChangeLogStatusTypeLookups},
+            };
+
+            modalService.Show<ChangeLogDetailsDialog>($"{SharedLocalizer["ChangeLog"]} Report", parameters, new ModalOptions() { UseCustomLayout = true });
+        }
+
         /// <summary>
         /// Calculate the Contract Totals
         /// If we are Using Proposal Data, this is ignored.
@@ -187,11 +198,11 @@ namespace MELVATIA.Web.Client.Core.Pages
                 proposal.NewVersion.LaborHours = newVersion.EstimatedLaborHours;
 
                 proposal.FinancialsDto ??= FinancialsDto.CreateFinancials(
-                                            hasTax: false,
-                                            description: proposal.IsPrimaryProposal ? "PRIMARY PROPOSAL" : ""
+                                            isPostContract: false,
+                                            lineItemNameLabelOverride: proposal.IsPrimaryProposal ? "PRIMARY PROPOSAL" : ""
                                             );
 
-                proposal.FinancialsDto.FinancialLineItems ??= new List<FinancialLineItemDto>();
+                proposal.FinancialsDto.FinancialLineItems = new List<FinancialLineItemDto>();
 
                 var includedItemTotal = Dto.ChangeLogs
                                         .Where(x => x.SelectedProposals.Contains(proposal.ProposalId) && x.CurrentStatus == ChangeLogStatusTypeEnum.Included)

@@ -12,6 +12,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
+using MELVATIA.Common;
 using MELVATIA.Common.Resources;
 using Blazored.Toast.Services;
 

@@ -1,5 +1,6 @@
 using System.Linq.Expressions;
 using MELVATIA.Model.SerializedObjects;
+using MELVATIA.Web.Client.Common.FormControls;
 using MELVATIA.Web.Client.Common.Helpers;
 using MELVATIA.Web.Common;
 using Microsoft.AspNetCore.Authorization;

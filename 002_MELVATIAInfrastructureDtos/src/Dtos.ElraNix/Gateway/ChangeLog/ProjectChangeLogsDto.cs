@@ -31,10 +31,10 @@ namespace MELVATIA.Infrastructure.Dtos.Gateway
                 return false;
 
             return !this.ChangeLogs.Any(
-	                x => (x.ChangeLogId == 0
+	                x => (x.ChangeLogId == 0 || x.Removed
 	                      || !x.Equals(model.ChangeLogs.FirstOrDefault(o => o.ChangeLogId == x.ChangeLogId)))
 	                     && !x.IsBlankLine
-	                     && !x.Removed);
+	                     && !(x.Removed && x.ChangeLogId == 0));
 		}
 
 		public override int GetHashCode()

@@ -1,6 +1,7 @@
 using Blazored.FluentValidation;
 using Blazored.Modal;
 using Blazored.Toast.Services;
+using MELVATIA.Common;
 using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Web.Client.Common.FormControls;

@@ -2,12 +2,11 @@ using Blazored.FluentValidation;
 using Blazored.Modal;
 using Blazored.Modal.Services;
 using Blazored.Toast.Services;
+using MELVATIA.Common;
 using MELVATIA.Common.Constants;
 using MELVATIA.Common.Enums;
 using MELVATIA.Common.OwnedTypes;
 using MELVATIA.Common.Resources;
-using MELVATIA.Common.UserIdentity;
-using MELVATIA.Common.Validations.Extensions;
 using MELVATIA.Infrastructure.Dtos.Contracts;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Infrastructure.Dtos.SELLEMEX;
@@ -18,13 +17,12 @@ using MELVATIA.Infrastructure.Dtos.ZENVIVIO;
 using MELVATIA.Infrastructure.Dtos.Users;
 using MELVATIA.Model.SELLEMEX;
 using MELVATIA.Model.ZENVIVIO;
-using MELVATIA.Web.Client.Common.Extensions;
+using MELVATIA.Web.Client.Common.FormControls;
 using MELVATIA.Web.Client.Common.Helpers;
 using MELVATIA.Web.Client.Common.Modals;
 using MELVATIA.Web.Client.Core.Services;
 using MELVATIA.Web.Common;
 using MELVATIA.Web.Common.BusinessLogic;
-using MELVATIA.Web.Common.Serialization;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -382,6 +380,7 @@ public class ProjectSetup : ComponentBase, IDisposable
     }
 
     private bool firstLoad = true;
+    private int? loadedProjectId;
     protected override async Task OnParametersSetAsync()
     {
         Layout.SetProjectId(projectId);
@@ -391,6 +390,10 @@ public class ProjectSetup : ComponentBase, IDisposable
             Layout.DtoUpdated += DtoUpdated;
             firstLoad = false;
         }
+
+        if (loadedProjectId == projectId)
+            return;
+        loadedProjectId = projectId;
 
         PageDto = await coreAuthorizedClient.GetProjectSetupPage(projectId);
 

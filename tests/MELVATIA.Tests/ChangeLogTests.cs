@@ -1,0 +1,106 @@
+using AngleSharp.Dom;
+
+using MELVATIA.Common.Enums;
+using MELVATIA.Infrastructure.Dtos.ChangeLog;
+using MELVATIA.Infrastructure.Dtos.Gateway;
+using MELVATIA.Web.Client.Core.Services;
+
+using Microsoft.Extensions.DependencyInjection;
+
+namespace MELVATIA.Tests;
+
+/// <summary>
+/// Job 16: the project change log, through the page with the in-process gateway.
+/// </summary>
+public class ChangeLogTests
+{
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+    private static IRenderedComponent<MELVATIA.Web.Client.App> Open(ClientHarness harness, int projectId, int rows)
+    {
+        var cut = harness.Open($"/project/{projectId}/changelog");
+        cut.WaitForAssertion(() => Assert.True(Rows(cut).Count == rows && cut.FindAll("nav .text-muted").Count == 1), Wait);
+        return cut;
+    }
+
+    private static void Do(IRenderedComponent<MELVATIA.Web.Client.App> cut, Action action) => cut.InvokeAsync(action).GetAwaiter().GetResult();
+
+    private static IReadOnlyList<IElement> Rows(IRenderedComponent<MELVATIA.Web.Client.App> cut) => cut.FindAll("table.changelog-list tbody tr:not(.changelog-details)");
+
+    private static IElement Last(IRenderedComponent<MELVATIA.Web.Client.App> cut, string css) => Rows(cut)[^1].QuerySelectorAll(css)[0];
+
+    private static string Totals(IRenderedComponent<MELVATIA.Web.Client.App> cut, string css) => cut.Find(css).TextContent;
+
+    [Fact]
+    public void NewEntryWithStatusCostCodeAndAmountChangesTheTotalsAndIsStored()
+    {
+        using var harness = new ClientHarness();
+        var cut = Open(harness, 5, 2);
+        Assert.Contains("12,000", Totals(cut, ".financials-sticky tbody tr"));
+        cut.FindAll("button[title=Details]")[0].Click();
+        cut.WaitForAssertion(() => Assert.Contains("Owner asked for two chargers.", cut.Find(".changelog-details").TextContent), Wait);
+
+        cut.Find("button[title='Add Line']").Click();
+        Last(cut, "select").Change("1");
+        Last(cut, "input.form-control").Change("Bollards");
+        Rows(cut)[^1].QuerySelectorAll("select")[1].Change("1");
+        Rows(cut)[^1].QuerySelectorAll("input.form-control")[^1].Change("800");
+        cut.FindAll("button[title=Details]")[^1].Click();
+        cut.FindAll("button[title='Add Cost Code']")[^1].Click();
+        cut.FindAll(".changelog-costcode")[^1].QuerySelector("select")!.Change("6");
+        cut.FindAll(".changelog-costcode")[^1].QuerySelector("input")!.Change("500");
+        cut.WaitForAssertion(() => Assert.Contains("17,000", Totals(cut, "tr.changelog-totals")), Wait);
+
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Contains(harness.Data.ChangeLogs, c => c.Description == "Bollards"), Wait);
+        var stored = harness.Data.ChangeLogs.Single(c => c.Description == "Bollards");
+        Assert.Equal((5, 5, ChangeLogStatusTypeEnum.Draft, 800m), (stored.ChangeLogId, stored.ProjectId, stored.CurrentStatus, stored.SubmittedPrice));
+        Assert.Equal([(6, 500m)], stored.ChangeLogCostCodes.Select(c => (c.CostCodeLookupId, c.EstimatedCost!.Value)));
+        cut.WaitForAssertion(() => Assert.Contains("12,800", Totals(cut, ".financials-sticky tbody tr")), Wait);
+
+        cut = Open(harness, 5, 3);
+        Assert.Equal("Bollards", Rows(cut)[^1].QuerySelector("input.form-control")!.GetAttribute("value"));
+    }
+
+    [Fact]
+    public void RemovedEntryIsDeletedAndAnEditedOneStored()
+    {
+        using var harness = new ClientHarness();
+        var cut = Open(harness, 2, 2);
+        cut.FindAll("button[title=Remove]")[0].Click();
+        cut.WaitForAssertion(() => Assert.Single(Rows(cut)), Wait);
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Contains("Save Successful", cut.Markup), Wait);
+        Assert.DoesNotContain(harness.Data.ChangeLogs, c => c.ChangeLogId == 3);
+
+        Do(cut, () => Rows(cut)[0].QuerySelector("input.form-control")!.Change("Card readers at lobby and garage"));
+        Do(cut, () => cut.FindAll("button[title=Details]")[0].Click());
+        Do(cut, () => cut.Find(".changelog-details textarea").Change("Garage added"));
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Equal("Garage added", harness.Data.ChangeLogs.Single(c => c.ChangeLogId == 4).Notes.SingleOrDefault()?.Note), Wait);
+        var edited = harness.Data.ChangeLogs.Single(c => c.ChangeLogId == 4);
+        Assert.Equal(("Card readers at lobby and garage", null, "CO-001"), (edited.Description, edited.NewNote, edited.SelectedChangeOrder.ExternalChangeOrderNumber));
+        Assert.Equal(3, harness.Data.ChangeLogs.Count);
+    }
+
+    [Fact]
+    public void EntryBreakingAValidatorRuleShowsItsMessageAndNothingIsStored()
+    {
+        using var harness = new ClientHarness();
+        var cut = Open(harness, 5, 2);
+        cut.Find("button[title='Add Line']").Click();
+        Last(cut, "input.form-control").Change("Paint lines");
+        cut.Find("input[name=Search]").Input("Ramp");
+        cut.WaitForAssertion(() => Assert.Single(Rows(cut)), Wait);
+
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Equal(3, Rows(cut).Count), Wait);
+        Assert.Equal(["Work Type Lookup Id is required.", "Current Status Lookup Id is required."], Rows(cut)[^1].QuerySelectorAll(".validation-message").Select(m => m.TextContent));
+        Assert.Equal(4, harness.Data.ChangeLogs.Count);
+
+        var client = harness.Services.GetRequiredService<CoreAuthorizedClient>();
+        var saved = client.SaveProjectChangeLogs(new ProjectChangeLogsDto { ChangeLogs = [new ChangeLogDto { ProjectId = 5, Description = "Paint lines" }] }).GetAwaiter().GetResult();
+        Assert.Null(saved);
+        Assert.Equal(4, harness.Data.ChangeLogs.Count);
+    }
+}

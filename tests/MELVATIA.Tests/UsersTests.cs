@@ -1,0 +1,94 @@
+using AngleSharp.Dom;
+
+using MELVATIA.Model.Enums;
+using MELVATIA.Web.Client;
+
+namespace MELVATIA.Tests;
+
+/// <summary>
+/// Jobs 12 and 13: system users (list, edit, password reset e-mail) and users, through the pages with the in-process gateway.
+/// </summary>
+public class UsersTests
+{
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+    private static IElement Field(IRenderedComponent<App> cut, string label) =>
+        cut.Find($"#{cut.FindAll("label").First(l => l.TextContent.TrimEnd(' ', '*') == label).GetAttribute("for")}");
+
+    [Fact]
+    public void BothListsShowTheStoredUsers()
+    {
+        using var harness = new ClientHarness();
+        harness.Data.Users[3].IsActive = false;
+        var cut = harness.Open("/systemUsers");
+        cut.WaitForAssertion(() => Assert.Equal(4, cut.FindAll("tbody tr a[href^='/systemuser/']").Count), Wait);
+        Assert.Contains("Kim Field", cut.Find("tbody").TextContent);
+
+        cut = harness.Open("/users");
+        cut.WaitForAssertion(() => Assert.Equal("3 of 50", cut.Find("strong").TextContent), Wait);
+        Assert.Equal(4, cut.FindAll("tbody tr").Count);
+        Assert.Contains("Sam Estimator", cut.Find("tbody").TextContent);
+    }
+
+    [Fact]
+    public void SystemUserIsCreatedEditedAndDeleted()
+    {
+        using var harness = new ClientHarness();
+        var cut = harness.Open("/systemuser");
+        cut.WaitForAssertion(() => Field(cut, "First Name").Change("Ada"), Wait);
+        Field(cut, "Last Name").Change("Lovelace");
+        Field(cut, "Email").Change("ada@example.com");
+        Field(cut, "Title").Change("3");
+        Field(cut, "Action Flags").Change(true);
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Contains("Save Successful", cut.Markup), Wait);
+        var user = harness.Data.Users.Single(u => u.UserId == 5);
+        Assert.Equal(("Ada Lovelace", "ada@example.com", 3), (user.FullName, user.Email, user.TitleId));
+        Assert.Equal([NotificationTypeEnum.ActionFlags], user.NotificationIds);
+
+        cut = harness.Open("/systemUsers");
+        cut.WaitForAssertion(() => Assert.Contains("Ada Lovelace", cut.Find("tbody").TextContent), Wait);
+
+        cut = harness.Open("/SystemUser/5");
+        cut.WaitForAssertion(() => Assert.True(Field(cut, "Action Flags").HasAttribute("checked")), Wait);
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Contains("No Changes Detected.", cut.Markup), Wait);
+        Field(cut, "Last Name").Change("King");
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.DoesNotContain("Unsaved changes", cut.Markup), Wait);
+        Assert.Equal("King", harness.Data.Users.Single(u => u.UserId == 5).LastName);
+
+        Field(cut, "Is Deleted").Change(true);
+        cut.Find("form").Submit();
+        cut.WaitForElement(".modal-footer .btn-primary", Wait).Click();
+        cut.WaitForAssertion(() => Assert.DoesNotContain(harness.Data.Users, u => u.UserId == 5), Wait);
+    }
+
+    [Fact]
+    public void PasswordResetEmailIsSentOnlyToAUserWithAnAddress()
+    {
+        using var harness = new ClientHarness();
+        var cut = harness.Open("/SystemUser/2");
+        cut.WaitForElement("button.btn-outline-secondary", Wait).Click();
+        cut.WaitForAssertion(() => Assert.Contains("Email sent", cut.Markup), Wait);
+        Assert.Equal(["sam.estimator@example.com"], harness.Data.PasswordResetEmails);
+
+        cut = harness.Open("/SystemUser/4");
+        cut.WaitForElement("button.btn-outline-secondary", Wait).Click();
+        cut.WaitForAssertion(() => Assert.Contains("Email failed to send.", cut.Markup), Wait);
+        Assert.Single(harness.Data.PasswordResetEmails);
+    }
+
+    [Fact]
+    public void EmptyRequiredFieldsShowTheirMessagesAndStoreNothing()
+    {
+        using var harness = new ClientHarness();
+        var cut = harness.Open("/SystemUser");
+        cut.WaitForAssertion(() => Field(cut, "First Name").Change("Ada"), Wait);
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Contains("Last Name is required.", cut.Markup), Wait);
+        Assert.Contains("Email is required.", cut.Markup);
+        Assert.DoesNotContain("First Name is required.", cut.Markup);
+        Assert.Equal(4, harness.Data.Users.Count);
+    }
+}

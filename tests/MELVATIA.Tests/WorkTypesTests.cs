@@ -1,0 +1,94 @@
+using AngleSharp.Dom;
+
+using MELVATIA.Common.Enums;
+
+namespace MELVATIA.Tests;
+
+/// <summary>
+/// Jobs 10 and 11: work types and change order statuses, through the pages with the in-process gateway.
+/// </summary>
+public class WorkTypesTests
+{
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
+    private static IRenderedComponent<MELVATIA.Web.Client.App> OpenForm(ClientHarness harness, string route)
+    {
+        var cut = harness.Open(route);
+        cut.WaitForElement("form", Wait);
+        return cut;
+    }
+
+    private static IElement Field(IRenderedComponent<MELVATIA.Web.Client.App> cut, string label) =>
+        cut.Find("#" + cut.FindAll("label").First(l => l.TextContent.StartsWith(label)).GetAttribute("for"));
+
+    private static string[] Names(IRenderedComponent<MELVATIA.Web.Client.App> cut) =>
+        cut.FindAll("tbody tr.align-middle").Select(r => r.QuerySelector("a")!.TextContent.Trim()).ToArray();
+
+    [Fact]
+    public void NewAndEditedWorkTypeIsStoredAndListed()
+    {
+        using var harness = new ClientHarness();
+        var cut = OpenForm(harness, "/worktype");
+        Field(cut, "Name").Change("Design Revision");
+        Field(cut, "Work Type Mapped To").Change("2");
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Contains(harness.Data.WorkTypes, w => w.WorkTypeLookupId == 4 && w.Name == "Design Revision" && w.WorkTypeName == "Design Error" && w.IsActive), Wait);
+
+        cut = OpenForm(harness, "/worktype/1");
+        Field(cut, "Name").Change("Owner Directive");
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Equal("Owner Directive", harness.Data.WorkTypes.Single(w => w.WorkTypeLookupId == 1).Name), Wait);
+
+        cut = harness.Open("/worktypes");
+        cut.WaitForAssertion(() => Assert.Equal(["Design Revision", "Field Condition", "Owner Directive"], Names(cut)), Wait);
+        cut.FindAll("thead select").Last().Change("IsFalse");
+        cut.WaitForAssertion(() => Assert.Equal(["Legacy Allowance"], Names(cut)), Wait);
+    }
+
+    [Fact]
+    public void NewChangeOrderStatusIsStoredAndListed()
+    {
+        using var harness = new ClientHarness();
+        var cut = OpenForm(harness, "/changeorderstatus");
+        Field(cut, "Name").Change("Owner Review");
+        Field(cut, "Change Order Status Mapped To").Change(nameof(ChangeLogStatusTypeEnum.Submitted));
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Contains(harness.Data.ChangeLogStatusTypes, s => s.ChangeLogStatusTypeLookupId == 5 && s.Name == "Owner Review"
+            && s.ChangeLogStatusTypeId == ChangeLogStatusTypeEnum.Submitted && s.ChangeLogStatusTypeName == "Submitted"), Wait);
+
+        cut = harness.Open("/changeorderstatuses");
+        cut.WaitForAssertion(() => Assert.Equal(["Approved - Contract", "Owner Review", "Pending", "Submitted To Owner"], Names(cut)), Wait);
+        cut.FindAll("thead select").Last().Change("IsFalse");
+        cut.WaitForAssertion(() => Assert.Equal(["On Hold"], Names(cut)), Wait);
+    }
+
+    [Fact]
+    public void ReservedAndInUseStatusesLockTheirFields()
+    {
+        using var harness = new ClientHarness();
+        var cut = OpenForm(harness, "/changeorderstatus/3");
+        Assert.Contains("reserved by the system", cut.Markup);
+        Assert.All(cut.FindAll("fieldset"), f => Assert.True(f.HasAttribute("disabled")));
+
+        cut = OpenForm(harness, "/changeorderstatus/2");
+        Assert.Contains("already assigned to a change order", cut.Markup);
+        Assert.Equal([false, true], cut.FindAll("fieldset").Select(f => f.HasAttribute("disabled")));
+    }
+
+    [Fact]
+    public void InvalidEntriesShowTheirMessagesAndStoreNothing()
+    {
+        using var harness = new ClientHarness();
+        var cut = OpenForm(harness, "/changeorderstatus");
+        Field(cut, "Change Order Status Mapped To").Change(nameof(ChangeLogStatusTypeEnum.Draft));
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Contains("Name is required.", cut.Markup), Wait);
+        Assert.Equal(4, harness.Data.ChangeLogStatusTypes.Count);
+
+        cut = OpenForm(harness, "/worktype");
+        Field(cut, "Is Active").Change(false);
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Contains("Name or Work Type Mapping is required.", cut.Markup), Wait);
+        Assert.Equal(3, harness.Data.WorkTypes.Count);
+    }
+}
