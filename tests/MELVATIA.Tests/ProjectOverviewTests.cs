@@ -33,6 +33,8 @@ public class ProjectOverviewTests
         return cut;
     }
 
+    private static IEnumerable<string> Names(IRenderedComponent<App> cut) => cut.FindAll(".contactnames").Select(e => e.TextContent.Trim());
+
     [Fact]
     public void OverviewShowsTheStoredProjectItsCardsAndTotalsFromItsChangeLogs()
     {
@@ -76,24 +78,21 @@ public class ProjectOverviewTests
 
         cut.Find(".actionedit").Click();
         cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("form").Count), Wait);
-        var edit = cut.FindAll("form")[0];
-        edit.QuerySelectorAll("select")[0].Change("0");
+        cut.FindAll("form")[0].QuerySelectorAll("select")[0].Change("0");
         cut.FindAll("form")[0].QuerySelectorAll("select")[1].Change("1");
         cut.FindAll("form")[0].QuerySelectorAll("select")[2].Change("2");
         cut.FindAll("form")[0].Submit();
         cut.WaitForAssertion(() => Assert.Equal(2, harness.Data.ContactCards.Single().PersonDto.Id), Wait);
-        cut.WaitForAssertion(() => Assert.Contains("Jordan Price", cut.Find(".contactcard").TextContent), Wait);
+        cut.WaitForAssertion(() => Assert.Equal(["Harbor City Hospital", "Jordan Price"], Names(cut)), Wait);
 
         cut.FindAll("form select")[1].Change("1");
         cut.FindAll("form select")[2].Change("1");
         cut.Find("form").Submit();
-        cut.WaitForAssertion(() => Assert.Contains("Alex Morgan", cut.FindAll(".contactcard")[1].TextContent), Wait);
-        Assert.Contains("Jordan Price", cut.Find(".contactcard").TextContent);
+        cut.WaitForAssertion(() => Assert.Equal(["Harbor City Hospital", "Jordan Price", "Harbor City Hospital", "Alex Morgan"], Names(cut)), Wait);
 
         cut.Find(".actionremove").Click();
         cut.WaitForAssertion(() => Assert.Equal(2, harness.Data.ContactCards.Single().ContactCardId), Wait);
-        cut.WaitForAssertion(() => Assert.DoesNotContain("Jordan Price", cut.Markup), Wait);
-        Assert.Contains("Alex Morgan", cut.Find(".contactcard").TextContent);
+        cut.WaitForAssertion(() => Assert.Equal(["Harbor City Hospital", "Alex Morgan"], Names(cut)), Wait);
     }
 
     [Fact]

@@ -9,6 +9,7 @@ using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Infrastructure.Dtos.Gateway.ChangeLogs;
 using MELVATIA.Infrastructure.Dtos.Helpers;
 using MELVATIA.Model.Enums;
+using MELVATIA.Model.SELLEMEX.SerializedObjects;
 
 namespace MELVATIA.Gateway.Endpoints;
 
@@ -30,10 +31,17 @@ public static class ProjectSetupEndpoints
                 if (data.Projects.FirstOrDefault(p => p.ProjectSetupDto.Id == projectId) is not { } project) return Results.NotFound();
                 var setup = project.ProjectSetupDto;
                 setup.AddressObjDto ??= new();
+                var team = project.ProjectTeamDto ??= new() { ProjectId = projectId };
+                (team.ProjectManagers, team.Estimators, team.ProjectCoordinators) = (team.ProjectManagers ?? [], team.Estimators ?? [], team.ProjectCoordinators ?? []);
+                project.ElraNixProjectDto ??= new() { SubsidiaryId = setup.SubsidiaryId, DivisionId = setup.DivisionId };
+                project.ZENVIVIOProjectDto ??= new();
+                project.SELLEMEXProjectDto ??= new() { SubsidiaryId = setup.SubsidiaryId, DivisionId = setup.DivisionId };
+                project.SELLEMEXProjectDto.Data ??= new() { UpdateCycle = Enum.GetValues<DayOfWeek>().Select(_ => new Wrapper<bool>()).ToList() };
                 setup.Data ??= new();
                 setup.Data.ProjectTypes ??= [];
-                setup.Data.WorkingDays ??= (data.Companies.FirstOrDefault()?.CompanySettingsDataObj?.WorkingDays ?? [])
-                    .Select(d => new WorkingDayData { IsActive = d.IsActive }).ToList();
+                // A project has all seven days from Sunday; the company's working days run Monday to Saturday.
+                setup.Data.WorkingDays ??= [new WorkingDayData(), .. (data.Companies.FirstOrDefault()?.CompanySettingsDataObj?.WorkingDays ?? [])
+                    .Select(d => new WorkingDayData { IsActive = d.IsActive })];
                 return Results.Ok(new ProjectSetupPageDto
                 {
                     ProjectSetupDataDto = project,
