@@ -10,75 +10,68 @@ using SmartishTable.Filters;
 
 namespace SmartishTable;
 
-/// <summary>Text filter: Contains or StartsWith (case-insensitive) on the field's text.</summary>
-public class FilterString<TItem> : ComponentBase, IRowFilter<TItem>, IDisposable
+/// <summary>What the value filters share: the field, the operator, the value the caller's input binds to, and re-filtering the table when either changes.</summary>
+public abstract class ValueFilter<TItem, TType, TOperator> : ComponentBase, IRowFilter<TItem>, IDisposable where TOperator : struct, Enum
 {
     [CascadingParameter] private Root<TItem>? Root { get; set; }
     [Parameter] public Expression<Func<TItem, object>> Field { get; set; } = default!;
-    [Parameter] public StringOperators Operator { get; set; }
-    [Parameter] public RenderFragment<FilterContext<string>>? ChildContent { get; set; }
+    [Parameter] public TOperator Operator { get; set; }
+    [Parameter] public RenderFragment<FilterContext<TType>>? ChildContent { get; set; }
 
     private FieldAccessor<TItem> field = default!;
-    private FilterContext<string> context = default!;
-    private StringOperators? last;
+    private TOperator? last;
+
+    /// <summary>The value the caller's input binds to.</summary>
+    protected FilterContext<TType> Context { get; private set; } = default!;
 
     protected override void OnInitialized()
     {
         field = new(Field);
-        context = new(() => Root?.Update(true, true));
+        Context = new(() => Root?.Update(true, true));
         Root?.AddFilter(this);
     }
 
     protected override void OnParametersSet()
     {
-        if (last is not null && last != Operator) Root?.Update(true, true);
+        if (last is not null && !last.Value.Equals(Operator)) Root?.Update(true, true);
         last = Operator;
     }
 
-    bool IRowFilter<TItem>.Matches(TItem row)
+    /// <summary>The field's value on the row.</summary>
+    protected object? ValueOf(TItem row) => field.Get(row);
+
+    /// <summary>Whether the row passes the filter.</summary>
+    protected abstract bool Matches(TItem row);
+
+    bool IRowFilter<TItem>.Matches(TItem row) => Matches(row);
+
+    protected override void BuildRenderTree(RenderTreeBuilder builder) => builder.AddContent(0, ChildContent?.Invoke(Context));
+
+    public void Dispose() => Root?.RemoveFilter(this);
+}
+
+/// <summary>Text filter: Contains or StartsWith (case-insensitive) on the field's text.</summary>
+public class FilterString<TItem> : ValueFilter<TItem, string, StringOperators>
+{
+    protected override bool Matches(TItem row)
     {
-        var value = context.FilterValue;
+        var value = Context.FilterValue;
         if (string.IsNullOrEmpty(value)) return true;
-        var text = field.Get(row)?.ToString() ?? "";
+        var text = ValueOf(row)?.ToString() ?? "";
         return Operator == StringOperators.StartsWith
             ? text.StartsWith(value, StringComparison.CurrentCultureIgnoreCase)
             : text.Contains(value, StringComparison.CurrentCultureIgnoreCase);
     }
 
-    protected override void BuildRenderTree(RenderTreeBuilder builder) => builder.AddContent(0, ChildContent?.Invoke(context));
-
-    public void Dispose() => Root?.RemoveFilter(this);
 }
 
 /// <summary>Number filter: IsEqualTo, or Between (at or above the value).</summary>
-public class FilterNumeric<TItem, TType> : ComponentBase, IRowFilter<TItem>, IDisposable
+public class FilterNumeric<TItem, TType> : ValueFilter<TItem, TType, NumericOperators>
 {
-    [CascadingParameter] private Root<TItem>? Root { get; set; }
-    [Parameter] public Expression<Func<TItem, object>> Field { get; set; } = default!;
-    [Parameter] public NumericOperators Operator { get; set; }
-    [Parameter] public RenderFragment<FilterContext<TType>>? ChildContent { get; set; }
-
-    private FieldAccessor<TItem> field = default!;
-    private FilterContext<TType> context = default!;
-    private NumericOperators? last;
-
-    protected override void OnInitialized()
+    protected override bool Matches(TItem row)
     {
-        field = new(Field);
-        context = new(() => Root?.Update(true, true));
-        Root?.AddFilter(this);
-    }
-
-    protected override void OnParametersSet()
-    {
-        if (last is not null && last != Operator) Root?.Update(true, true);
-        last = Operator;
-    }
-
-    bool IRowFilter<TItem>.Matches(TItem row)
-    {
-        if (!TryNumber(context.FilterValue, out var wanted)) return true;
-        if (!TryNumber(field.Get(row), out var value)) return false;
+        if (!TryNumber(Context.FilterValue, out var wanted)) return true;
+        if (!TryNumber(ValueOf(row), out var value)) return false;
         return Operator == NumericOperators.Between ? value >= wanted : value == wanted;
     }
 
@@ -91,40 +84,15 @@ public class FilterNumeric<TItem, TType> : ComponentBase, IRowFilter<TItem>, IDi
         catch (Exception e) when (e is FormatException or InvalidCastException or OverflowException) { return false; }
     }
 
-    protected override void BuildRenderTree(RenderTreeBuilder builder) => builder.AddContent(0, ChildContent?.Invoke(context));
-
-    public void Dispose() => Root?.RemoveFilter(this);
 }
 
 /// <summary>Date/time filter: Equal, DoesNotEqual, GreaterThanOrEqual, Between (at or after); a date value compares whole days.</summary>
-public class FilterDatesTimes<TItem, TType> : ComponentBase, IRowFilter<TItem>, IDisposable
+public class FilterDatesTimes<TItem, TType> : ValueFilter<TItem, TType, DateTimeOperators>
 {
-    [CascadingParameter] private Root<TItem>? Root { get; set; }
-    [Parameter] public Expression<Func<TItem, object>> Field { get; set; } = default!;
-    [Parameter] public DateTimeOperators Operator { get; set; }
-    [Parameter] public RenderFragment<FilterContext<TType>>? ChildContent { get; set; }
-
-    private FieldAccessor<TItem> field = default!;
-    private FilterContext<TType> context = default!;
-    private DateTimeOperators? last;
-
-    protected override void OnInitialized()
+    protected override bool Matches(TItem row)
     {
-        field = new(Field);
-        context = new(() => Root?.Update(true, true));
-        Root?.AddFilter(this);
-    }
-
-    protected override void OnParametersSet()
-    {
-        if (last is not null && last != Operator) Root?.Update(true, true);
-        last = Operator;
-    }
-
-    bool IRowFilter<TItem>.Matches(TItem row)
-    {
-        if (!TryDate(context.FilterValue, out var wanted, out var wholeDay)) return true;
-        if (!TryDate(field.Get(row), out var value, out _)) return Operator == DateTimeOperators.DoesNotEqual;
+        if (!TryDate(Context.FilterValue, out var wanted, out var wholeDay)) return true;
+        if (!TryDate(ValueOf(row), out var value, out _)) return Operator == DateTimeOperators.DoesNotEqual;
         var order = (wholeDay ? value.Date : value).CompareTo(wanted);
         return Operator switch
         {
@@ -147,9 +115,6 @@ public class FilterDatesTimes<TItem, TType> : ComponentBase, IRowFilter<TItem>, 
         return date != default;
     }
 
-    protected override void BuildRenderTree(RenderTreeBuilder builder) => builder.AddContent(0, ChildContent?.Invoke(context));
-
-    public void Dispose() => Root?.RemoveFilter(this);
 }
 
 /// <summary>Yes/no filter on a bool field: the positive operator keeps true rows, IsFalse keeps the others, the rest keep all.</summary>
