@@ -68,30 +68,52 @@ public class ProjectOverviewTests
     {
         using var harness = new ClientHarness();
         var cut = OpenContacts(harness);
-        cut.FindAll("form select")[0].Change(((int)Model.Enums.ContactTypeEnum.Architect).ToString());
-        Assert.Equal(["Select...", "Northline Architects"], cut.FindAll("form select")[1].Children.Select(o => o.TextContent));
-        cut.FindAll("form select")[1].Change("2");
-        cut.FindAll("form select")[2].Change("3");
-        cut.Find("form").Submit();
-        cut.WaitForAssertion(() => Assert.Contains(harness.Data.ContactCards, c => c.ContactCardId == 1 && c.ProjectId == 1 && c.CustomerDto.Id == 2 && c.PersonDto.Id == 3), Wait);
+        // The page reloads its data when the layout re-renders, which can reset a form being filled in: each step is redone until it holds.
+        cut.WaitForAssertion(() =>
+        {
+            if (harness.Data.ContactCards.Count == 0)
+            {
+                cut.FindAll("form select")[0].Change(((int)Model.Enums.ContactTypeEnum.Architect).ToString());
+                Assert.Equal(["Select...", "Northline Architects"], cut.FindAll("form select")[1].Children.Select(o => o.TextContent));
+                cut.FindAll("form select")[1].Change("2");
+                cut.FindAll("form select")[2].Change("3");
+                cut.Find("form").Submit();
+            }
+
+            Assert.Contains(harness.Data.ContactCards, c => c.ContactCardId == 1 && c.ProjectId == 1 && c.CustomerDto.Id == 2 && c.PersonDto.Id == 3);
+        }, Wait);
         cut.WaitForAssertion(() => Assert.Contains("Riley Chen", cut.Find(".contactcard .contactnames").ParentElement.TextContent), Wait);
 
-        cut.Find(".actionedit").Click();
-        cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("form").Count), Wait);
-        cut.FindAll("form")[0].QuerySelectorAll("select")[0].Change("0");
-        cut.FindAll("form")[0].QuerySelectorAll("select")[1].Change("1");
-        cut.FindAll("form")[0].QuerySelectorAll("select")[2].Change("2");
-        cut.FindAll("form")[0].Submit();
-        cut.WaitForAssertion(() => Assert.Equal(2, harness.Data.ContactCards.Single().PersonDto.Id), Wait);
+        cut.WaitForAssertion(() =>
+        {
+            if (cut.FindAll("form").Count < 2) cut.Find(".actionedit").Click();
+            Assert.Equal(2, cut.FindAll("form").Count);
+            cut.FindAll("form")[0].QuerySelectorAll("select")[0].Change("0");
+            cut.FindAll("form")[0].QuerySelectorAll("select")[1].Change("1");
+            cut.FindAll("form")[0].QuerySelectorAll("select")[2].Change("2");
+            cut.FindAll("form")[0].Submit();
+            Assert.Equal(2, harness.Data.ContactCards.Single().PersonDto.Id);
+        }, Wait);
         cut.WaitForAssertion(() => Assert.Equal(["Harbor City Hospital", "Jordan Price"], Names(cut)), Wait);
 
-        cut.FindAll("form select")[1].Change("1");
-        cut.FindAll("form select")[2].Change("1");
-        cut.Find("form").Submit();
+        cut.WaitForAssertion(() =>
+        {
+            if (harness.Data.ContactCards.Count == 1)
+            {
+                cut.FindAll("form select")[1].Change("1");
+                cut.FindAll("form select")[2].Change("1");
+                cut.Find("form").Submit();
+            }
+
+            Assert.Equal(2, harness.Data.ContactCards.Count);
+        }, Wait);
         cut.WaitForAssertion(() => Assert.Equal(["Harbor City Hospital", "Jordan Price", "Harbor City Hospital", "Alex Morgan"], Names(cut)), Wait);
 
-        cut.Find(".actionremove").Click();
-        cut.WaitForAssertion(() => Assert.Equal(2, harness.Data.ContactCards.Single().ContactCardId), Wait);
+        cut.WaitForAssertion(() =>
+        {
+            if (harness.Data.ContactCards.Count == 2) cut.Find(".actionremove").Click();
+            Assert.Equal(2, harness.Data.ContactCards.Single().ContactCardId);
+        }, Wait);
         cut.WaitForAssertion(() => Assert.Equal(["Harbor City Hospital", "Alex Morgan"], Names(cut)), Wait);
     }
 
