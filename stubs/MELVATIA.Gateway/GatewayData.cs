@@ -86,7 +86,27 @@ public class GatewayData
     public List<Infrastructure.Dtos.Outputs.ActionFlagDto> ActionFlags { get; set; } = [];
 
     /// <summary>
+    /// The id of the company whose records these are.
+    /// </summary>
+    public int CompanyId => Companies.FirstOrDefault()?.Id ?? 0;
+
+    /// <summary>
     /// The next free id after the given ones.
     /// </summary>
     public static int NextId(IEnumerable<int> ids) => ids.DefaultIfEmpty().Max() + 1;
+
+    /// <summary>
+    /// Stamps the audit times, gives a new record its id, and replaces the stored record of that id (or adds it).
+    /// </summary>
+    public static void Store<T>(List<T> list, T dto, Func<T, int> getId, Action<T, int> setId, AuditFieldsDto audit)
+    {
+        audit.UpdatedDateTime = DateTime.UtcNow;
+        if (getId(dto) == 0)
+        {
+            audit.CreatedDateTime = audit.UpdatedDateTime;
+            setId(dto, NextId(list.Select(getId)));
+        }
+        var index = list.FindIndex(r => getId(r) == getId(dto));
+        if (index < 0) list.Add(dto); else list[index] = dto;
+    }
 }

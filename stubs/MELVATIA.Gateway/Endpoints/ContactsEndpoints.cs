@@ -29,7 +29,7 @@ public static class ContactsEndpoints
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
             {
-                Store(data.Customers, dto, c => c.Id, (c, id) => c.Id = id, dto.AuditFieldsDto ??= new());
+                GatewayData.Store(data.Customers, dto, c => c.Id, (c, id) => c.Id = id, dto.AuditFieldsDto ??= new());
                 foreach (var person in data.People.Where(p => p.CustomerId == dto.Id))
                     (person.CustomerName, person.CustomerIsActive) = (dto.Name, dto.IsActive);
             }
@@ -52,7 +52,7 @@ public static class ContactsEndpoints
             {
                 var customer = data.Customers.FirstOrDefault(c => c.Id == dto.CustomerId);
                 (dto.CustomerName, dto.CustomerIsActive) = (customer?.Name, customer?.IsActive == true);
-                Store(data.People, dto, p => p.Id, (p, id) => p.Id = id, dto.AuditFieldsDto ??= new());
+                GatewayData.Store(data.People, dto, p => p.Id, (p, id) => p.Id = id, dto.AuditFieldsDto ??= new());
             }
             return Results.Ok(dto);
         });
@@ -68,19 +68,4 @@ public static class ContactsEndpoints
         }).ToList(),
         People = data.People.Where(p => p.CustomerId == id).ToList(),
     };
-
-    /// <summary>
-    /// Stamps the audit times, gives a new record its id, and replaces the stored record of that id (or adds it).
-    /// </summary>
-    private static void Store<T>(List<T> list, T dto, Func<T, int> getId, Action<T, int> setId, AuditFieldsDto audit)
-    {
-        audit.UpdatedDateTime = DateTime.UtcNow;
-        if (getId(dto) == 0)
-        {
-            audit.CreatedDateTime = audit.UpdatedDateTime;
-            setId(dto, GatewayData.NextId(list.Select(getId)));
-        }
-        var index = list.FindIndex(r => getId(r) == getId(dto));
-        if (index < 0) list.Add(dto); else list[index] = dto;
-    }
 }

@@ -24,18 +24,13 @@ public static class CostCodesEndpoints
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
             {
-                var audit = dto.AuditFieldsDto ??= new();
-                audit.UpdatedDateTime = DateTime.UtcNow;
                 if (dto.CostCodeLookupId == 0)
                 {
-                    audit.CreatedDateTime = audit.UpdatedDateTime;
-                    dto.CostCodeLookupId = GatewayData.NextId(data.CostCodes.Select(c => c.CostCodeLookupId));
                     dto.SortOrder ??= Codes(data, dto.CodeType).Max(c => c.SortOrder).GetValueOrDefault() + 1;
                 }
                 dto.CostCodeName = data.StandardCostCodes.FirstOrDefault(c => c.CostCodeId == dto.CostCodeId)?.Name;
                 dto.IsUpdated = false;
-                data.CostCodes.RemoveAll(c => c.CostCodeLookupId == dto.CostCodeLookupId);
-                data.CostCodes.Add(dto);
+                GatewayData.Store(data.CostCodes, dto, c => c.CostCodeLookupId, (c, id) => c.CostCodeLookupId = id, dto.AuditFieldsDto ??= new());
             }
             return Results.Ok(dto);
         });

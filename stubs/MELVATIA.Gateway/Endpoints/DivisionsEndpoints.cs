@@ -18,7 +18,7 @@ public static class DivisionsEndpoints
     {
         app.MapGet("divisions/page", (GatewayData data) => new DivisionsPageDto { List = data.Divisions });
         app.MapGet("division/page/{id:int}", (int id, GatewayData data) =>
-            (id == 0 ? new DivisionDto { CompanyId = CompanyId(data), IsActive = true, AuditFieldsDto = new() } : data.Divisions.FirstOrDefault(d => d.Id == id)) is { } division
+            (id == 0 ? new DivisionDto { CompanyId = data.CompanyId, IsActive = true, AuditFieldsDto = new() } : data.Divisions.FirstOrDefault(d => d.Id == id)) is { } division
                 ? Results.Ok(new DivisionPageDto
                 {
                     DivisionDto = division,
@@ -48,8 +48,8 @@ public static class DivisionsEndpoints
         app.MapGet("subsidiary/page/{id:int}", (int id, GatewayData data) => id == 0
             ? Results.Ok(new SubsidiaryPageDto
             {
-                SubsidiaryDto = new() { CompanyId = CompanyId(data), IsActive = true, AuditFieldsDto = new() },
-                DivisionDto = new() { CompanyId = CompanyId(data), IsActive = true, AuditFieldsDto = new() },
+                SubsidiaryDto = new() { CompanyId = data.CompanyId, IsActive = true, AuditFieldsDto = new() },
+                DivisionDto = new() { CompanyId = data.CompanyId, IsActive = true, AuditFieldsDto = new() },
             })
             : data.Subsidiaries.Any(s => s.Id == id) ? Results.Ok(SubsidiaryPage(data, id)) : Results.NotFound());
         app.MapPost("subsidiary/page", (SubsidiaryPageDto page, GatewayData data) =>
@@ -65,10 +65,7 @@ public static class DivisionsEndpoints
                     return Results.Ok(new SubsidiaryPageDto { SubsidiaryDto = dto, Divisions = [] });
                 }
                 var isNew = dto.Id == 0;
-                Stamp(dto.AuditFieldsDto ??= new(), isNew);
-                if (isNew) dto.Id = GatewayData.NextId(data.Subsidiaries.Select(s => s.Id));
-                data.Subsidiaries.RemoveAll(s => s.Id == dto.Id);
-                data.Subsidiaries.Add(dto);
+                GatewayData.Store(data.Subsidiaries, dto, s => s.Id, (s, id) => s.Id = id, dto.AuditFieldsDto ??= new());
                 foreach (var division in data.Divisions.Where(d => d.SubsidiaryId == dto.Id)) division.SubsidiaryName = dto.Name;
                 if (isNew && page.DivisionDto is { } first)
                 {
@@ -79,8 +76,6 @@ public static class DivisionsEndpoints
             }
         });
     }
-
-    private static int CompanyId(GatewayData data) => data.Companies.FirstOrDefault()?.Id ?? 0;
 
     private static SubsidiaryPageDto SubsidiaryPage(GatewayData data, int id)
     {
@@ -96,15 +91,6 @@ public static class DivisionsEndpoints
     private static void StoreDivision(GatewayData data, DivisionDto dto)
     {
         dto.SubsidiaryName = data.Subsidiaries.FirstOrDefault(s => s.Id == dto.SubsidiaryId)?.Name;
-        Stamp(dto.AuditFieldsDto ??= new(), dto.Id == 0);
-        if (dto.Id == 0) dto.Id = GatewayData.NextId(data.Divisions.Select(d => d.Id));
-        data.Divisions.RemoveAll(d => d.Id == dto.Id);
-        data.Divisions.Add(dto);
-    }
-
-    private static void Stamp(AuditFieldsDto audit, bool isNew)
-    {
-        audit.UpdatedDateTime = DateTime.UtcNow;
-        if (isNew) audit.CreatedDateTime = audit.UpdatedDateTime;
+        GatewayData.Store(data.Divisions, dto, d => d.Id, (d, id) => d.Id = id, dto.AuditFieldsDto ??= new());
     }
 }

@@ -37,13 +37,13 @@ public static class UsersEndpoints
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
             {
-                data.Users.RemoveAll(u => u.UserId == dto.UserId && dto.UserId > 0);
-                if (!dto.IsDeleted)
+                if (dto.IsDeleted)
                 {
-                    var audit = dto.AuditFieldsDto ??= new();
-                    audit.UpdatedDateTime = DateTime.UtcNow;
-                    if (dto.UserId == 0) (dto.UserId, audit.CreatedDateTime) = (GatewayData.NextId(data.Users.Select(u => u.UserId)), audit.UpdatedDateTime);
-                    data.Users.Add(dto);
+                    data.Users.RemoveAll(u => u.UserId == dto.UserId && dto.UserId > 0);
+                }
+                else
+                {
+                    GatewayData.Store(data.Users, dto, u => u.UserId, (u, id) => u.UserId = id, dto.AuditFieldsDto ??= new());
                 }
             }
             return Results.Ok(dto);

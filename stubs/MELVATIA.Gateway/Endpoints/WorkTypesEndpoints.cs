@@ -20,7 +20,7 @@ public static class WorkTypesEndpoints
     {
         app.MapGet("worktypes/page", (GatewayData data) => new WorkTypesPageDto { List = data.WorkTypes });
         app.MapGet("worktype/page/{id:int}", (int id, GatewayData data) =>
-            (id == 0 ? new WorkTypeLookupDto { CompanyId = CompanyId(data), IsActive = true, AuditFieldsDto = new() } : data.WorkTypes.FirstOrDefault(w => w.WorkTypeLookupId == id)) is { } dto
+            (id == 0 ? new WorkTypeLookupDto { CompanyId = data.CompanyId, IsActive = true, AuditFieldsDto = new() } : data.WorkTypes.FirstOrDefault(w => w.WorkTypeLookupId == id)) is { } dto
                 ? Results.Ok(new WorkTypePageDto { Dto = dto, List = data.StandardWorkTypes })
                 : Results.NotFound());
         app.MapPost("worktype", (WorkTypeLookupDto dto, GatewayData data) =>
@@ -28,18 +28,16 @@ public static class WorkTypesEndpoints
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
             {
-                if (Stamp(dto.AuditFieldsDto ??= new(), dto.WorkTypeLookupId == 0)) dto.WorkTypeLookupId = GatewayData.NextId(data.WorkTypes.Select(w => w.WorkTypeLookupId));
                 dto.WorkTypeName = data.StandardWorkTypes.FirstOrDefault(w => w.WorkTypeId == dto.WorkTypeId)?.Name;
                 dto.IsUpdated = false;
-                data.WorkTypes.RemoveAll(w => w.WorkTypeLookupId == dto.WorkTypeLookupId);
-                data.WorkTypes.Add(dto);
+                GatewayData.Store(data.WorkTypes, dto, w => w.WorkTypeLookupId, (w, id) => w.WorkTypeLookupId = id, dto.AuditFieldsDto ??= new());
             }
             return Results.Ok(dto);
         });
 
         app.MapGet("changeorderstatuses/page", (GatewayData data) => new ChangeOrderStatusesPageDto { List = data.ChangeLogStatusTypes });
         app.MapGet("changeorderstatus/page/{id:int}", (int id, GatewayData data) =>
-            (id == 0 ? new ChangeLogStatusTypeLookupDto { CompanyId = CompanyId(data), IsActive = true, AuditFieldsDto = new() } : data.ChangeLogStatusTypes.FirstOrDefault(s => s.ChangeLogStatusTypeLookupId == id)) is { } dto
+            (id == 0 ? new ChangeLogStatusTypeLookupDto { CompanyId = data.CompanyId, IsActive = true, AuditFieldsDto = new() } : data.ChangeLogStatusTypes.FirstOrDefault(s => s.ChangeLogStatusTypeLookupId == id)) is { } dto
                 ? Results.Ok(new ChangeOrderStatusPageDto
                 {
                     Dto = dto,
@@ -52,28 +50,14 @@ public static class WorkTypesEndpoints
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
             {
-                if (Stamp(dto.AuditFieldsDto ??= new(), dto.ChangeLogStatusTypeLookupId == 0)) dto.ChangeLogStatusTypeLookupId = GatewayData.NextId(data.ChangeLogStatusTypes.Select(s => s.ChangeLogStatusTypeLookupId));
                 dto.ChangeLogStatusTypeName = StatusTypeName(dto.ChangeLogStatusTypeId);
                 dto.IsUpdated = false;
-                data.ChangeLogStatusTypes.RemoveAll(s => s.ChangeLogStatusTypeLookupId == dto.ChangeLogStatusTypeLookupId);
-                data.ChangeLogStatusTypes.Add(dto);
+                GatewayData.Store(data.ChangeLogStatusTypes, dto, s => s.ChangeLogStatusTypeLookupId, (s, id) => s.ChangeLogStatusTypeLookupId = id, dto.AuditFieldsDto ??= new());
             }
             return Results.Ok(dto);
         });
     }
 
-    private static int CompanyId(GatewayData data) => data.Companies.FirstOrDefault()?.Id ?? 0;
-
     private static string StatusTypeName(ChangeLogStatusTypeEnum type) =>
         typeof(ChangeLogStatusTypeEnum).GetField(type.ToString())?.GetCustomAttribute<DisplayAttribute>()?.Name;
-
-    /// <summary>
-    /// Stamps the audit times; answers whether the record is new.
-    /// </summary>
-    private static bool Stamp(AuditFieldsDto audit, bool isNew)
-    {
-        audit.UpdatedDateTime = DateTime.UtcNow;
-        if (isNew) audit.CreatedDateTime = audit.UpdatedDateTime;
-        return isNew;
-    }
 }
