@@ -9,7 +9,7 @@ public enum NumericOperators { Any = 0, IsEqualTo = 1, Between = 2 }
 public enum DateTimeOperators
 {
     None = 0, All = 0, Any = 0, Empty = 0, Custom = 0,
-    Equal = 1, Is = 1, DoesNotEqual = 2, GreaterThanOrEqual = 3, IsLaterThanOrEqual = 3, Between = 4,
+    IsEqualTo = 1, Equal = 1, Is = 1, DoesNotEqual = 2, GreaterThanOrEqual = 3, IsLaterThanOrEqual = 3, Between = 4,
 }
 
 // Pages list the values >= the positive one as "Yes"/"No", so IsFalse is the "No" choice.

@@ -11,6 +11,7 @@ using MELVATIA.Infrastructure.Dtos.Reports;
 using MELVATIA.Infrastructure.Dtos.SELLEMEX;
 using MELVATIA.Infrastructure.Dtos.Users;
 using MELVATIA.Model.Enums;
+using MELVATIA.Model.SELLEMEX.Enums;
 using MELVATIA.Model.SELLEMEX.SerializedObjects;
 using Sellemex = MELVATIA.Infrastructure.Dtos.SELLEMEX;
 using Zenvivio = MELVATIA.Infrastructure.Dtos.ZENVIVIO;
@@ -86,6 +87,8 @@ public class DtoRulesTests
         var lists = new[] { filters.DivisionIds, filters.SubsidiaryIds, filters.AssigneeIds, filters.CustomerIds, filters.GoverningDistrictIds, filters.CountyIds, filters.MarketSegmentIds, filters.MarketCategoryIds };
         foreach (var list in lists) list.Add(1);
         Assert.Equal($"Time: ({day.ToShortDateString()} - {day.ToShortDateString()}); Output: Labor Hours; Team Role: Estimator", filters.ToString());
+        filters.JobTypeId = null;
+        Assert.EndsWith("; Team Role: ", filters.ToString());
 
         filters.Clear();
 
@@ -154,5 +157,7 @@ public class DtoRulesTests
             Tasks = [new() { WBSTaskNumber = 1, NamesData = new WBSTaskNamesData { TaskNames = [new() { Value = "L1" }] } }], LaborCodes = [new() { CostCodeLookupId = 2 }]
         },
             x => x.Tasks[0].CurrentObservedPercentCompleteEntryFilter = 50, x => x.Tasks[0].NamesData.TaskNames[0].Value = "L2", x => x.LaborCodes[0].AccountingHoursEntry = 1);
+        AssertTracksChanges(() => new WBSChangeDto { Name = "Split", Data = new WBSChangeData { Changes = [new() { ChangeType = WBSDataChangeTypeEnum.SplitFrom, From = new() { WBSTaskId = 1, BLHB = 10 } }] } },
+            x => x.Name = "Other", x => x.Data.Changes[0].From.BLHB = 9, x => x.Data.Changes.Add(new()));
     }
 }

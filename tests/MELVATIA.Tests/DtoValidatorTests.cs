@@ -181,10 +181,10 @@ public class DtoValidatorTests
     }
 
     [Fact]
-    public void ChangeLogStatusTypeLookupDtoValidator_Accepts()
+    public void ChangeLogStatusTypeLookupDtoValidator_RequiresAMapping()
     {
-        // NotNull on a non-nullable enum (the page binds it so): it never rejects.
-        Assert.True(new ChangeLogStatusTypeLookupDtoValidator().Validate(new ChangeLogStatusTypeLookupDto { Name = "Won", ChangeLogStatusTypeId = ChangeLogStatusTypeEnum.Approved }).IsValid);
+        Check(new ChangeLogStatusTypeLookupDtoValidator(), () => new ChangeLogStatusTypeLookupDto { Name = "Won", ChangeLogStatusTypeId = ChangeLogStatusTypeEnum.Approved },
+            (x => x.ChangeLogStatusTypeId = ChangeLogStatusTypeEnum.None, "Change Order Status Mapping is required."));
     }
 
     [Fact]

@@ -1,6 +1,8 @@
 using System.ComponentModel.DataAnnotations;
 using System.Reflection;
 
+using MELVATIA.Infrastructure.Dtos;
+
 namespace MELVATIA.Web.Common;
 
 /// <summary>
@@ -19,9 +21,9 @@ public static class EnumExtensions
     public static List<T> GetList<T>(T except) where T : struct, Enum => GetList<T>().Where(v => !v.Equals(except)).ToList();
 
     /// <summary>
-    /// The value's <see cref="DisplayAttribute"/> name, else its name.
+    /// The value's <see cref="DisplayAttribute"/> name, else its name (the DTO library's <see cref="DtoExtensions.GetDisplayName"/>).
     /// </summary>
-    public static string GetDisplayName(this Enum value) => GetDisplay(value)?.GetName() ?? value.ToString();
+    public static string GetDisplayName(Enum value) => value.GetDisplayName();
 
     /// <summary>
     /// The value's <see cref="DisplayAttribute"/> description, else its name.

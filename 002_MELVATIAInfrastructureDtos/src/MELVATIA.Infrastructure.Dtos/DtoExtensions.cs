@@ -6,7 +6,7 @@ namespace MELVATIA.Infrastructure.Dtos;
 /// <summary>
 /// Helpers that the data transfer objects use in their comparisons and display properties.
 /// </summary>
-internal static class DtoExtensions
+public static class DtoExtensions
 {
     /// <summary>
     /// Gives an empty string for null.
@@ -14,10 +14,11 @@ internal static class DtoExtensions
     public static string IfNullThenEmptyString(this string? value) => value ?? string.Empty;
 
     /// <summary>
-    /// Gives the enum value's <see cref="DisplayAttribute"/> name, else its name.
+    /// Gives the enum value's <see cref="DisplayAttribute"/> name, else its name; an empty string for null.
     /// </summary>
     public static string GetDisplayName(this Enum value)
     {
+        if (value == null) return string.Empty;
         var member = value.GetType().GetMember(value.ToString()).FirstOrDefault();
         return member?.GetCustomAttribute<DisplayAttribute>()?.GetName() ?? value.ToString();
     }

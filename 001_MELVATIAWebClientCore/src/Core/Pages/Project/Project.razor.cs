@@ -5,6 +5,7 @@ using MELVATIA.Common.Extensions;
 using MELVATIA.Common.Helpers;
 using MELVATIA.Common.OwnedTypes;
 using MELVATIA.Common.Resources;
+using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Infrastructure.Dtos.ElraNix.Proposals;
 using MELVATIA.Web.Client.Common.Layouts;

@@ -16,4 +16,9 @@ public class WBSDataChange
     /// Gets or sets the task as it was before the change.
     /// </summary>
     public WBSTaskBase From { get; set; }
+
+    public override bool Equals(object obj) => obj is WBSDataChange other && other.ChangeType == ChangeType
+        && other.From?.WBSTaskId == From?.WBSTaskId && other.From?.BLHB == From?.BLHB;
+
+    public override int GetHashCode() => HashCode.Combine(ChangeType, From?.WBSTaskId);
 }

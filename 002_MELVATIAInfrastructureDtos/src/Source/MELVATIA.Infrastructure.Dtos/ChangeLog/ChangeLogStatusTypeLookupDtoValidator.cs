@@ -7,7 +7,7 @@ namespace MELVATIA.Infrastructure.Dtos.ChangeLog
     {
         public ChangeLogStatusTypeLookupDtoValidator()
         {
-            RuleFor(x => x.ChangeLogStatusTypeId).NotNull().WithMessage("Change Order Status Mapping is required.");
+            RuleFor(x => x.ChangeLogStatusTypeId).NotEmpty().WithMessage("Change Order Status Mapping is required.");
         }
     }
 }

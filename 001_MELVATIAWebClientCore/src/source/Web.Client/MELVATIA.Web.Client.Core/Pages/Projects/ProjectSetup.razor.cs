@@ -7,6 +7,7 @@ using MELVATIA.Common.Constants;
 using MELVATIA.Common.Enums;
 using MELVATIA.Common.OwnedTypes;
 using MELVATIA.Common.Resources;
+using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Infrastructure.Dtos.Contracts;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Infrastructure.Dtos.SELLEMEX;
