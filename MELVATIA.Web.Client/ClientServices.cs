@@ -7,6 +7,8 @@ using MELVATIA.Web.Client.Core.Services;
 using MELVATIA.Web.Common;
 using MELVATIA.Web.Common.UserIdentity;
 
+using Microsoft.AspNetCore.Components.WebAssembly.Authentication;
+
 namespace MELVATIA.Web.Client;
 
 /// <summary>
@@ -15,14 +17,22 @@ namespace MELVATIA.Web.Client;
 public static class ClientServices
 {
     /// <summary>
-    /// Registers the gateway clients on <c>GatewayUri</c> (or on the given HttpClient), toasts, local storage, modals,
+    /// Registers the gateway clients on <c>GatewayUri</c> (sent through the given handler, or the browser's), whose calls carry the signed-in
+    /// user's access token (<see cref="AuthorizationMessageHandler"/>), toasts, local storage, modals,
     /// localization, one authorization policy per <see cref="PolicyCode"/> name (met by a Permission claim of that name) and the sign-in stand-in.
     /// </summary>
-    public static IServiceCollection AddMELVATIAClient(this IServiceCollection services, IConfiguration configuration, HttpClient gatewayClient = null)
+    public static IServiceCollection AddMELVATIAClient(this IServiceCollection services, IConfiguration configuration, HttpMessageHandler gatewayHandler = null)
     {
-        gatewayClient ??= new HttpClient { BaseAddress = new Uri(configuration["GatewayUri"]!) };
-        services.AddScoped(_ => new CoreAuthorizedClient(gatewayClient));
-        services.AddScoped(_ => new AuthAuthorizedClient(gatewayClient));
+        var gatewayUri = configuration["GatewayUri"]!;
+        HttpClient GatewayClient(IServiceProvider provider)
+        {
+            var handler = provider.GetRequiredService<AuthorizationMessageHandler>().ConfigureHandler([gatewayUri]);
+            handler.InnerHandler = gatewayHandler ?? new HttpClientHandler();
+            return new HttpClient(handler) { BaseAddress = new Uri(gatewayUri) };
+        }
+
+        services.AddScoped(provider => new CoreAuthorizedClient(GatewayClient(provider)));
+        services.AddScoped(provider => new AuthAuthorizedClient(GatewayClient(provider)));
         services.AddBlazoredToast();
         services.AddBlazoredLocalStorage();
         services.AddBlazoredModal();

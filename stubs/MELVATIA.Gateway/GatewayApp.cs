@@ -1,5 +1,6 @@
 // Stand-in for the MELVATIA backend gateway, which cannot be had here.
 using System.ComponentModel.DataAnnotations;
+using System.Security.Claims;
 using System.Text.Json;
 
 using FluentValidation;
@@ -25,6 +26,7 @@ public static class GatewayApp
 
         var app = builder.Build();
         app.UseCors();
+        app.Use(SignInCaller);
         app.MapDashboardEndpoints();
         app.MapCompanyEndpoints();
         app.MapContactsEndpoints();
@@ -39,6 +41,25 @@ public static class GatewayApp
         app.MapSellemexEndpoints();
         app.MapActionFlagsEndpoints();
         return app;
+    }
+
+    /// <summary>
+    /// Signs the call in as the stored user whose id the sign-in stand-in's access token carries ("Bearer {UserId}"), named by the
+    /// user's full name; a call without a token, or with the id of no stored user, has no user and so no name.
+    /// </summary>
+    private static Task SignInCaller(HttpContext context, RequestDelegate next)
+    {
+        var data = context.RequestServices.GetRequiredService<GatewayData>();
+        var token = context.Request.Headers.Authorization.ToString();
+        lock (data)
+        {
+            if (data.Users.FirstOrDefault(u => token == $"Bearer {u.UserId}") is { } user)
+            {
+                context.User = new ClaimsPrincipal(new ClaimsIdentity([new Claim(ClaimTypes.Name, user.FullName)], "Bearer"));
+            }
+        }
+
+        return next(context);
     }
 
     /// <summary>

@@ -91,19 +91,28 @@ public class GatewayData
     public int CompanyId => Companies.FirstOrDefault()?.Id ?? 0;
 
     /// <summary>
+    /// The project's revised contract amount: the "Total Project Amount (Including CO)" of its change logs' financials, that is the
+    /// contract plus the approved change orders.
+    /// </summary>
+    public decimal? RevisedContractAmount(int projectId) =>
+        FinancialsDto.GetPostContractFinancials(ChangeLogs.Where(c => c.ProjectId == projectId).ToList()).FinancialLineItems
+            .Single(l => l.LineItemType == Common.Enums.FinancialsLineItemType.TotalProject).TotalValue;
+
+    /// <summary>
     /// The next free id after the given ones.
     /// </summary>
     public static int NextId(IEnumerable<int> ids) => ids.DefaultIfEmpty().Max() + 1;
 
     /// <summary>
-    /// Stamps the audit times, gives a new record its id, and replaces the stored record of that id (or adds it).
+    /// Stamps the audit times and the calling user's name (null when the call has no user), gives a new record its id, and replaces
+    /// the stored record of that id (or adds it).
     /// </summary>
-    public static void Store<T>(List<T> list, T dto, Func<T, int> getId, Action<T, int> setId, AuditFieldsDto audit)
+    public static void Store<T>(List<T> list, T dto, Func<T, int> getId, Action<T, int> setId, AuditFieldsDto audit, string userName)
     {
-        audit.UpdatedDateTime = DateTime.UtcNow;
+        (audit.UpdatedDateTime, audit.UpdatedByName) = (DateTime.UtcNow, userName);
         if (getId(dto) == 0)
         {
-            audit.CreatedDateTime = audit.UpdatedDateTime;
+            (audit.CreatedDateTime, audit.CreatedByName) = (audit.UpdatedDateTime, userName);
             setId(dto, NextId(list.Select(getId)));
         }
         var index = list.FindIndex(r => getId(r) == getId(dto));

@@ -1,5 +1,6 @@
 // Stand-in for MELVATIA's sign-in service (an OIDC provider), which cannot be had here: it signs in
-// the one user that the app's configuration names, and keeps the sign-in for the browser session.
+// the one user that the app's configuration names, keeps the sign-in for the browser session, and issues the signed-in user's
+// access token, which the gateway stand-in reads.
 using System.Security.Claims;
 
 using Microsoft.AspNetCore.Components;
@@ -12,9 +13,10 @@ using Microsoft.JSInterop;
 namespace MELVATIA.SignIn;
 
 /// <summary>
-/// Signs the configured user in and out for <c>RemoteAuthenticatorView</c>, and tells the app who is signed in.
+/// Signs the configured user in and out for <c>RemoteAuthenticatorView</c>, tells the app who is signed in, and gives
+/// <see cref="AuthorizationMessageHandler"/> the signed-in user's access token.
 /// </summary>
-public class SignInStandIn(IJSRuntime jsRuntime, IConfiguration configuration, NavigationManager navigation) : AuthenticationStateProvider, IRemoteAuthenticationService<RemoteAuthenticationState>
+public class SignInStandIn(IJSRuntime jsRuntime, IConfiguration configuration, NavigationManager navigation) : AuthenticationStateProvider, IRemoteAuthenticationService<RemoteAuthenticationState>, IAccessTokenProvider
 {
     private const string StorageKey = "MELVATIA.SignIn";
 
@@ -51,6 +53,17 @@ public class SignInStandIn(IJSRuntime jsRuntime, IConfiguration configuration, N
     public Task<RemoteAuthenticationResult<RemoteAuthenticationState>> CompleteSignOutAsync(RemoteAuthenticationContext<RemoteAuthenticationState> context) =>
         Task.FromResult(new RemoteAuthenticationResult<RemoteAuthenticationState> { Status = RemoteAuthenticationStatus.OperationCompleted });
 
+    /// <inheritdoc />
+    public ValueTask<AccessTokenResult> RequestAccessToken() => RequestAccessToken(new AccessTokenRequestOptions());
+
+    /// <summary>
+    /// The stand-in's access token is the signed-in user's id, kept for the browser session; with nobody signed in, the user must sign in first.
+    /// </summary>
+    public async ValueTask<AccessTokenResult> RequestAccessToken(AccessTokenRequestOptions options) =>
+        (await GetAuthenticationStateAsync()).User.FindFirst("UserId") is { } userId
+            ? new AccessTokenResult(AccessTokenResultStatus.Success, new AccessToken { Value = userId.Value, Expires = DateTimeOffset.MaxValue, GrantedScopes = [] }, null, null)
+            : new AccessTokenResult(AccessTokenResultStatus.RequiresRedirect, null!, "authentication/login", null);
+
     /// <summary>
     /// Like the real provider, returns to the app with a full page load, so that the whole app starts again with the new user.
     /// </summary>
@@ -83,7 +96,7 @@ public class SignInStandIn(IJSRuntime jsRuntime, IConfiguration configuration, N
 public static class SignInStandInServiceCollectionExtensions
 {
     /// <summary>
-    /// Registers <see cref="SignInStandIn"/> as the authentication state provider and the remote authentication service.
+    /// Registers <see cref="SignInStandIn"/> as the authentication state provider, the remote authentication service and the access token provider.
     /// </summary>
     public static IServiceCollection AddSignInStandIn(this IServiceCollection services)
     {
@@ -91,6 +104,7 @@ public static class SignInStandInServiceCollectionExtensions
         services.AddScoped<SignInStandIn>();
         services.AddScoped<AuthenticationStateProvider>(sp => sp.GetRequiredService<SignInStandIn>());
         services.AddScoped<IRemoteAuthenticationService<RemoteAuthenticationState>>(sp => sp.GetRequiredService<SignInStandIn>());
+        services.AddScoped<IAccessTokenProvider>(sp => sp.GetRequiredService<SignInStandIn>());
         return services;
     }
 }

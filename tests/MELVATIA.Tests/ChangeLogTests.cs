@@ -79,7 +79,8 @@ public class ChangeLogTests
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Equal("Garage added", harness.Data.ChangeLogs.Single(c => c.ChangeLogId == 4).Notes.SingleOrDefault()?.Note), Wait);
         var edited = harness.Data.ChangeLogs.Single(c => c.ChangeLogId == 4);
-        Assert.Equal(("Card readers at lobby and garage", null, "CO-001"), (edited.Description, edited.NewNote, edited.SelectedChangeOrder.ExternalChangeOrderNumber));
+        Assert.Equal(("Card readers at lobby and garage", null, "CO-001", "Dana Builder"),
+            (edited.Description, edited.NewNote, edited.SelectedChangeOrder.ExternalChangeOrderNumber, edited.Notes.Single().AuditFieldsDto.CreatedByName));
         Assert.Equal(3, harness.Data.ChangeLogs.Count);
     }
 

@@ -33,7 +33,7 @@ public sealed class ClientHarness : BunitContext
         }
 
         Services.AddSingleton<IConfiguration>(configuration);
-        Services.AddMELVATIAClient(configuration, gateway.GetTestClient());
+        Services.AddMELVATIAClient(configuration, gateway.GetTestServer().CreateHandler());
         JSInterop.Mode = JSRuntimeMode.Loose;
         JSInterop.Setup<string>("sessionStorage.getItem", "MELVATIA.SignIn").SetResult(signedIn ? "1" : null);
     }
@@ -42,6 +42,11 @@ public sealed class ClientHarness : BunitContext
     /// The gateway stand-in's records.
     /// </summary>
     public GatewayData Data => gateway.Services.GetRequiredService<GatewayData>();
+
+    /// <summary>
+    /// A client of the gateway stand-in that sends no access token.
+    /// </summary>
+    public HttpClient GatewayWithoutToken => gateway.GetTestClient();
 
     /// <summary>
     /// Opens the address in the app, as a user would.

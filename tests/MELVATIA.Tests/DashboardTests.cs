@@ -26,10 +26,10 @@ public class DashboardTests
 
         cut.WaitForAssertion(() => Assert.Equal(
             ["Harbor Hospital East Wing", "Northline Office Renovation", "Riverside Parking Deck", "Valley School Gym"], Rows(cut).Order()), Wait);
-        // Pipeline: the bidding project's bid; backlog: the awarded contract, the contracted one's end date having passed.
+        // Pipeline: the bidding project's bid; backlog: the awarded project's approved contract line, the contracted one's end date having passed.
         Assert.Contains(850000m.ToString("c0"), cut.Markup);
-        Assert.Contains(1200000m.ToString("c0"), cut.Markup);
-        Assert.Contains(2050000m.ToString("c0"), cut.Markup);
+        Assert.Contains(1150000m.ToString("c0"), cut.Markup);
+        Assert.Contains(2000000m.ToString("c0"), cut.Markup);
         Assert.Contains("(1 are excluded due to expired end dates)", cut.Markup);
         Assert.Equal(3, cut.FindAll("svg circle").Count);
 
@@ -60,7 +60,7 @@ public class DashboardTests
         cut.WaitForAssertion(() => Assert.Equal(["Northline Office Renovation", "Valley School Gym"], Rows(cut).Order()), Wait);
         cut.WaitForAssertion(() => Assert.Contains(0m.ToString("c0") + "<", cut.Markup), Wait);
         Assert.Contains("Your totals and project list below are filtered", cut.Markup);
-        Assert.DoesNotContain(2050000m.ToString("c0"), cut.Markup);
+        Assert.DoesNotContain(2000000m.ToString("c0"), cut.Markup);
     }
 
     [Fact]

@@ -1,3 +1,10 @@
+using System.Net.Http.Json;
+
+using MELVATIA.Infrastructure.Dtos;
+using MELVATIA.Web.Client.Core.Services;
+
+using Microsoft.Extensions.DependencyInjection;
+
 namespace MELVATIA.Tests;
 
 /// <summary>
@@ -27,6 +34,20 @@ public class DivisionsTests
         var list = harness.Open("/divisions");
         list.WaitForAssertion(() => Assert.Contains("Roofing", list.Markup), Wait);
         Assert.Contains("Interior Finishes", list.Markup);
+    }
+
+    [Fact]
+    public async Task SaveIsStampedWithTheCallersStoredName_AndACallWithoutATokenWithNoName()
+    {
+        using var harness = new ClientHarness();
+        harness.Data.Users.Single(u => u.UserId == 1).FirstName = "Danielle";
+        var saved = await harness.Services.GetRequiredService<CoreAuthorizedClient>().SaveDivisionPage(new DivisionDto { CompanyId = 1, Name = "Roofing", SubsidiaryId = 1, IsActive = true });
+        Assert.Equal(("Danielle Builder", "Danielle Builder"), (saved.AuditFieldsDto.CreatedByName, saved.AuditFieldsDto.UpdatedByName));
+
+        saved.Name = "Roofs";
+        using var response = await harness.GatewayWithoutToken.PostAsJsonAsync("division/page", saved);
+        var stored = harness.Data.Divisions.Single(d => d.Id == saved.Id);
+        Assert.Equal(("Roofs", "Danielle Builder", null), (stored.Name, stored.AuditFieldsDto.CreatedByName, stored.AuditFieldsDto.UpdatedByName));
     }
 
     [Fact]

@@ -47,7 +47,8 @@ public class ProjectOverviewTests
         cut.WaitForAssertion(() => Assert.Contains("Lannonia Commercial", cut.Markup), Wait);
         cut.WaitForAssertion(() => Assert.Contains("Northline Office Renovation", cut.Find("nav").TextContent), Wait);
         var text = cut.Find("main").TextContent;
-        foreach (var shown in new[] { "Interiors", "200 Main Street", "04/15/2026", "Lump Sum", "Lee Manager", "Kim", "Architect", "Northline Architects  / Riley Chen", "B-2602" })
+        // Total cost per sq ft: the total project amount over the 24,000 sq ft.
+        foreach (var shown in new[] { "$52.08", "Interiors", "200 Main Street", "04/15/2026", "Lump Sum", "Lee Manager", "Kim", "Architect", "Northline Architects  / Riley Chen", "B-2602" })
         {
             Assert.Contains(shown, text);
         }

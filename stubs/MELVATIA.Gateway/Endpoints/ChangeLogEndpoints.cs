@@ -13,7 +13,7 @@ namespace MELVATIA.Gateway.Endpoints;
 
 /// <summary>
 /// The gateway calls of the ChangeLog pages. A save replaces the project's stored change logs with the sent ones: new change orders
-/// and tags are created by their number or name, a new note becomes a note.
+/// and tags are created by their number or name, a new note becomes a note by the calling user.
 /// </summary>
 public static class ChangeLogEndpoints
 {
@@ -62,7 +62,7 @@ public static class ChangeLogEndpoints
                 });
             }
         });
-        app.MapPost("project/changelogs", (ProjectChangeLogsDto dto, GatewayData data) =>
+        app.MapPost("project/changelogs", (ProjectChangeLogsDto dto, GatewayData data, HttpContext context) =>
         {
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             var projectId = dto.ChangeLogs.Select(c => c.ProjectId).Concat(dto.ProposalListDto?.ProposalDtos?.Select(p => p.ProjectId) ?? []).FirstOrDefault(id => id > 0);
@@ -97,7 +97,7 @@ public static class ChangeLogEndpoints
                     if (!string.IsNullOrWhiteSpace(log.NewNote))
                     {
                         var now = DateTime.UtcNow;
-                        (log.Notes ??= []).Add(new ChangeLogNoteDto { ChangeLogNoteId = noteId++, ChangeLogId = log.ChangeLogId, Note = log.NewNote, AuditFieldsDto = new() { CreatedDateTime = now, UpdatedDateTime = now } });
+                        (log.Notes ??= []).Add(new ChangeLogNoteDto { ChangeLogNoteId = noteId++, ChangeLogId = log.ChangeLogId, Note = log.NewNote, AuditFieldsDto = new() { CreatedDateTime = now, UpdatedDateTime = now, CreatedByName = context.User.Identity.Name, UpdatedByName = context.User.Identity.Name } });
                     }
                     log.NewNote = null;
                     foreach (var tag in log.ProjectTags ?? [])

@@ -23,7 +23,7 @@ public static class CompanyEndpoints
             return company is null ? Results.NotFound() : Results.Ok(new CompanyPageDto { CompanyDto = company, Countries = data.Countries, GoverningDistricts = data.GoverningDistricts });
         });
 
-        app.MapPost("company/page", (CompanyDto dto, GatewayData data) =>
+        app.MapPost("company/page", (CompanyDto dto, GatewayData data, HttpContext context) =>
         {
             if (GatewayApp.Invalid(dto) is { } invalid)
             {
@@ -39,8 +39,8 @@ public static class CompanyEndpoints
                 }
 
                 dto.CompanySettingsData = dto.CompanySettingsDataObj?.SerializeJson();
-                dto.AuditFieldsDto = stored?.AuditFieldsDto ?? new AuditFieldsDto { CreatedDateTime = DateTime.UtcNow };
-                dto.AuditFieldsDto.UpdatedDateTime = DateTime.UtcNow;
+                dto.AuditFieldsDto = stored?.AuditFieldsDto ?? new AuditFieldsDto { CreatedDateTime = DateTime.UtcNow, CreatedByName = context.User.Identity.Name };
+                (dto.AuditFieldsDto.UpdatedDateTime, dto.AuditFieldsDto.UpdatedByName) = (DateTime.UtcNow, context.User.Identity.Name);
                 if (stored is null)
                 {
                     dto.Id = GatewayData.NextId(data.Companies.Select(c => c.Id));

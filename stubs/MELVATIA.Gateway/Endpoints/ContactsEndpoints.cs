@@ -23,13 +23,13 @@ public static class ContactsEndpoints
         app.MapGet("contacts/companies/page", (GatewayData data) => new ContactCompaniesPageDto { List = data.Customers });
         app.MapGet("contacts/company/page/{id:int?}", (int? id, GatewayData data) =>
             id is null || data.Customers.Any(c => c.Id == id) ? Results.Ok(CompanyPage(data, id)) : Results.NotFound());
-        app.MapPost("contacts/company/page", (ContactCompanyPageDto page, GatewayData data) =>
+        app.MapPost("contacts/company/page", (ContactCompanyPageDto page, GatewayData data, HttpContext context) =>
         {
             var dto = page.CustomerDto;
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
             {
-                GatewayData.Store(data.Customers, dto, c => c.Id, (c, id) => c.Id = id, dto.AuditFieldsDto ??= new());
+                GatewayData.Store(data.Customers, dto, c => c.Id, (c, id) => c.Id = id, dto.AuditFieldsDto ??= new(), context.User.Identity.Name);
                 foreach (var person in data.People.Where(p => p.CustomerId == dto.Id))
                     (person.CustomerName, person.CustomerIsActive) = (dto.Name, dto.IsActive);
             }
@@ -45,14 +45,14 @@ public static class ContactsEndpoints
                     ContactCompanies = data.Customers.Where(c => c.IsActive).Select(c => new SelectOptionDto<int> { Value = c.Id, Text = c.Name }).ToList(),
                 })
                 : Results.NotFound());
-        app.MapPost("contacts/person/page", (PersonDto dto, GatewayData data) =>
+        app.MapPost("contacts/person/page", (PersonDto dto, GatewayData data, HttpContext context) =>
         {
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
             {
                 var customer = data.Customers.FirstOrDefault(c => c.Id == dto.CustomerId);
                 (dto.CustomerName, dto.CustomerIsActive) = (customer?.Name, customer?.IsActive == true);
-                GatewayData.Store(data.People, dto, p => p.Id, (p, id) => p.Id = id, dto.AuditFieldsDto ??= new());
+                GatewayData.Store(data.People, dto, p => p.Id, (p, id) => p.Id = id, dto.AuditFieldsDto ??= new(), context.User.Identity.Name);
             }
             return Results.Ok(dto);
         });

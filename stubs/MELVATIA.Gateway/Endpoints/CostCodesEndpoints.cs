@@ -19,7 +19,7 @@ public static class CostCodesEndpoints
         app.MapGet("costcodes/page", (GatewayData data) => new CostCodesPageDto { List = Codes(data, CodeTypeEnum.NOT_ASSIGNED) });
         app.MapGet("laborcode/page/{id:int}", (int id, GatewayData data) => Page(data, id, CodeTypeEnum.NACS));
         app.MapGet("costcode/page/{id:int}", (int id, GatewayData data) => Page(data, id, CodeTypeEnum.NOT_ASSIGNED));
-        app.MapPost("costcode", (CostCodeLookupDto dto, GatewayData data) =>
+        app.MapPost("costcode", (CostCodeLookupDto dto, GatewayData data, HttpContext context) =>
         {
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
@@ -30,7 +30,7 @@ public static class CostCodesEndpoints
                 }
                 dto.CostCodeName = data.StandardCostCodes.FirstOrDefault(c => c.CostCodeId == dto.CostCodeId)?.Name;
                 dto.IsUpdated = false;
-                GatewayData.Store(data.CostCodes, dto, c => c.CostCodeLookupId, (c, id) => c.CostCodeLookupId = id, dto.AuditFieldsDto ??= new());
+                GatewayData.Store(data.CostCodes, dto, c => c.CostCodeLookupId, (c, id) => c.CostCodeLookupId = id, dto.AuditFieldsDto ??= new(), context.User.Identity.Name);
             }
             return Results.Ok(dto);
         });

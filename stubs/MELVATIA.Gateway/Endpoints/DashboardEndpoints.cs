@@ -14,7 +14,8 @@ using MELVATIA.Model.Enums;
 namespace MELVATIA.Gateway.Endpoints;
 
 /// <summary>
-/// The gateway calls of the dashboard page. A project's bid figures come from its primary proposal, its contract figures from its contract.
+/// The gateway calls of the dashboard page. A project's bid figures come from its primary proposal, its contract figures from its contract
+/// and its change logs (the contract value is the revised contract amount).
 /// A pipeline project without a bid value is missing financials; a backlog project whose end date has passed is expired and left out of the
 /// backlog; each of them gets a project action.
 /// </summary>
@@ -75,7 +76,7 @@ public static class DashboardEndpoints
             StartDateTime = contract?.StartDate,
             EndDateTime = contract?.EndDate,
             ProjectNumber = contract?.ProjectNumber,
-            ContractValue = contract?.RevisedContractAmount,
+            ContractValue = contract == null ? null : data.RevisedContractAmount(setup.Id),
             AllActiveTeamMembers = roles.SelectMany(r => (r.Users ?? []).OfType<UserDto>().Select(u => Member(u, r.Role, null))).ToList(),
         };
         dto.ProjectActions = [];

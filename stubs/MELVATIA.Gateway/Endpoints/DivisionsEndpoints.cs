@@ -26,13 +26,13 @@ public static class DivisionsEndpoints
                         .Select(s => new SelectOptionDto<int> { Value = s.Id, Text = s.Name }).ToList(),
                 })
                 : Results.NotFound());
-        app.MapPost("division/page", (DivisionDto dto, GatewayData data) =>
+        app.MapPost("division/page", (DivisionDto dto, GatewayData data, HttpContext context) =>
         {
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
             {
                 if (dto.IsDeleted) data.Divisions.RemoveAll(d => d.Id == dto.Id);
-                else StoreDivision(data, dto);
+                else StoreDivision(data, dto, context.User.Identity.Name);
             }
             return Results.Ok(dto);
         });
@@ -52,7 +52,7 @@ public static class DivisionsEndpoints
                 DivisionDto = new() { CompanyId = data.CompanyId, IsActive = true, AuditFieldsDto = new() },
             })
             : data.Subsidiaries.Any(s => s.Id == id) ? Results.Ok(SubsidiaryPage(data, id)) : Results.NotFound());
-        app.MapPost("subsidiary/page", (SubsidiaryPageDto page, GatewayData data) =>
+        app.MapPost("subsidiary/page", (SubsidiaryPageDto page, GatewayData data, HttpContext context) =>
         {
             if (GatewayApp.Invalid(page) is { } invalid) return invalid;
             var dto = page.SubsidiaryDto;
@@ -65,12 +65,12 @@ public static class DivisionsEndpoints
                     return Results.Ok(new SubsidiaryPageDto { SubsidiaryDto = dto, Divisions = [] });
                 }
                 var isNew = dto.Id == 0;
-                GatewayData.Store(data.Subsidiaries, dto, s => s.Id, (s, id) => s.Id = id, dto.AuditFieldsDto ??= new());
+                GatewayData.Store(data.Subsidiaries, dto, s => s.Id, (s, id) => s.Id = id, dto.AuditFieldsDto ??= new(), context.User.Identity.Name);
                 foreach (var division in data.Divisions.Where(d => d.SubsidiaryId == dto.Id)) division.SubsidiaryName = dto.Name;
                 if (isNew && page.DivisionDto is { } first)
                 {
                     first.SubsidiaryId = dto.Id;
-                    StoreDivision(data, first);
+                    StoreDivision(data, first, context.User.Identity.Name);
                 }
                 return Results.Ok(SubsidiaryPage(data, dto.Id));
             }
@@ -86,11 +86,11 @@ public static class DivisionsEndpoints
     }
 
     /// <summary>
-    /// Names the division's subsidiary, stamps the audit times, gives a new division its id and replaces the stored one of that id (or adds it).
+    /// Names the division's subsidiary, stamps the audit times and the user's name, gives a new division its id and replaces the stored one of that id (or adds it).
     /// </summary>
-    private static void StoreDivision(GatewayData data, DivisionDto dto)
+    private static void StoreDivision(GatewayData data, DivisionDto dto, string userName)
     {
         dto.SubsidiaryName = data.Subsidiaries.FirstOrDefault(s => s.Id == dto.SubsidiaryId)?.Name;
-        GatewayData.Store(data.Divisions, dto, d => d.Id, (d, id) => d.Id = id, dto.AuditFieldsDto ??= new());
+        GatewayData.Store(data.Divisions, dto, d => d.Id, (d, id) => d.Id = id, dto.AuditFieldsDto ??= new(), userName);
     }
 }

@@ -14,8 +14,8 @@ namespace MELVATIA.Gateway.Endpoints;
 
 /// <summary>
 /// The gateway calls of the project overview and project contacts pages. The overview is assembled from the stored project, its
-/// proposals, contact cards and (when it has a contract) the financial totals of its change logs; a contact card points at a contact
-/// company and person, which are read anew each time.
+/// proposals, contact cards and (when it has a contract) the financial totals of its change logs, which give its revised contract
+/// amount; a contact card points at a contact company and person, which are read anew each time.
 /// </summary>
 public static class ProjectOverviewEndpoints
 {
@@ -36,6 +36,7 @@ public static class ProjectOverviewEndpoints
                 setup.SubsidiaryName = data.Subsidiaries.FirstOrDefault(s => s.Id == setup.SubsidiaryId)?.Name;
                 setup.DivisionName = data.Divisions.FirstOrDefault(d => d.Id == setup.DivisionId)?.Name;
                 if (setup.ContractDto != null) setup.ContractDto.ContractName = data.ContractTypes.FirstOrDefault(t => t.Id == setup.ContractDto.ContractTypeId)?.Name;
+                if (setup.ContractDto != null) setup.ContractDto.RevisedContractAmount = data.RevisedContractAmount(projectId);
                 (setup.MarketSectorName, setup.MarketSegmentName, setup.MarketCategoryName, setup.MarketSubcategoryName) = (NoData, NoData, NoData, NoData);
                 var team = Clone<ProjectTeamDto>(project.ProjectTeamDto ?? new());
                 (team.ProjectManagers, team.Estimators, team.ProjectCoordinators) = (team.ProjectManagers ?? [], team.Estimators ?? [], team.ProjectCoordinators ?? []);

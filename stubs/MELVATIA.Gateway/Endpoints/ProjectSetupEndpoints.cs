@@ -31,6 +31,7 @@ public static class ProjectSetupEndpoints
                 if (data.Projects.FirstOrDefault(p => p.ProjectSetupDto.Id == projectId) is not { } project) return Results.NotFound();
                 var setup = project.ProjectSetupDto;
                 setup.AddressObjDto ??= new();
+                if (setup.ContractDto != null) setup.ContractDto.RevisedContractAmount = data.RevisedContractAmount(projectId);
                 var team = project.ProjectTeamDto ??= new() { ProjectId = projectId };
                 (team.ProjectManagers, team.Estimators, team.ProjectCoordinators) = (team.ProjectManagers ?? [], team.Estimators ?? [], team.ProjectCoordinators ?? []);
                 project.ElraNixProjectDto ??= new() { SubsidiaryId = setup.SubsidiaryId, DivisionId = setup.DivisionId };

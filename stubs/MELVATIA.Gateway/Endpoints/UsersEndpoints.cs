@@ -32,7 +32,7 @@ public static class UsersEndpoints
                     NotificationTypes = data.NotificationTypes.Select(n => new SelectOptionDto<Model.Enums.NotificationTypeEnum> { Value = n.Value, Text = n.Text }).ToList(),
                 })
                 : Results.NotFound());
-        app.MapPost("systemuser/page", (UserDto dto, GatewayData data) =>
+        app.MapPost("systemuser/page", (UserDto dto, GatewayData data, HttpContext context) =>
         {
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
@@ -43,7 +43,7 @@ public static class UsersEndpoints
                 }
                 else
                 {
-                    GatewayData.Store(data.Users, dto, u => u.UserId, (u, id) => u.UserId = id, dto.AuditFieldsDto ??= new());
+                    GatewayData.Store(data.Users, dto, u => u.UserId, (u, id) => u.UserId = id, dto.AuditFieldsDto ??= new(), context.User.Identity.Name);
                 }
             }
             return Results.Ok(dto);

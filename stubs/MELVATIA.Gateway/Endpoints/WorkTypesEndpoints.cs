@@ -23,14 +23,14 @@ public static class WorkTypesEndpoints
             (id == 0 ? new WorkTypeLookupDto { CompanyId = data.CompanyId, IsActive = true, AuditFieldsDto = new() } : data.WorkTypes.FirstOrDefault(w => w.WorkTypeLookupId == id)) is { } dto
                 ? Results.Ok(new WorkTypePageDto { Dto = dto, List = data.StandardWorkTypes })
                 : Results.NotFound());
-        app.MapPost("worktype", (WorkTypeLookupDto dto, GatewayData data) =>
+        app.MapPost("worktype", (WorkTypeLookupDto dto, GatewayData data, HttpContext context) =>
         {
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
             {
                 dto.WorkTypeName = data.StandardWorkTypes.FirstOrDefault(w => w.WorkTypeId == dto.WorkTypeId)?.Name;
                 dto.IsUpdated = false;
-                GatewayData.Store(data.WorkTypes, dto, w => w.WorkTypeLookupId, (w, id) => w.WorkTypeLookupId = id, dto.AuditFieldsDto ??= new());
+                GatewayData.Store(data.WorkTypes, dto, w => w.WorkTypeLookupId, (w, id) => w.WorkTypeLookupId = id, dto.AuditFieldsDto ??= new(), context.User.Identity.Name);
             }
             return Results.Ok(dto);
         });
@@ -45,14 +45,14 @@ public static class WorkTypesEndpoints
                         .Select(t => new ChangeLogStatusTypeLookupDto { ChangeLogStatusTypeId = t, Name = StatusTypeName(t) }).ToList(),
                 })
                 : Results.NotFound());
-        app.MapPost("changeorderstatus", (ChangeLogStatusTypeLookupDto dto, GatewayData data) =>
+        app.MapPost("changeorderstatus", (ChangeLogStatusTypeLookupDto dto, GatewayData data, HttpContext context) =>
         {
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
             {
                 dto.ChangeLogStatusTypeName = StatusTypeName(dto.ChangeLogStatusTypeId);
                 dto.IsUpdated = false;
-                GatewayData.Store(data.ChangeLogStatusTypes, dto, s => s.ChangeLogStatusTypeLookupId, (s, id) => s.ChangeLogStatusTypeLookupId = id, dto.AuditFieldsDto ??= new());
+                GatewayData.Store(data.ChangeLogStatusTypes, dto, s => s.ChangeLogStatusTypeLookupId, (s, id) => s.ChangeLogStatusTypeLookupId = id, dto.AuditFieldsDto ??= new(), context.User.Identity.Name);
             }
             return Results.Ok(dto);
         });
