@@ -24,6 +24,18 @@ public class GatewayData
 
     public List<Infrastructure.Dtos.Helpers.SelectOptionDto<Model.Enums.NotificationTypeEnum>> NotificationTypes { get; set; } = [];
 
+    public List<JobTypeDto> JobTypes { get; set; } = [];
+
+    /// <summary>
+    /// The roles that the users of the company can be granted.
+    /// </summary>
+    public GrantableRolesDto Roles { get; set; } = new() { General = [], Permissions = [] };
+
+    /// <summary>
+    /// The ids of each user's roles, by user id.
+    /// </summary>
+    public Dictionary<int, List<int>> UserRoleIds { get; set; } = [];
+
     /// <summary>
     /// The e-mail addresses that a password reset e-mail was asked for.
     /// </summary>

@@ -1,7 +1,7 @@
 namespace MELVATIA.Tests;
 
 /// <summary>
-/// Job 3: company settings, through the page with the in-process gateway.
+/// Job 3: company settings and the companies list, through the pages with the in-process gateway.
 /// </summary>
 public class CompanyTests
 {
@@ -23,6 +23,18 @@ public class CompanyTests
         Assert.Equal("Lannonia Builders West", stored.Name);
         Assert.True(stored.AuditFieldsDto.UpdatedDateTime > updated);
         cut.WaitForAssertion(() => Assert.DoesNotContain("Unsaved changes", cut.Markup));
+    }
+
+    [Fact]
+    public void CompaniesListLinksToEachCompanyAndToANewOne()
+    {
+        using var harness = new ClientHarness();
+        harness.Data.Companies.Add(new() { Id = 2, Name = "Ralronex Partners", City = "Peoria", IsActive = true });
+        var cut = harness.Open("/companies");
+        cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("tbody tr").Count));
+        Assert.Equal(["/company/1", "/company/2"], cut.FindAll("tbody a").Select(a => a.GetAttribute("href")));
+        Assert.Contains("Peoria", cut.Find("tbody").TextContent);
+        Assert.NotNull(cut.Find("a[href='/company']"));
     }
 
     [Fact]

@@ -6,7 +6,7 @@ using MELVATIA.Web.Client;
 namespace MELVATIA.Tests;
 
 /// <summary>
-/// Jobs 12 and 13: system users (list, edit, password reset e-mail) and users, through the pages with the in-process gateway.
+/// Jobs 12 and 13: system users (list, edit, password reset e-mail) and users (list, add and edit), through the pages with the in-process gateway.
 /// </summary>
 public class UsersTests
 {
@@ -28,6 +28,40 @@ public class UsersTests
         cut.WaitForAssertion(() => Assert.Equal("3 of 50", cut.Find("strong").TextContent), Wait);
         Assert.Equal(4, cut.FindAll("tbody tr").Count);
         Assert.Contains("Sam Estimator", cut.Find("tbody").TextContent);
+    }
+
+    [Fact]
+    public void UserIsAddedWithItsPicksOnlyWhenValidAndEditedFromTheList()
+    {
+        using var harness = new ClientHarness();
+        var cut = harness.Open("/users");
+        cut = harness.Open(cut.WaitForElement("a[href='/user']", Wait).GetAttribute("href"));
+        cut.WaitForAssertion(() => Assert.True(Field(cut, "Standard User").HasAttribute("checked")), Wait);
+        Field(cut, "First Name").Change("Ada");
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Contains("Last Name is required.", cut.Markup), Wait);
+        Assert.Equal(4, harness.Data.Users.Count);
+
+        Field(cut, "Last Name").Change("Lovelace");
+        Field(cut, "Email").Change("ada@example.com");
+        Field(cut, "Subsidiary").Change("1");
+        Field(cut, "Division").Change("2");
+        Field(cut, "Estimator").Change(true);
+        Field(cut, "Delete Projects").Change(true);
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Contains("Save Successful", cut.Markup), Wait);
+        var user = harness.Data.Users.Single(u => u.UserId == 5);
+        Assert.Equal(("Ada Lovelace", 1, 2), (user.FullName, user.SubsidiaryId, user.DivisionId));
+        Assert.Equal([JobTypeEnum.Estimator], user.JobTypeIds);
+        Assert.Equal([2, 3], harness.Data.UserRoleIds[5]);
+
+        cut = harness.Open("/users");
+        cut = harness.Open(cut.WaitForElement("a[href='/user/2']", Wait).GetAttribute("href"));
+        cut.WaitForAssertion(() => Field(cut, "Subsidiary").Change("2"), Wait);
+        Field(cut, "Edit Cost Codes").Change(false);
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Equal([2], harness.Data.UserRoleIds[2]), Wait);
+        Assert.Equal((2, null), (harness.Data.Users[1].SubsidiaryId, harness.Data.Users[1].DivisionId));
     }
 
     [Fact]

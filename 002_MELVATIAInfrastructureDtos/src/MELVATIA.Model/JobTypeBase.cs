@@ -1,3 +1,5 @@
+using MELVATIA.Model.Enums;
+
 namespace MELVATIA.Model;
 
 /// <summary>
@@ -5,4 +7,7 @@ namespace MELVATIA.Model;
 /// </summary>
 public class JobTypeBase
 {
+    public JobTypeEnum JobTypeId { get; set; }
+
+    public string Name { get; set; }
 }

@@ -17,6 +17,8 @@ public static class CompanyEndpoints
     /// </summary>
     public static void MapCompanyEndpoints(this WebApplication app)
     {
+        app.MapGet("companies/page", (GatewayData data) => new CompaniesPageDto { List = data.Companies });
+
         app.MapGet("company/page/{id:int}", (int id, GatewayData data) =>
         {
             var company = id == 0 ? NewCompany() : data.Companies.FirstOrDefault(c => c.Id == id);

@@ -5,6 +5,9 @@ namespace MELVATIA.Web.Client.Core.Services;
 
 public partial class CoreAuthorizedClient
 {
+    /// <summary>Gets the companies list page.</summary>
+    public Task<CompaniesPageDto> GetCompaniesPage() => Get<CompaniesPageDto>("companies/page");
+
     /// <summary>Gets the company page: the company (a new one when no id is given) and the country and governing-district lookups.</summary>
     public Task<CompanyPageDto> GetCompanyPage(int? companyId) => Get<CompanyPageDto>($"company/page/{companyId ?? 0}");
 

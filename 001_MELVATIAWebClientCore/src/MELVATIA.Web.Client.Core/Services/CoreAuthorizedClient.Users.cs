@@ -16,4 +16,10 @@ public partial class CoreAuthorizedClient
 
     /// <summary>Gets the users list page: the company's users and the most it may have.</summary>
     public Task<UsersPageDto> GetUsersPage() => Get<UsersPageDto>("users/page");
+
+    /// <summary>Gets the user page: the user (a new one when no id is given), the lookups to pick from and the grantable roles, selected where the user holds them.</summary>
+    public Task<UserPageDto> GetUserPage(int? userId) => Get<UserPageDto>($"user/page/{userId ?? 0}");
+
+    /// <summary>Saves (or, when marked deleted, deletes) the user with its selected roles and answers the saved page.</summary>
+    public Task<UserPageDto> SaveUserPage(UserPageDto dto) => Post<UserPageDto>("user/page", dto);
 }

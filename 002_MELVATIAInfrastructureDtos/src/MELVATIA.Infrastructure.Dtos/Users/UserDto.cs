@@ -42,6 +42,12 @@ public class UserDto
     [Display(Name = "Title")]
     public int? TitleId { get; set; }
 
+    [Display(Name = "Subsidiary")]
+    public int? SubsidiaryId { get; set; }
+
+    [Display(Name = "Division")]
+    public int? DivisionId { get; set; }
+
     [Display(Name = "Is Active")]
     public bool IsActive { get; set; }
 
@@ -63,6 +69,9 @@ public class UserDto
         && other.LastName.IfNullThenEmptyString() == LastName.IfNullThenEmptyString()
         && other.Email.IfNullThenEmptyString() == Email.IfNullThenEmptyString()
         && other.TitleId == TitleId
+        && other.SubsidiaryId == SubsidiaryId
+        && other.DivisionId == DivisionId
+        && (other.JobTypeIds ?? []).Order().SequenceEqual((JobTypeIds ?? []).Order())
         && other.IsActive == IsActive
         && other.IsDeleted == IsDeleted;
 

@@ -5,4 +5,7 @@ namespace MELVATIA.Model.UserIdentity;
 /// </summary>
 public class RoleBase
 {
+    public int RoleId { get; set; }
+
+    public string Name { get; set; }
 }
