@@ -85,6 +85,7 @@ public class DivisionsTests
         var cut = harness.Open("/division");
         cut.WaitForElement("form", Wait).Submit();
         cut.WaitForAssertion(() => Assert.Contains("Name is required.", cut.Markup), Wait);
+        Assert.DoesNotContain("Created Date/Time", cut.Markup); // a new record has no audit times yet
         Assert.Contains("Subsidiary is required.", cut.Markup);
 
         cut = harness.Open("/subsidiary");
