@@ -54,7 +54,7 @@ public class ChangeLogTests
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Contains(harness.Data.ChangeLogs, c => c.Description == "Bollards"), Wait);
         var stored = harness.Data.ChangeLogs.Single(c => c.Description == "Bollards");
-        Assert.Equal((5, 5, ChangeLogStatusTypeEnum.Draft, 800m), (stored.ChangeLogId, stored.ProjectId, stored.CurrentStatus, stored.SubmittedPrice));
+        Assert.Equal((7, 5, ChangeLogStatusTypeEnum.Draft, 800m), (stored.ChangeLogId, stored.ProjectId, stored.CurrentStatus, stored.SubmittedPrice));
         Assert.Equal([(6, 500m)], stored.ChangeLogCostCodes.Select(c => (c.CostCodeLookupId, c.EstimatedCost!.Value)));
         cut.WaitForAssertion(() => Assert.Contains("12,800", Totals(cut, ".financials-sticky tbody tr")), Wait);
 
@@ -80,7 +80,7 @@ public class ChangeLogTests
         cut.WaitForAssertion(() => Assert.Equal("Garage added", harness.Data.ChangeLogs.Single(c => c.ChangeLogId == 4).Notes.SingleOrDefault()?.Note), Wait);
         var edited = harness.Data.ChangeLogs.Single(c => c.ChangeLogId == 4);
         Assert.Equal(("Card readers at lobby and garage", null, "CO-001"), (edited.Description, edited.NewNote, edited.SelectedChangeOrder.ExternalChangeOrderNumber));
-        Assert.Equal(3, harness.Data.ChangeLogs.Count);
+        Assert.Equal(5, harness.Data.ChangeLogs.Count);
     }
 
     [Fact]
@@ -103,11 +103,30 @@ public class ChangeLogTests
             Assert.Equal(3, Rows(cut).Count);
             Assert.Equal(["Work Type Lookup Id is required.", "Current Status Lookup Id is required."], Rows(cut)[^1].QuerySelectorAll(".validation-message").Select(m => m.TextContent));
         }, Wait);
-        Assert.Equal(4, harness.Data.ChangeLogs.Count);
+        Assert.Equal(6, harness.Data.ChangeLogs.Count);
 
         var client = harness.Services.GetRequiredService<CoreAuthorizedClient>();
         var saved = client.SaveProjectChangeLogs(new ProjectChangeLogsDto { ChangeLogs = [new ChangeLogDto { ProjectId = 5, Description = "Paint lines" }] }).GetAwaiter().GetResult();
         Assert.Null(saved);
-        Assert.Equal(4, harness.Data.ChangeLogs.Count);
+        Assert.Equal(6, harness.Data.ChangeLogs.Count);
+    }
+
+    [Fact]
+    public void CompleteProjectSavesAnApprovedContractLineAndListEditsShowTheUnsavedNotice()
+    {
+        using var harness = new ClientHarness();
+        var cut = Open(harness, 4, 0);
+        cut.WaitForElement("button[title='Add Line']", Wait).Click();
+        Last(cut, "select").Change("1");
+        Last(cut, "input.form-control").Change("Punch list");
+        Rows(cut)[^1].QuerySelectorAll("select")[1].Change("3");
+        Last(cut, "input[name=ChangeOrder]").Change("Contract");
+        cut.WaitForAssertion(() => Assert.Contains("Unsaved changes", cut.Markup), Wait);
+
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Contains(harness.Data.ChangeLogs, c => c.ProjectId == 4 && c.CurrentStatus == ChangeLogStatusTypeEnum.Approved && c.SelectedChangeOrder.ExternalChangeOrderNumber == "Contract"), Wait);
+        cut.WaitForAssertion(() => Assert.DoesNotContain("Unsaved changes", cut.Markup), Wait);
+        cut.Find("button[title=Remove]").Click();
+        cut.WaitForAssertion(() => Assert.Contains("Unsaved changes", cut.Markup), Wait);
     }
 }

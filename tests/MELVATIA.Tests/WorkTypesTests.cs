@@ -53,11 +53,11 @@ public class WorkTypesTests
         Field(cut, "Name").Change("Owner Review");
         Field(cut, "Change Order Status Mapped To").Change(nameof(ChangeLogStatusTypeEnum.Submitted));
         cut.Find("form").Submit();
-        cut.WaitForAssertion(() => Assert.Contains(harness.Data.ChangeLogStatusTypes, s => s.ChangeLogStatusTypeLookupId == 5 && s.Name == "Owner Review"
+        cut.WaitForAssertion(() => Assert.Contains(harness.Data.ChangeLogStatusTypes, s => s.ChangeLogStatusTypeLookupId == 7 && s.Name == "Owner Review"
             && s.ChangeLogStatusTypeId == ChangeLogStatusTypeEnum.Submitted && s.ChangeLogStatusTypeName == "Submitted"), Wait);
 
         cut = harness.Open("/changeorderstatuses");
-        cut.WaitForAssertion(() => Assert.Equal(["Approved - Contract", "Owner Review", "Pending", "Submitted To Owner"], Names(cut)), Wait);
+        cut.WaitForAssertion(() => Assert.Equal(["Approved - Contract", "Included In Bid", "Owner Review", "Pending", "Sent To Client", "Submitted To Owner"], Names(cut)), Wait);
         cut.FindAll("thead select").Last().Change("IsFalse");
         cut.WaitForAssertion(() => Assert.Equal(["On Hold"], Names(cut)), Wait);
     }
@@ -83,7 +83,7 @@ public class WorkTypesTests
         Field(cut, "Change Order Status Mapped To").Change(nameof(ChangeLogStatusTypeEnum.Draft));
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Contains("Name is required.", cut.Markup), Wait);
-        Assert.Equal(4, harness.Data.ChangeLogStatusTypes.Count);
+        Assert.Equal(6, harness.Data.ChangeLogStatusTypes.Count);
 
         cut = OpenForm(harness, "/worktype");
         Field(cut, "Is Active").Change(false);

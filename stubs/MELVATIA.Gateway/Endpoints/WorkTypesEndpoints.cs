@@ -41,7 +41,7 @@ public static class WorkTypesEndpoints
                 ? Results.Ok(new ChangeOrderStatusPageDto
                 {
                     Dto = dto,
-                    List = Enum.GetValues<ChangeLogStatusTypeEnum>().Where(t => t != ChangeLogStatusTypeEnum.None)
+                    List = Enum.GetValues<ChangeLogStatusTypeEnum>().Distinct().Where(t => t != ChangeLogStatusTypeEnum.None)
                         .Select(t => new ChangeLogStatusTypeLookupDto { ChangeLogStatusTypeId = t, Name = StatusTypeName(t) }).ToList(),
                 })
                 : Results.NotFound());

@@ -30,8 +30,9 @@ public enum ChangeLogStatusTypeEnum
     [Display(Name = "Contract Approved")]
     ContractApproved = 7,
 
-    [Display(Name = "Approved And Part Of Contract")]
-    ApprovedAndPartOfContract = 8,
+    // The same status type as Approved, under the name that the change log's contract checks use.
+    [Display(Name = "Approved")]
+    ApprovedAndPartOfContract = Approved,
 
     [Display(Name = "Included")]
     Included = 9

@@ -97,6 +97,7 @@ namespace MELVATIA.Web.Client.Core.Pages
                 Dto = DtoOriginal.SerializeJson().DeserializeJson<ProjectChangeLogsDto>();
 
                 editContext = new EditContext(Dto);
+                editContext.OnFieldChanged += EditContext_OnFieldChanged;
                 Layout.DtoUpdated += DtoUpdated;
 
                 if (Layout.Dto != null)
@@ -123,10 +124,14 @@ namespace MELVATIA.Web.Client.Core.Pages
             CalculateContractTotals();
         }
 
+        private void EditContext_OnFieldChanged(object sender, FieldChangedEventArgs e) => StateHasChanged();
+
         private void ShowHideTotalsSection() => ShowTotalsSection = !ShowTotalsSection;
 
         private void ShowChangeLogDetailsDialog()
         {
+            CalculateContractTotals();
+
             var changeLogDtos = Dto?.ChangeLogs ?? new List<ChangeLogDto>();
             var allowedStatusTypes = ListData.ChangeLogStatusTypeLookups
                                              .Where(x => x.ChangeLogStatusTypeId == ChangeLogStatusTypeEnum.SentToClient ||
@@ -153,6 +158,8 @@ namespace MELVATIA.Web.Client.Core.Pages
 
         private void ShowChangeLogReportDialog()
         {
+            CalculateContractTotals();
+
             var parameters = new ModalParameters {
                 {"ProjectNumber", Layout.Dto?.ProjectNumber ?? string.Empty},
                 {"ContractFinancials", ContractFinancials},
@@ -330,6 +337,7 @@ namespace MELVATIA.Web.Client.Core.Pages
                     changeList.UpdateListDataDtoWithIds(updatedChangeOrders, rt);
 
                     editContext = new EditContext(Dto);
+                    editContext.OnFieldChanged += EditContext_OnFieldChanged;
 
                     CalculateUpdatedProposalTotals();
                     CalculateContractTotals();
