@@ -33,7 +33,7 @@ public class CostCodesTests
     }
 
     [Fact]
-    public void LaborCodes_list_in_sort_order_and_a_new_code_is_stored_and_listed()
+    public void LaborCodesListInSortOrderAndANewCodeIsStoredAndListed()
     {
         using var harness = new ClientHarness();
         Assert.Equal(["CARP", "ELEC", "PLMB"], FirstColumn(OpenList(harness, "/laborcodes")));
@@ -55,7 +55,7 @@ public class CostCodesTests
     }
 
     [Fact]
-    public void CostCode_edit_keeps_name_mapping_flag_and_color_and_the_list_shows_it()
+    public void CostCodeEditKeepsNameMappingFlagAndColorAndTheListShowsIt()
     {
         using var harness = new ClientHarness();
         var cut = OpenForm(harness, "/costcode/6");
@@ -76,7 +76,7 @@ public class CostCodesTests
     }
 
     [Fact]
-    public void SortOrder_modal_stores_the_new_order_and_the_list_follows_it()
+    public void SortOrderModalStoresTheNewOrderAndTheListFollowsIt()
     {
         using var harness = new ClientHarness();
         var cut = OpenList(harness, "/costcodes");
@@ -96,7 +96,7 @@ public class CostCodesTests
     [Theory]
     [InlineData("/laborcode", "Name is required.")]
     [InlineData("/costcode", "Name or Cost Code Mapping is required.")]
-    public void A_code_without_its_required_name_shows_the_message_and_stores_nothing(string route, string message)
+    public void ACodeWithoutItsRequiredNameShowsTheMessageAndStoresNothing(string route, string message)
     {
         using var harness = new ClientHarness();
         var count = harness.Data.CostCodes.Count;

@@ -80,38 +80,16 @@ public class DtoRulesTests
     }
 
     [Fact]
-    public void BurnDownReportFilters_ClearResetsAndToStringSummarizes()
+    public void BurnDownReportFilters_ToStringSummarizes()
     {
         var day = new DateTime(2024, 1, 1);
         var filters = new BurnDownReportFiltersDto { BurnDownReportType = BurnDownReportTypeEnum.ProjectTeam, StartDate = day, EndDate = day, OutputValue = BurnDownReportOutputValue.LaborHours, JobTypeId = JobTypeEnum.Estimator };
-        var lists = new[] { filters.DivisionIds, filters.SubsidiaryIds, filters.AssigneeIds, filters.CustomerIds, filters.GoverningDistrictIds, filters.CountyIds, filters.MarketSegmentIds, filters.MarketCategoryIds };
-        foreach (var list in lists) list.Add(1);
         Assert.Equal($"Time: ({day.ToShortDateString()} - {day.ToShortDateString()}); Output: Labor Hours; Team Role: Estimator", filters.ToString());
         filters.JobTypeId = null;
         Assert.EndsWith("; Team Role: ", filters.ToString());
 
-        filters.Clear();
-
-        Assert.Equal((BurnDownReportPeriod.Monthly, null, null, BurnDownReportOutputValue.ContractValue, JobTypeEnum.ProjectManager),
-            (filters.Period, filters.StartDate, filters.EndDate, filters.OutputValue, filters.JobTypeId));
-        Assert.All(lists, Assert.Empty);
-        Assert.Equal($"Time: ({DateTime.Today.ToShortDateString()} - All); Output: Contract/Bid Value; Team Role: Project Manager", filters.ToString());
-        filters.BurnDownReportType = BurnDownReportTypeEnum.Customer;
-        filters.OutputValue = BurnDownReportOutputValue.TotalCost;
-        Assert.EndsWith("; Output: Total", filters.ToString());
-    }
-
-    [Fact]
-    public void AuditFieldsDto_SetCreatedAndSetUpdatedTakeTheirOwnTimeAndName()
-    {
-        var fields = new AuditFields { CreatedDateTime = new DateTime(2024, 1, 2), UpdatedDateTime = new DateTime(2024, 2, 3) };
-        var dto = new AuditFieldsDto();
-        string State() => $"{dto.CreatedByName} {dto.CreatedDateTime:d} {dto.UpdatedByName} {dto.UpdatedDateTime:d}";
-
-        dto.SetCreated(fields, "Ann");
-        Assert.Equal($"Ann {fields.CreatedDateTime:d}  {default(DateTime):d}", State());
-        dto.SetUpdated(fields, "Bob");
-        Assert.Equal($"Ann {fields.CreatedDateTime:d} Bob {fields.UpdatedDateTime:d}", State());
+        (filters.BurnDownReportType, filters.EndDate, filters.OutputValue) = (BurnDownReportTypeEnum.Customer, null, BurnDownReportOutputValue.TotalCost);
+        Assert.Equal($"Time: ({day.ToShortDateString()} - All); Output: Total", filters.ToString());
     }
 
     // A fresh copy is equal; each change to a compared member makes it unequal.

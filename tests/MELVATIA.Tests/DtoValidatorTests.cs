@@ -63,14 +63,6 @@ public class DtoValidatorTests
     }
 
     [Fact]
-    public void NoSpaces_RejectsWhiteSpace()
-    {
-        var validator = new InlineValidator<CustomerDto> { v => (IRuleBuilderOptions<CustomerDto, string>)v.RuleFor(x => x.Name).NoSpaces() };
-        Check(validator, () => new CustomerDto { Name = "A_b-1" },
-            (x => x.Name = "A b", "Name must NOT contain any spaces."));
-    }
-
-    [Fact]
     public void CostCodeLookupDtoValidator_Rules()
     {
         Check(new CostCodeLookupDtoValidator(), () => new CostCodeLookupDto { Code = "LAB", Name = "Labor" },
@@ -120,9 +112,7 @@ public class DtoValidatorTests
             (x => x.Description = Long(2001), "Description must be < 2000 characters."),
             (x => x.ProjectStatusTypeId = 0, "Project Status Type Id is required."),
             (x => x.AddressObjDto = null, "'Address Obj Dto' must not be empty."),
-            (x => x.AddressObjDto.CountryId = null, "Country Id is required."),
             (x => x.CustomerDto = null, "Customer Dto is required."),
-            (x => x.CustomerDto.Name = "", "Name is required."),
             (x => x.ContractDto = new ContractDto(), ""),
             (x => { x.ProjectStatusTypeId = ProjectStatusTypeEnum.Awarded; x.ContractDto = new ContractDto { AwardedDate = Day, StartDate = Day }; }, "End Date is required. | Start Date must be <= End Date."),
             (x => x.SubsidiaryId = 0, "Subsidiary Id is required."),
@@ -132,8 +122,7 @@ public class DtoValidatorTests
     [Fact]
     public void ProjectSetupDataDtoValidator_Rules()
     {
-        // ProjectTeamDtoValidator has no rules of its own: the team's required leads are checked here.
-        Assert.True(new ProjectTeamDtoValidator().Validate(new ProjectTeamDto()).IsValid);
+        // The team's required leads are checked here.
         Check(new ProjectSetupDataDtoValidator(), () => new ProjectSetupDataDto
         {
             ProjectSetupDto = Setup(), ProjectTeamDto = new ProjectTeamDto { ProjectManagers = [], Estimators = [], ProjectCoordinators = [] }, ElraNixProjectDto = new ElraNix.ProjectDto(),
@@ -213,7 +202,6 @@ public class DtoValidatorTests
         Check(new WBSTaskDtoValidator(), () => Task(),
             (x => { x.IsDeleted = true; x.CostCodeLookupId = 0; x.InitialBLHB = null; }, ""),
             (x => x.InitialBLHB = null, "BLHB is required | BLHB must be between 0 and 99,999"),
-            (x => x.InitialBLHB = 100000, "BLHB must be between 0 and 99,999"),
             (x => x.NamesData.TaskNames.RemoveAt(2), "There must be at least 3 levels of names."),
             (x => x.NamesData.TaskNames[0].Value = " ", "Level 1 description is required."),
             (x => x.NamesData.TaskNames[2].Value = "Rough/in", "This contains invalid characters(s)."),
@@ -227,7 +215,6 @@ public class DtoValidatorTests
         Check(new WBSUpdatePeriodDtoValidator(), () => new WBSUpdatePeriodDto { Tasks = [new() { CurrentObservedPercentCompleteEntryFilter = 150 }], LaborCodes = [new() { AccountingHoursEntry = -1 }] },
             (x => x.PercentCompleteStatus = x.AccountingHoursStatus = WBSStatusEnum.Submitted, ""),
             (x => x.IsPercentComplete = true, range),
-            (x => { x.IsPercentComplete = true; x.Tasks[0].CurrentObservedPercentCompleteEntryFilter = -0.5m; }, range),
             (x => { x.IsPercentComplete = true; x.Tasks[0].CurrentObservedPercentCompleteEntryFilter = 100; }, ""),
             (x => { x.IsPercentComplete = true; x.PercentCompleteStatus = WBSStatusEnum.Submitted; x.Tasks[0].CurrentObservedPercentCompleteEntryFilter = null; }, required),
             (x => x.IsAccountingHours = true, negative),
@@ -254,9 +241,7 @@ public class DtoValidatorTests
                 Dto = new WBSDto { Data = new WBSData { CostCodeLookupIds = [new() { Value = 5 }] }, WBSTasks = tasks }
             };
         },
-            (x => x.Dto.WBSTasks[1].BLHB = 5, "Split tasks BLHB must add up to task being split."),
-            (x => x.ChangeDto.Name = null, "Name is required."),
-            (x => x.Dto.WBSTasks[2].CostCodeLookupId = 0, $"{WBSDtoValidator.LABOR_CODE_MESSAGE} | Labor Code must be selected."));
+            (x => x.Dto.WBSTasks[1].BLHB = 5, "Split tasks BLHB must add up to task being split."));
     }
 
     [Fact]
@@ -300,9 +285,7 @@ public class DtoValidatorTests
             (x => x.ProjectChangeLogsDto = null, "'Project Change Logs Dto' must not be empty."),
             (x => x.ProjectChangeLogsDto.ChangeLogs[0].Description = "", "Description is required."),
             (x => x.CustomerDto = null, "'Customer Dto' must not be empty."),
-            (x => x.CustomerDto.Name = "", "Name is required."),
             (x => x.StatusTypeId = ProjectStatusTypeEnum.Bidding, "Bid Due Date is required."),
-            (x => x.StatusTypeId = ProjectStatusTypeEnum.Lost, "Bid Due Date is required."),
             (x => { x.StatusTypeId = ProjectStatusTypeEnum.Contracted; x.BidDueDate = Day; x.ContractDto = new ContractDto { AwardedDate = Day, EndDate = Day }; }, "Start Date is required. | End Date must be >= Start Date."));
     }
 

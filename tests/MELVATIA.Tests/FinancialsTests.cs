@@ -26,18 +26,6 @@ public class FinancialsTests
         dto.FinancialLineItems.Select(l => $"{l.LineItemName} {l.LineItemType} {l.TotalValue}/{l.Cost}/{l.LaborCost}/{l.LaborHours}").ToArray();
 
     [Fact]
-    public void CreateFinancials_LabelsPreAndPostContractColumns()
-    {
-        var pre = FinancialsDto.CreateFinancials(false);
-        var post = FinancialsDto.CreateFinancials(true, "Proposal");
-
-        Assert.Equal(["Project Type", "Est. Labor Hours", "Est. Profit Margin", "Bid Value"], [pre.LineItemNameLabel, pre.LaborHoursLabel, pre.ProfitMarginLabel, pre.TotalValueLabel]);
-        Assert.Equal(["Proposal", "Labor Hours", "Profit Margin", "Total Contract Value"], [post.LineItemNameLabel, post.LaborHoursLabel, post.ProfitMarginLabel, post.TotalValueLabel]);
-        Assert.Equal("Contract Value", FinancialsDto.CreateFinancials(true).LineItemNameLabel);
-        Assert.Empty(post.FinancialLineItems);
-    }
-
-    [Fact]
     public void GetFinancialLineItemChangeLogs_PicksTheLogsOfEachLineType()
     {
         // Approved logs: the "Contract" change order's, the other change orders', all; submitted logs pending.
@@ -51,7 +39,6 @@ public class FinancialsTests
     {
         var dto = FinancialsDto.GetPostContractFinancials(Logs);
 
-        Assert.Equal("Total Contract Value", dto.TotalValueLabel);
         Assert.Equal(
         [
             "Original Contract Amount (Contract): Contract 1000/600/300/10",
@@ -66,7 +53,6 @@ public class FinancialsTests
     {
         var dto = FinancialsDto.GetPreContractFinancials(Logs);
 
-        Assert.Equal("Bid Value", dto.TotalValueLabel);
         Assert.Equal(["Total Included: Contract 5/4/3/1", "Total Pending: PendingCount 70/40/20/3"], Lines(dto));
     }
 

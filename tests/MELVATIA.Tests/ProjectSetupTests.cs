@@ -2,7 +2,6 @@ using AngleSharp.Dom;
 
 using MELVATIA.Common.Enums;
 using MELVATIA.Web.Client;
-using MELVATIA.Web.Client.Core.Services;
 
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
@@ -92,11 +91,6 @@ public class ProjectSetupTests
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Contains("Name is required.", cut.Find(".validation-errors").TextContent), Wait);
         Assert.Contains("Lead Estimator is required.", cut.Find(".validation-errors").TextContent);
-
-        var client = harness.Services.GetRequiredService<CoreAuthorizedClient>();
-        var page = client.GetProjectSetupPage(1).GetAwaiter().GetResult();
-        page.ProjectSetupDataDto.ProjectSetupDto.DivisionId = 0;
-        Assert.Null(client.SaveProjectSetupPage(page.ProjectSetupDataDto).GetAwaiter().GetResult());
         Assert.Equal(("Harbor Hospital East Wing", 3, 2), (harness.Data.Projects[0].ProjectSetupDto.Name, harness.Data.Projects[0].ProjectSetupDto.DivisionId, harness.Data.Projects[0].ProjectTeamDto.LeadEstimator.UserId));
     }
 

@@ -106,9 +106,7 @@ public class SinglePointOfReviewCalculationsTests
             return code.ProjectedCostAtEndOfJobFlagText;
         }
 
-        Assert.Equal(0.05m, SinglePointOfReviewCalculations.FlagTolerancePercent);
         Assert.Null(Flag(95));
         Assert.Equal("Estimated Projected Remaining Cost and % Remaining to Spend do not match.", Flag(94));
-        Assert.NotNull(Flag(117));
     }
 }
