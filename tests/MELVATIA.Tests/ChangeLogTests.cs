@@ -84,29 +84,25 @@ public class ChangeLogTests
     }
 
     [Fact]
-    public void EntryBreakingAValidatorRuleShowsItsMessageAndNothingIsStored()
+    public async Task EntryBreakingAValidatorRuleShowsItsMessageAndNothingIsStored()
     {
         using var harness = new ClientHarness();
         var cut = Open(harness, 5, 2);
-        // The page reloads when the layout re-renders, which can drop a line being added: the step is redone until it holds.
-        cut.WaitForAssertion(() =>
+        await cut.InvokeAsync(() =>
         {
-            if (Rows(cut).Count == 2 && cut.FindAll(".validation-message").Count == 0)
-            {
-                cut.Find("button[title='Add Line']").Click();
-                Last(cut, "input.form-control").Change("Paint lines");
-                cut.Find("input[name=Search]").Input("Ramp");
-                Assert.Single(Rows(cut));
-                cut.Find("form").Submit();
-            }
+            cut.Find("button[title='Add Line']").Click();
+            Last(cut, "input.form-control").Change("Paint lines");
+            cut.Find("input[name=Search]").Input("Ramp");
+        });
+        cut.WaitForAssertion(() => Assert.Single(Rows(cut)), Wait);
 
-            Assert.Equal(3, Rows(cut).Count);
-            Assert.Equal(["Work Type Lookup Id is required.", "Current Status Lookup Id is required."], Rows(cut)[^1].QuerySelectorAll(".validation-message").Select(m => m.TextContent));
-        }, Wait);
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Equal(3, Rows(cut).Count), Wait);
+        Assert.Equal(["Work Type Lookup Id is required.", "Current Status Lookup Id is required."], Rows(cut)[^1].QuerySelectorAll(".validation-message").Select(m => m.TextContent));
         Assert.Equal(4, harness.Data.ChangeLogs.Count);
 
         var client = harness.Services.GetRequiredService<CoreAuthorizedClient>();
-        var saved = client.SaveProjectChangeLogs(new ProjectChangeLogsDto { ChangeLogs = [new ChangeLogDto { ProjectId = 5, Description = "Paint lines" }] }).GetAwaiter().GetResult();
+        var saved = await client.SaveProjectChangeLogs(new ProjectChangeLogsDto { ChangeLogs = [new ChangeLogDto { ProjectId = 5, Description = "Paint lines" }] });
         Assert.Null(saved);
         Assert.Equal(4, harness.Data.ChangeLogs.Count);
     }

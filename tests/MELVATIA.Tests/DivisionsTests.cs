@@ -30,22 +30,19 @@ public class DivisionsTests
     }
 
     [Fact]
-    public void NewSubsidiaryIsStoredWithItsFirstDivisionAndListed()
+    public async Task NewSubsidiaryIsStoredWithItsFirstDivisionAndListed()
     {
         using var harness = new ClientHarness();
         var cut = harness.Open("/subsidiary");
-        // A form filled in before the page's load has finished is reset by it: the step is redone until it holds.
-        cut.WaitForAssertion(() =>
+        cut.WaitForElement("form", Wait);
+        // Filled in on the renderer's dispatcher, so that the render of the first change comes before the second field is found.
+        await cut.InvokeAsync(() =>
         {
-            if (cut.FindAll("input.form-control")[0].GetAttribute("value") != "Lannonia Energy")
-            {
-                cut.FindAll("input.form-control")[0].Change("Lannonia Energy");
-                cut.FindAll("input.form-control")[2].Change("Solar");
-                cut.Find("form").Submit();
-            }
-
-            Assert.Contains(harness.Data.Divisions, d => d.Name == "Solar" && d.SubsidiaryId == 3 && d.SubsidiaryName == "Lannonia Energy");
-        }, Wait);
+            cut.FindAll("input.form-control")[0].Change("Lannonia Energy");
+            cut.FindAll("input.form-control")[2].Change("Solar");
+            cut.Find("form").Submit();
+        });
+        cut.WaitForAssertion(() => Assert.Contains(harness.Data.Divisions, d => d.Name == "Solar" && d.SubsidiaryId == 3 && d.SubsidiaryName == "Lannonia Energy"), Wait);
         Assert.Equal("Lannonia Energy", harness.Data.Subsidiaries.Single(s => s.Id == 3).Name);
         cut.WaitForAssertion(() => Assert.Contains("/division/4", cut.Markup), Wait);
 

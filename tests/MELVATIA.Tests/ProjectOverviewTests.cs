@@ -64,57 +64,61 @@ public class ProjectOverviewTests
     }
 
     [Fact]
-    public void ContactCardIsAddedEditedAndRemoved()
+    public async Task ContactCardIsAddedEditedAndRemoved()
     {
         using var harness = new ClientHarness();
         var cut = OpenContacts(harness);
-        // The page reloads its data when the layout re-renders, which can reset a form being filled in: each step is redone until it holds.
-        cut.WaitForAssertion(() =>
+        // Each form is filled in on the renderer's dispatcher, so that no render comes between finding a field and changing it.
+        await cut.InvokeAsync(() =>
         {
-            if (harness.Data.ContactCards.Count == 0)
-            {
-                cut.FindAll("form select")[0].Change(((int)Model.Enums.ContactTypeEnum.Architect).ToString());
-                Assert.Equal(["Select...", "Northline Architects"], cut.FindAll("form select")[1].Children.Select(o => o.TextContent));
-                cut.FindAll("form select")[1].Change("2");
-                cut.FindAll("form select")[2].Change("3");
-                cut.Find("form").Submit();
-            }
-
-            Assert.Contains(harness.Data.ContactCards, c => c.ContactCardId == 1 && c.ProjectId == 1 && c.CustomerDto.Id == 2 && c.PersonDto.Id == 3);
-        }, Wait);
+            cut.FindAll("form select")[0].Change(((int)Model.Enums.ContactTypeEnum.Architect).ToString());
+            Assert.Equal(["Select...", "Northline Architects"], cut.FindAll("form select")[1].Children.Select(o => o.TextContent));
+            cut.FindAll("form select")[1].Change("2");
+            cut.FindAll("form select")[2].Change("3");
+            cut.Find("form").Submit();
+        });
+        cut.WaitForAssertion(() => Assert.Contains(harness.Data.ContactCards, c => c.ContactCardId == 1 && c.ProjectId == 1 && c.CustomerDto.Id == 2 && c.PersonDto.Id == 3), Wait);
         cut.WaitForAssertion(() => Assert.Contains("Riley Chen", cut.Find(".contactcard .contactnames").ParentElement.TextContent), Wait);
 
-        cut.WaitForAssertion(() =>
+        cut.Find(".actionedit").Click();
+        cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll("form").Count), Wait);
+        await cut.InvokeAsync(() =>
         {
-            if (cut.FindAll("form").Count < 2) cut.Find(".actionedit").Click();
-            Assert.Equal(2, cut.FindAll("form").Count);
             cut.FindAll("form")[0].QuerySelectorAll("select")[0].Change("0");
             cut.FindAll("form")[0].QuerySelectorAll("select")[1].Change("1");
             cut.FindAll("form")[0].QuerySelectorAll("select")[2].Change("2");
             cut.FindAll("form")[0].Submit();
-            Assert.Equal(2, harness.Data.ContactCards.Single().PersonDto.Id);
-        }, Wait);
+        });
+        cut.WaitForAssertion(() => Assert.Equal(2, harness.Data.ContactCards.Single().PersonDto.Id), Wait);
         cut.WaitForAssertion(() => Assert.Equal(["Harbor City Hospital", "Jordan Price"], Names(cut)), Wait);
 
-        cut.WaitForAssertion(() =>
+        await cut.InvokeAsync(() =>
         {
-            if (harness.Data.ContactCards.Count == 1)
-            {
-                cut.FindAll("form select")[1].Change("1");
-                cut.FindAll("form select")[2].Change("1");
-                cut.Find("form").Submit();
-            }
-
-            Assert.Equal(2, harness.Data.ContactCards.Count);
-        }, Wait);
+            cut.FindAll("form select")[1].Change("1");
+            cut.FindAll("form select")[2].Change("1");
+            cut.Find("form").Submit();
+        });
         cut.WaitForAssertion(() => Assert.Equal(["Harbor City Hospital", "Jordan Price", "Harbor City Hospital", "Alex Morgan"], Names(cut)), Wait);
 
+        cut.Find(".actionremove").Click();
+        cut.WaitForAssertion(() => Assert.Equal(2, harness.Data.ContactCards.Single().ContactCardId), Wait);
+        cut.WaitForAssertion(() => Assert.Equal(["Harbor City Hospital", "Alex Morgan"], Names(cut)), Wait);
+    }
+
+    [Fact]
+    public void LinkToAnotherProjectsContactsLoadsItsCardsAndHeader()
+    {
+        using var harness = new ClientHarness();
+        harness.Data.ContactCards.Add(new ContactCardDto { ContactCardId = 1, ProjectId = 2, CustomerDto = new() { Id = 2 }, PersonDto = new() { Id = 3 } });
+        var cut = OpenContacts(harness);
+        Assert.Empty(Names(cut));
+        harness.Services.GetRequiredService<NavigationManager>().NavigateTo("/project/2/contacts");
         cut.WaitForAssertion(() =>
         {
-            if (harness.Data.ContactCards.Count == 2) cut.Find(".actionremove").Click();
-            Assert.Equal(2, harness.Data.ContactCards.Single().ContactCardId);
+            Assert.Equal(["Northline Architects", "Riley Chen"], Names(cut));
+            Assert.Contains("Northline Office Renovation", cut.Find("nav").TextContent);
+            Assert.Equal(3, cut.FindAll("form select").Count);
         }, Wait);
-        cut.WaitForAssertion(() => Assert.Equal(["Harbor City Hospital", "Alex Morgan"], Names(cut)), Wait);
     }
 
     [Fact]

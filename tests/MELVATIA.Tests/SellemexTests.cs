@@ -2,7 +2,6 @@ using System.IO.Compression;
 using System.Text;
 
 using MELVATIA.Web.Client;
-using MELVATIA.Web.Client.Core.Pages;
 
 namespace MELVATIA.Tests;
 
@@ -17,8 +16,6 @@ public class SellemexTests
     {
         var cut = harness.Open($"/project/{projectId}/SELLEMEX");
         cut.WaitForElement(".blazored-typeahead input", Wait);
-        var page = cut.FindComponent<ProjectSELLEMEX>();
-        for (var renders = -1; renders != page.RenderCount; Thread.Sleep(300)) renders = page.RenderCount; // the page loads again once the layout has the header
         return cut;
     }
 

@@ -22,7 +22,7 @@ namespace MELVATIA.Web.Client.Core.Pages {
     [Authorize]
     [Authorize(Policy = "ProjectView")]
 
-    public class ProjectContacts : ComponentBase {
+    public class ProjectContacts : ComponentBase, IDisposable {
         [Parameter]
         public int projectId { get; set; }
         [CascadingParameter(Name = "Layout")]
@@ -103,6 +103,10 @@ namespace MELVATIA.Web.Client.Core.Pages {
             }
         }
 
+        protected override void OnInitialized() {
+            Layout.DtoUpdated += StateHasChanged;
+        }
+
         protected override async Task OnParametersSetAsync() {
             Layout.SetProjectId(projectId);
             PageDto = await coreAuthorizedClient.GetProjectContactsPage(projectId);
@@ -129,6 +133,10 @@ namespace MELVATIA.Web.Client.Core.Pages {
             else {
                 toastService.ShowError("Error adding Contact Card!  Please try again.");
             }
+        }
+
+        void IDisposable.Dispose() {
+            Layout.DtoUpdated -= StateHasChanged;
         }
     }
 }

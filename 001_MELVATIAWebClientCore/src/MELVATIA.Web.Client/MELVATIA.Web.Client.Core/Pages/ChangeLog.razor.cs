@@ -98,6 +98,7 @@ namespace MELVATIA.Web.Client.Core.Pages
 
                 editContext = new EditContext(Dto);
                 Layout.DtoUpdated += DtoUpdated;
+                Layout.DtoUpdated += StateHasChanged;
 
                 if (Layout.Dto != null)
                 {
@@ -347,8 +348,11 @@ namespace MELVATIA.Web.Client.Core.Pages
             }
         }
 
-        void IDisposable.Dispose() =>
+        void IDisposable.Dispose()
+        {
             Layout.DtoUpdated -= DtoUpdated;
+            Layout.DtoUpdated -= StateHasChanged;
+        }
 
         private ChangeLogList changeList;
 

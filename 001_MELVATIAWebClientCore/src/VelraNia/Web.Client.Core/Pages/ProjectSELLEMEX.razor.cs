@@ -18,7 +18,7 @@ using Blazored.Toast.Services;
 
 namespace MELVATIA.Web.Client.Core.Pages;
 
-public partial class ProjectSELLEMEX : ComponentBase
+public partial class ProjectSELLEMEX : ComponentBase, IDisposable
 {
     [Inject]
     private IToastService toastService { get; set; } = null!;
@@ -67,6 +67,11 @@ public partial class ProjectSELLEMEX : ComponentBase
             var percentage = PageDto.SELLEMEXDetails.CompositeRate is not null && PageDto.Contract.OriginalCompositeRate is not null ? ((decimal)PageDto.SELLEMEXDetails.CompositeRate.Value - PageDto.Contract.OriginalCompositeRate) / PageDto.Contract.OriginalCompositeRate : null;
             return percentage * factor;
         }
+    }
+
+    protected override void OnInitialized()
+    {
+        Layout.DtoUpdated += StateHasChanged;
     }
 
     protected override async Task OnParametersSetAsync()
@@ -167,5 +172,10 @@ public partial class ProjectSELLEMEX : ComponentBase
         {
             Dto.SellemexProjectNotInSELLEMEX = false;
         }
+    }
+
+    void IDisposable.Dispose()
+    {
+        Layout.DtoUpdated -= StateHasChanged;
     }
 }

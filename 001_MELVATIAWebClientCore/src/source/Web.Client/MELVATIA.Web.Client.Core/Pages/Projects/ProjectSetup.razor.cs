@@ -380,7 +380,6 @@ public class ProjectSetup : ComponentBase, IDisposable
     }
 
     private bool firstLoad = true;
-    private int? loadedProjectId;
     protected override async Task OnParametersSetAsync()
     {
         Layout.SetProjectId(projectId);
@@ -390,10 +389,6 @@ public class ProjectSetup : ComponentBase, IDisposable
             Layout.DtoUpdated += DtoUpdated;
             firstLoad = false;
         }
-
-        if (loadedProjectId == projectId)
-            return;
-        loadedProjectId = projectId;
 
         PageDto = await coreAuthorizedClient.GetProjectSetupPage(projectId);
 
