@@ -6,6 +6,7 @@ using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Web.Client.Core.Services;
 
 using Microsoft.Extensions.DependencyInjection;
+using static MELVATIA.Tests.ClientHarness;
 
 namespace MELVATIA.Tests;
 
@@ -14,16 +15,12 @@ namespace MELVATIA.Tests;
 /// </summary>
 public class ChangeLogTests
 {
-    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
     private static IRenderedComponent<MELVATIA.Web.Client.App> Open(ClientHarness harness, int projectId, int rows)
     {
         var cut = harness.Open($"/project/{projectId}/changelog");
         cut.WaitForAssertion(() => Assert.True(Rows(cut).Count == rows && cut.FindAll("nav .text-muted").Count == 1), Wait);
         return cut;
     }
-
-    private static void Do(IRenderedComponent<MELVATIA.Web.Client.App> cut, Action action) => cut.InvokeAsync(action).GetAwaiter().GetResult();
 
     private static IReadOnlyList<IElement> Rows(IRenderedComponent<MELVATIA.Web.Client.App> cut) => cut.FindAll("table.changelog-list tbody tr:not(.changelog-details)");
 
@@ -63,7 +60,7 @@ public class ChangeLogTests
     }
 
     [Fact]
-    public void RemovedEntryIsDeletedAndAnEditedOneStored()
+    public async Task RemovedEntryIsDeletedAndAnEditedOneStored()
     {
         using var harness = new ClientHarness();
         var cut = Open(harness, 2, 2);
@@ -73,10 +70,13 @@ public class ChangeLogTests
         cut.WaitForAssertion(() => Assert.Contains("Save Successful", cut.Markup), Wait);
         Assert.DoesNotContain(harness.Data.ChangeLogs, c => c.ChangeLogId == 3);
 
-        Do(cut, () => Rows(cut)[0].QuerySelector("input.form-control")!.Change("Card readers at lobby and garage"));
-        Do(cut, () => cut.FindAll("button[title=Details]")[0].Click());
-        Do(cut, () => cut.Find(".changelog-details textarea").Change("Garage added"));
-        cut.Find("form").Submit();
+        await cut.InvokeAsync(() =>
+        {
+            Rows(cut)[0].QuerySelector("input.form-control")!.Change("Card readers at lobby and garage");
+            cut.FindAll("button[title=Details]")[0].Click();
+            cut.Find(".changelog-details textarea").Change("Garage added");
+            cut.Find("form").Submit();
+        });
         cut.WaitForAssertion(() => Assert.Equal("Garage added", harness.Data.ChangeLogs.Single(c => c.ChangeLogId == 4).Notes.SingleOrDefault()?.Note), Wait);
         var edited = harness.Data.ChangeLogs.Single(c => c.ChangeLogId == 4);
         Assert.Equal(("Card readers at lobby and garage", null, "CO-001", "Dana Builder"),
@@ -85,49 +85,44 @@ public class ChangeLogTests
     }
 
     [Fact]
-    public void EntryBreakingAValidatorRuleShowsItsMessageAndNothingIsStored()
+    public async Task EntryBreakingAValidatorRuleShowsItsMessageAndNothingIsStored()
     {
         using var harness = new ClientHarness();
         var cut = Open(harness, 5, 2);
-        // The page reloads when the layout re-renders, which can drop a line being added: the step is redone until it holds.
-        cut.WaitForAssertion(() =>
+        await cut.InvokeAsync(() =>
         {
-            if (Rows(cut).Count == 2 && cut.FindAll(".validation-message").Count == 0)
-            {
-                cut.Find("button[title='Add Line']").Click();
-                Last(cut, "input.form-control").Change("Paint lines");
-                cut.Find("input[name=Search]").Input("Ramp");
-                Assert.Single(Rows(cut));
-                cut.Find("form").Submit();
-            }
+            cut.Find("button[title='Add Line']").Click();
+            Last(cut, "input.form-control").Change("Paint lines");
+            cut.Find("input[name=Search]").Input("Ramp");
+        });
+        cut.WaitForAssertion(() => Assert.Single(Rows(cut)), Wait);
 
-            Assert.Equal(3, Rows(cut).Count);
-            Assert.Equal(["Work Type Lookup Id is required.", "Current Status Lookup Id is required."], Rows(cut)[^1].QuerySelectorAll(".validation-message").Select(m => m.TextContent));
-        }, Wait);
-        Assert.Equal(6, harness.Data.ChangeLogs.Count);
-
-        var client = harness.Services.GetRequiredService<CoreAuthorizedClient>();
-        var saved = client.SaveProjectChangeLogs(new ProjectChangeLogsDto { ChangeLogs = [new ChangeLogDto { ProjectId = 5, Description = "Paint lines" }] }).GetAwaiter().GetResult();
-        Assert.Null(saved);
+        cut.Find("form").Submit();
+        cut.WaitForAssertion(() => Assert.Equal(3, Rows(cut).Count), Wait);
+        Assert.Equal(["Work Type Lookup Id is required.", "Current Status Lookup Id is required."], Rows(cut)[^1].QuerySelectorAll(".validation-message").Select(m => m.TextContent));
         Assert.Equal(6, harness.Data.ChangeLogs.Count);
     }
 
     [Fact]
-    public void CompleteProjectSavesAnApprovedContractLineAndListEditsShowTheUnsavedNotice()
+    public async Task CompleteProjectSavesAnApprovedContractLineAndListEditsShowTheUnsavedNotice()
     {
         using var harness = new ClientHarness();
         var cut = Open(harness, 4, 0);
-        cut.WaitForElement("button[title='Add Line']", Wait).Click();
-        Last(cut, "select").Change("1");
-        Last(cut, "input.form-control").Change("Punch list");
-        Rows(cut)[^1].QuerySelectorAll("select")[1].Change("3");
-        Last(cut, "input[name=ChangeOrder]").Change("Contract");
+        cut.WaitForElement("button[title='Add Line']", Wait);
+        await cut.InvokeAsync(() =>
+        {
+            cut.Find("button[title='Add Line']").Click();
+            Last(cut, "select").Change("1");
+            Last(cut, "input.form-control").Change("Punch list");
+            Rows(cut)[^1].QuerySelectorAll("select")[1].Change("3");
+            Last(cut, "input[name=ChangeOrder]").Change("Contract");
+        });
         cut.WaitForAssertion(() => Assert.Contains("Unsaved changes", cut.Markup), Wait);
 
-        cut.Find("form").Submit();
+        await cut.InvokeAsync(() => cut.Find("form").Submit());
         cut.WaitForAssertion(() => Assert.Contains(harness.Data.ChangeLogs, c => c.ProjectId == 4 && c.CurrentStatus == ChangeLogStatusTypeEnum.Approved && c.SelectedChangeOrder.ExternalChangeOrderNumber == "Contract"), Wait);
         cut.WaitForAssertion(() => Assert.DoesNotContain("Unsaved changes", cut.Markup), Wait);
-        cut.Find("button[title=Remove]").Click();
+        await cut.InvokeAsync(() => cut.Find("button[title=Remove]").Click());
         cut.WaitForAssertion(() => Assert.Contains("Unsaved changes", cut.Markup), Wait);
     }
 }

@@ -1,3 +1,5 @@
+using AngleSharp.Dom;
+
 using MELVATIA.Gateway;
 using MELVATIA.Web.Client;
 
@@ -16,6 +18,11 @@ namespace MELVATIA.Tests;
 /// </summary>
 public sealed class ClientHarness : BunitContext
 {
+    /// <summary>
+    /// How long a test waits for the page to show what it expects.
+    /// </summary>
+    public static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+
     private readonly WebApplication gateway;
 
     public ClientHarness(bool signedIn = true)
@@ -44,11 +51,6 @@ public sealed class ClientHarness : BunitContext
     public GatewayData Data => gateway.Services.GetRequiredService<GatewayData>();
 
     /// <summary>
-    /// A client of the gateway stand-in that sends no access token.
-    /// </summary>
-    public HttpClient GatewayWithoutToken => gateway.GetTestClient();
-
-    /// <summary>
     /// Opens the address in the app, as a user would.
     /// </summary>
     public IRenderedComponent<App> Open(string uri)
@@ -56,6 +58,22 @@ public sealed class ClientHarness : BunitContext
         Services.GetRequiredService<NavigationManager>().NavigateTo(uri);
         return Render<App>();
     }
+
+    /// <summary>
+    /// Opens the address in the app and waits for its form.
+    /// </summary>
+    public IRenderedComponent<App> OpenForm(string uri)
+    {
+        var cut = Open(uri);
+        cut.WaitForElement("form", Wait);
+        return cut;
+    }
+
+    /// <summary>
+    /// The form control of the label with this text (a required field's star aside).
+    /// </summary>
+    public static IElement Field(IRenderedComponent<App> cut, string label) =>
+        cut.Find($"#{cut.FindAll("label").First(l => l.TextContent.TrimEnd(' ', '*') == label).GetAttribute("for")}");
 
     protected override void Dispose(bool disposing)
     {

@@ -5,6 +5,7 @@ using MELVATIA.Web.Client;
 
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using static MELVATIA.Tests.ClientHarness;
 
 namespace MELVATIA.Tests;
 
@@ -13,17 +14,12 @@ namespace MELVATIA.Tests;
 /// </summary>
 public class ContactsTests
 {
-    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
-    private static IElement Field(IRenderedComponent<App> cut, string label) =>
-        cut.Find($"#{cut.FindAll("label").First(l => l.TextContent.TrimEnd(' ', '*') == label).GetAttribute("for")}");
-
     [Fact]
     public void NewContactCompanyIsStoredAndListedAndACompanyShowsItsPeople()
     {
         using var harness = new ClientHarness();
-        var cut = harness.Open("/contacts/company");
-        cut.WaitForAssertion(() => Field(cut, "Name").Change("Bayside Steel"), Wait);
+        var cut = harness.OpenForm("/contacts/company");
+        Field(cut, "Name").Change("Bayside Steel");
         Field(cut, "Contact Type").Change(nameof(ContactTypeEnum.Subcontractor));
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Contains(harness.Data.Customers,
@@ -49,15 +45,15 @@ public class ContactsTests
         cut.WaitForAssertion(() => Assert.Contains("Riley Chen", cut.Markup), Wait);
         Assert.Equal(3, cut.FindAll("tbody tr").Count);
 
-        cut = harness.Open("/contacts/person/3");
-        cut.WaitForAssertion(() => Field(cut, "Job Title").Change("Lead Architect"), Wait);
+        cut = harness.OpenForm("/contacts/person/3");
+        Field(cut, "Job Title").Change("Lead Architect");
         Field(cut, "Company").Change("1");
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Equal("Lead Architect", harness.Data.People.Single(p => p.Id == 3).JobTitle), Wait);
         Assert.Equal("Harbor City Hospital", harness.Data.People.Single(p => p.Id == 3).CustomerName);
 
-        cut = harness.Open("/contacts/person");
-        cut.WaitForAssertion(() => Field(cut, "First Name").Change("Casey"), Wait);
+        cut = harness.OpenForm("/contacts/person");
+        Field(cut, "First Name").Change("Casey");
         Field(cut, "Last Name").Change("Ng");
         Field(cut, "Company").Change("2");
         cut.Find("form").Submit();
@@ -70,19 +66,19 @@ public class ContactsTests
     public void EmptyRequiredFieldsShowTheirMessagesAndStoreNothing()
     {
         using var harness = new ClientHarness();
-        var cut = harness.Open("/contacts/person/1");
-        cut.WaitForAssertion(() => Field(cut, "First Name").Change(""), Wait);
+        var cut = harness.OpenForm("/contacts/person/1");
+        Field(cut, "First Name").Change("");
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Contains("First Name is required.", cut.Markup), Wait);
         Assert.Equal("Alex", harness.Data.People.Single(p => p.Id == 1).FirstName);
 
-        cut = harness.Open("/contacts/person");
-        cut.WaitForAssertion(() => cut.Find("form").Submit(), Wait);
+        cut = harness.OpenForm("/contacts/person");
+        cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Contains("Company is required.", cut.Markup), Wait);
         Assert.Contains("Last Name is required.", cut.Markup);
 
-        cut = harness.Open("/contacts/company/2");
-        cut.WaitForAssertion(() => Field(cut, "Name").Change(" "), Wait);
+        cut = harness.OpenForm("/contacts/company/2");
+        Field(cut, "Name").Change(" ");
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Contains("Name is required.", cut.Markup), Wait);
         Assert.Equal(3, harness.Data.People.Count);

@@ -2,6 +2,7 @@ using AngleSharp.Dom;
 
 using MELVATIA.Common.Enums;
 using MELVATIA.Model.Enums;
+using static MELVATIA.Tests.ClientHarness;
 
 namespace MELVATIA.Tests;
 
@@ -10,8 +11,6 @@ namespace MELVATIA.Tests;
 /// </summary>
 public class CostCodesTests
 {
-    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
     private static IRenderedComponent<MELVATIA.Web.Client.App> OpenList(ClientHarness harness, string route)
     {
         var cut = harness.Open(route);
@@ -22,23 +21,13 @@ public class CostCodesTests
     private static string[] FirstColumn(IRenderedComponent<MELVATIA.Web.Client.App> cut) =>
         cut.FindAll("tbody tr.align-middle").Select(r => r.QuerySelector("td")!.TextContent.Trim()).ToArray();
 
-    private static IElement Field(IRenderedComponent<MELVATIA.Web.Client.App> cut, string label) =>
-        cut.Find("#" + cut.FindAll("label").First(l => l.TextContent.StartsWith(label)).GetAttribute("for"));
-
-    private static IRenderedComponent<MELVATIA.Web.Client.App> OpenForm(ClientHarness harness, string route)
-    {
-        var cut = harness.Open(route);
-        cut.WaitForElement("form", Wait);
-        return cut;
-    }
-
     [Fact]
     public void LaborCodesListInSortOrderAndANewCodeIsStoredAndListed()
     {
         using var harness = new ClientHarness();
         Assert.Equal(["CARP", "ELEC", "PLMB"], FirstColumn(OpenList(harness, "/laborcodes")));
 
-        var cut = OpenForm(harness, "/laborcode");
+        var cut = harness.OpenForm("/laborcode");
         Field(cut, "Labor Code").Change("MASN");
         Field(cut, "Name").Change("Masonry");
         cut.Find("input[placeholder='Search...']").Focus();
@@ -58,7 +47,7 @@ public class CostCodesTests
     public void CostCodeEditKeepsNameMappingFlagAndColorAndTheListShowsIt()
     {
         using var harness = new ClientHarness();
-        var cut = OpenForm(harness, "/costcode/6");
+        var cut = harness.OpenForm("/costcode/6");
         Field(cut, "Name").Change("Subcontractors");
         Field(cut, "Cost Code Mapped To").Change("3");
         Field(cut, "Chart Color").Change("#00ff00");
@@ -100,7 +89,7 @@ public class CostCodesTests
     {
         using var harness = new ClientHarness();
         var count = harness.Data.CostCodes.Count;
-        var cut = OpenForm(harness, route);
+        var cut = harness.OpenForm(route);
         Field(cut, route == "/laborcode" ? "Labor Code" : "Code").Change("NEW");
         cut.Find("form").Submit();
 

@@ -1,6 +1,7 @@
 using AngleSharp.Dom;
 
 using MELVATIA.Web.Client;
+using static MELVATIA.Tests.ClientHarness;
 
 namespace MELVATIA.Tests;
 
@@ -10,8 +11,6 @@ namespace MELVATIA.Tests;
 public class DashboardTests
 {
     private const string SettingsKey = "DashboardSettingsu1c1";
-    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
     private static string[] Rows(IRenderedComponent<App> cut) => [.. cut.FindAll("tbody tr.align-middle").Select(r => r.Children[1].TextContent.Trim())];
 
     private static IElement Search(IRenderedComponent<App> cut) => cut.Find("input[placeholder='Search...']");

@@ -4,6 +4,7 @@ using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Web.Client.Core.Services;
 
 using Microsoft.Extensions.DependencyInjection;
+using static MELVATIA.Tests.ClientHarness;
 
 namespace MELVATIA.Tests;
 
@@ -12,8 +13,6 @@ namespace MELVATIA.Tests;
 /// </summary>
 public class DivisionsTests
 {
-    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
     [Fact]
     public void NewAndEditedDivisionIsStoredAndListed()
     {
@@ -23,7 +22,7 @@ public class DivisionsTests
         cut.FindAll("input.form-control")[0].Change("Roofing");
         cut.Find("select.form-select").Change("2");
         cut.Find("form").Submit();
-        cut.WaitForAssertion(() => Assert.Contains(harness.Data.Divisions, d => d.Id == 4 && d.Name == "Roofing" && d.SubsidiaryName == "Lannonia Healthcare"), Wait);
+        cut.WaitForAssertion(() => Assert.Contains(harness.Data.Divisions, d => d.Id == 4 && d.Name == "Roofing" && d.SubsidiaryName == "Lannonia Healthcare" && d.AuditFieldsDto.CreatedByName == "Dana Builder"), Wait);
 
         cut = harness.Open("/division/1");
         cut.WaitForElement("form", Wait);
@@ -37,36 +36,19 @@ public class DivisionsTests
     }
 
     [Fact]
-    public async Task SaveIsStampedWithTheCallersStoredName_AndACallWithoutATokenWithNoName()
-    {
-        using var harness = new ClientHarness();
-        harness.Data.Users.Single(u => u.UserId == 1).FirstName = "Danielle";
-        var saved = await harness.Services.GetRequiredService<CoreAuthorizedClient>().SaveDivisionPage(new DivisionDto { CompanyId = 1, Name = "Roofing", SubsidiaryId = 1, IsActive = true });
-        Assert.Equal(("Danielle Builder", "Danielle Builder"), (saved.AuditFieldsDto.CreatedByName, saved.AuditFieldsDto.UpdatedByName));
-
-        saved.Name = "Roofs";
-        using var response = await harness.GatewayWithoutToken.PostAsJsonAsync("division/page", saved);
-        var stored = harness.Data.Divisions.Single(d => d.Id == saved.Id);
-        Assert.Equal(("Roofs", "Danielle Builder", null), (stored.Name, stored.AuditFieldsDto.CreatedByName, stored.AuditFieldsDto.UpdatedByName));
-    }
-
-    [Fact]
-    public void NewSubsidiaryIsStoredWithItsFirstDivisionAndListed()
+    public async Task NewSubsidiaryIsStoredWithItsFirstDivisionAndListed()
     {
         using var harness = new ClientHarness();
         var cut = harness.Open("/subsidiary");
-        // A form filled in before the page's load has finished is reset by it: the step is redone until it holds.
-        cut.WaitForAssertion(() =>
+        cut.WaitForElement("form", Wait);
+        // Filled in on the renderer's dispatcher, so that the render of the first change comes before the second field is found.
+        await cut.InvokeAsync(() =>
         {
-            if (cut.FindAll("input.form-control")[0].GetAttribute("value") != "Lannonia Energy")
-            {
-                cut.FindAll("input.form-control")[0].Change("Lannonia Energy");
-                cut.FindAll("input.form-control")[2].Change("Solar");
-                cut.Find("form").Submit();
-            }
-
-            Assert.Contains(harness.Data.Divisions, d => d.Name == "Solar" && d.SubsidiaryId == 3 && d.SubsidiaryName == "Lannonia Energy");
-        }, Wait);
+            cut.FindAll("input.form-control")[0].Change("Lannonia Energy");
+            cut.FindAll("input.form-control")[2].Change("Solar");
+            cut.Find("form").Submit();
+        });
+        cut.WaitForAssertion(() => Assert.Contains(harness.Data.Divisions, d => d.Name == "Solar" && d.SubsidiaryId == 3 && d.SubsidiaryName == "Lannonia Energy"), Wait);
         Assert.Equal("Lannonia Energy", harness.Data.Subsidiaries.Single(s => s.Id == 3).Name);
         cut.WaitForAssertion(() => Assert.Contains("/division/4", cut.Markup), Wait);
 

@@ -5,6 +5,7 @@ using MELVATIA.Web.Client;
 
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
+using static MELVATIA.Tests.ClientHarness;
 
 namespace MELVATIA.Tests;
 
@@ -13,11 +14,6 @@ namespace MELVATIA.Tests;
 /// </summary>
 public class ProjectSetupTests
 {
-    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
-    private static IElement Field(IRenderedComponent<App> cut, string label) =>
-        cut.Find($"#{cut.FindAll("label").First(l => l.TextContent.TrimEnd(' ', '*') == label).GetAttribute("for")}");
-
     private static IRenderedComponent<App> OpenSetup(ClientHarness harness, string uri)
     {
         var cut = harness.Open(uri);

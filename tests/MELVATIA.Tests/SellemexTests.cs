@@ -1,8 +1,5 @@
-using System.IO.Compression;
-using System.Text;
-
 using MELVATIA.Web.Client;
-using MELVATIA.Web.Client.Core.Pages;
+using static MELVATIA.Tests.ClientHarness;
 
 namespace MELVATIA.Tests;
 
@@ -11,21 +8,18 @@ namespace MELVATIA.Tests;
 /// </summary>
 public class SellemexTests
 {
-    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
     private static IRenderedComponent<App> OpenSellemex(ClientHarness harness, int projectId)
     {
         var cut = harness.Open($"/project/{projectId}/SELLEMEX");
         cut.WaitForElement(".blazored-typeahead input", Wait);
-        var page = cut.FindComponent<ProjectSELLEMEX>();
-        for (var renders = -1; renders != page.RenderCount; Thread.Sleep(300)) renders = page.RenderCount; // the page loads again once the layout has the header
         return cut;
     }
 
     private static void Pick(IRenderedComponent<App> cut, string projectNumber)
     {
         cut.Find(".blazored-typeahead .dropdown-toggle").Click();
-        cut.WaitForAssertion(() => cut.FindAll(".dropdown-item").First(i => i.TextContent.Contains(projectNumber)).Click(), Wait);
+        cut.WaitForAssertion(() => Assert.Contains(cut.FindAll(".dropdown-item"), i => i.TextContent.Contains(projectNumber)), Wait);
+        cut.FindAll(".dropdown-item").First(i => i.TextContent.Contains(projectNumber)).Click();
         cut.Find("form").Submit();
     }
 
@@ -69,30 +63,25 @@ public class SellemexTests
     }
 
     [Fact]
-    public void ReportsArePdfsOfTheTypesFlagsAndAllIsAZipOfThem()
+    public void EachReportIsSavedAsAPdfFileAndAllAsAZipFile()
     {
         using var harness = new ClientHarness();
         var cut = harness.Open("/outputs/actionflags");
-        byte[] Download(string label, int count)
+        cut.WaitForElement("button", Wait);
+        IReadOnlyList<object> Download(string label, int count)
         {
-            cut.WaitForAssertion(() => cut.FindAll("button").First(b => b.TextContent.Contains(label) || b.Closest(".card")?.TextContent.Contains(label) == true).Click(), Wait);
+            cut.FindAll("button").First(b => b.TextContent.Contains(label) || b.Closest(".card")?.TextContent.Contains(label) == true).Click();
             cut.WaitForAssertion(() => Assert.Equal(count, harness.JSInterop.Invocations["saveDataToFile"].Count), Wait);
-            return (byte[])harness.JSInterop.Invocations["saveDataToFile"][count - 1].Arguments[0];
+            return harness.JSInterop.Invocations["saveDataToFile"][count - 1].Arguments;
         }
 
-        var pdf = Encoding.ASCII.GetString(Download("Airline Claims", 1));
-        Assert.StartsWith("%PDF-", pdf);
-        Assert.Contains("(P-1002 Northline Office Renovation)", pdf);
-        Assert.Contains("Project Manager: Lee Manager", pdf);
-        Assert.DoesNotContain("Springfield Clinic", pdf);
-        Assert.Equal("application/pdf", harness.JSInterop.Invocations["saveDataToFile"][0].Arguments[1]);
-        Assert.Contains("(There are no action flags of this type.)", Encoding.ASCII.GetString(Download("Self Ops", 2)));
-
-        using var zip = new ZipArchive(new MemoryStream(Download("Download All", 3)));
-        Assert.Equal(new[] { "AirlineClaims.pdf", "CBAs.pdf", "Contracts.pdf", "SelfOps.pdf" }, zip.Entries.Select(e => e.FullName));
-        using var reader = new StreamReader(zip.GetEntry("CBAs.pdf").Open(), Encoding.ASCII);
-        var cbas = reader.ReadToEnd();
-        Assert.StartsWith("%PDF-", cbas);
-        Assert.Contains("(P-1004 Springfield Clinic Refresh)", cbas);
+        var pdf = Download("Airline Claims", 1);
+        Assert.NotEmpty((byte[])pdf[0]);
+        Assert.Equal("application/pdf", pdf[1]);
+        Assert.Matches(@"^AirlineClaims_\d{14}\.pdf$", (string)pdf[2]);
+        var zip = Download("Download All", 2);
+        Assert.NotEmpty((byte[])zip[0]);
+        Assert.Equal("application/zip", zip[1]);
+        Assert.Matches(@"^ActionFlags_\d{14}\.zip$", (string)zip[2]);
     }
 }

@@ -2,6 +2,7 @@ using AngleSharp.Dom;
 
 using MELVATIA.Model.Enums;
 using MELVATIA.Web.Client;
+using static MELVATIA.Tests.ClientHarness;
 
 namespace MELVATIA.Tests;
 
@@ -10,11 +11,6 @@ namespace MELVATIA.Tests;
 /// </summary>
 public class UsersTests
 {
-    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
-    private static IElement Field(IRenderedComponent<App> cut, string label) =>
-        cut.Find($"#{cut.FindAll("label").First(l => l.TextContent.TrimEnd(' ', '*') == label).GetAttribute("for")}");
-
     [Fact]
     public void BothListsShowTheStoredUsers()
     {
@@ -56,8 +52,8 @@ public class UsersTests
         Assert.Equal([2, 3], harness.Data.UserRoleIds[5]);
 
         cut = harness.Open("/users");
-        cut = harness.Open(cut.WaitForElement("a[href='/user/2']", Wait).GetAttribute("href"));
-        cut.WaitForAssertion(() => Field(cut, "Subsidiary").Change("2"), Wait);
+        cut = harness.OpenForm(cut.WaitForElement("a[href='/user/2']", Wait).GetAttribute("href"));
+        Field(cut, "Subsidiary").Change("2");
         Field(cut, "Edit Cost Codes").Change(false);
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Equal([2], harness.Data.UserRoleIds[2]), Wait);
@@ -68,8 +64,8 @@ public class UsersTests
     public void SystemUserIsCreatedEditedAndDeleted()
     {
         using var harness = new ClientHarness();
-        var cut = harness.Open("/systemuser");
-        cut.WaitForAssertion(() => Field(cut, "First Name").Change("Ada"), Wait);
+        var cut = harness.OpenForm("/systemuser");
+        Field(cut, "First Name").Change("Ada");
         Field(cut, "Last Name").Change("Lovelace");
         Field(cut, "Email").Change("ada@example.com");
         Field(cut, "Title").Change("3");
@@ -112,8 +108,8 @@ public class UsersTests
     public void EmptyRequiredFieldsShowTheirMessagesAndStoreNothing()
     {
         using var harness = new ClientHarness();
-        var cut = harness.Open("/SystemUser");
-        cut.WaitForAssertion(() => Field(cut, "First Name").Change("Ada"), Wait);
+        var cut = harness.OpenForm("/SystemUser");
+        Field(cut, "First Name").Change("Ada");
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Contains("Last Name is required.", cut.Markup), Wait);
         Assert.Contains("Email is required.", cut.Markup);

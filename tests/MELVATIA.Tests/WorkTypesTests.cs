@@ -1,6 +1,7 @@
 using AngleSharp.Dom;
 
 using MELVATIA.Common.Enums;
+using static MELVATIA.Tests.ClientHarness;
 
 namespace MELVATIA.Tests;
 
@@ -9,18 +10,6 @@ namespace MELVATIA.Tests;
 /// </summary>
 public class WorkTypesTests
 {
-    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
-
-    private static IRenderedComponent<MELVATIA.Web.Client.App> OpenForm(ClientHarness harness, string route)
-    {
-        var cut = harness.Open(route);
-        cut.WaitForElement("form", Wait);
-        return cut;
-    }
-
-    private static IElement Field(IRenderedComponent<MELVATIA.Web.Client.App> cut, string label) =>
-        cut.Find("#" + cut.FindAll("label").First(l => l.TextContent.StartsWith(label)).GetAttribute("for"));
-
     private static string[] Names(IRenderedComponent<MELVATIA.Web.Client.App> cut) =>
         cut.FindAll("tbody tr.align-middle").Select(r => r.QuerySelector("a")!.TextContent.Trim()).ToArray();
 
@@ -28,13 +17,13 @@ public class WorkTypesTests
     public void NewAndEditedWorkTypeIsStoredAndListed()
     {
         using var harness = new ClientHarness();
-        var cut = OpenForm(harness, "/worktype");
+        var cut = harness.OpenForm("/worktype");
         Field(cut, "Name").Change("Design Revision");
         Field(cut, "Work Type Mapped To").Change("2");
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Contains(harness.Data.WorkTypes, w => w.WorkTypeLookupId == 4 && w.Name == "Design Revision" && w.WorkTypeName == "Design Error" && w.IsActive), Wait);
 
-        cut = OpenForm(harness, "/worktype/1");
+        cut = harness.OpenForm("/worktype/1");
         Field(cut, "Name").Change("Owner Directive");
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Equal("Owner Directive", harness.Data.WorkTypes.Single(w => w.WorkTypeLookupId == 1).Name), Wait);
@@ -49,7 +38,7 @@ public class WorkTypesTests
     public void NewChangeOrderStatusIsStoredAndListed()
     {
         using var harness = new ClientHarness();
-        var cut = OpenForm(harness, "/changeorderstatus");
+        var cut = harness.OpenForm("/changeorderstatus");
         Field(cut, "Name").Change("Owner Review");
         Field(cut, "Change Order Status Mapped To").Change(nameof(ChangeLogStatusTypeEnum.Submitted));
         cut.Find("form").Submit();
@@ -66,11 +55,11 @@ public class WorkTypesTests
     public void ReservedAndInUseStatusesLockTheirFields()
     {
         using var harness = new ClientHarness();
-        var cut = OpenForm(harness, "/changeorderstatus/3");
+        var cut = harness.OpenForm("/changeorderstatus/3");
         Assert.Contains("reserved by the system", cut.Markup);
         Assert.All(cut.FindAll("fieldset"), f => Assert.True(f.HasAttribute("disabled")));
 
-        cut = OpenForm(harness, "/changeorderstatus/2");
+        cut = harness.OpenForm("/changeorderstatus/2");
         Assert.Contains("already assigned to a change order", cut.Markup);
         Assert.Equal([false, true], cut.FindAll("fieldset").Select(f => f.HasAttribute("disabled")));
     }
@@ -79,13 +68,13 @@ public class WorkTypesTests
     public void InvalidEntriesShowTheirMessagesAndStoreNothing()
     {
         using var harness = new ClientHarness();
-        var cut = OpenForm(harness, "/changeorderstatus");
+        var cut = harness.OpenForm("/changeorderstatus");
         Field(cut, "Change Order Status Mapped To").Change(nameof(ChangeLogStatusTypeEnum.Draft));
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Contains("Name is required.", cut.Markup), Wait);
         Assert.Equal(6, harness.Data.ChangeLogStatusTypes.Count);
 
-        cut = OpenForm(harness, "/worktype");
+        cut = harness.OpenForm("/worktype");
         Field(cut, "Is Active").Change(false);
         cut.Find("form").Submit();
         cut.WaitForAssertion(() => Assert.Contains("Name or Work Type Mapping is required.", cut.Markup), Wait);

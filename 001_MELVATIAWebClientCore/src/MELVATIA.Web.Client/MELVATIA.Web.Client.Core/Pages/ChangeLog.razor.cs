@@ -99,6 +99,7 @@ namespace MELVATIA.Web.Client.Core.Pages
                 editContext = new EditContext(Dto);
                 editContext.OnFieldChanged += EditContext_OnFieldChanged;
                 Layout.DtoUpdated += DtoUpdated;
+                Layout.DtoUpdated += StateHasChanged;
 
                 if (Layout.Dto != null)
                 {
@@ -355,8 +356,11 @@ namespace MELVATIA.Web.Client.Core.Pages
             }
         }
 
-        void IDisposable.Dispose() =>
+        void IDisposable.Dispose()
+        {
             Layout.DtoUpdated -= DtoUpdated;
+            Layout.DtoUpdated -= StateHasChanged;
+        }
 
         private ChangeLogList changeList;
 

@@ -381,7 +381,6 @@ public class ProjectSetup : ComponentBase, IDisposable
     }
 
     private bool firstLoad = true;
-    private int? loadedProjectId;
     protected override async Task OnParametersSetAsync()
     {
         Layout.SetProjectId(projectId);
@@ -391,10 +390,6 @@ public class ProjectSetup : ComponentBase, IDisposable
             Layout.DtoUpdated += DtoUpdated;
             firstLoad = false;
         }
-
-        if (loadedProjectId == projectId)
-            return;
-        loadedProjectId = projectId;
 
         PageDto = await coreAuthorizedClient.GetProjectSetupPage(projectId);
 
