@@ -99,13 +99,8 @@ public class FluentValidationValidator : ComponentBase, IDisposable
         return new FieldIdentifier(model, path);
     }
 
-    private static object? Element(object? collection, string index) => collection switch
-    {
-        IDictionary dictionary => dictionary.Contains(index) ? dictionary[index] : null,
-        IList list when int.TryParse(index, out var i) => i >= 0 && i < list.Count ? list[i] : null,
-        IEnumerable items when int.TryParse(index, out var i) => items.Cast<object?>().Skip(i).FirstOrDefault(),
-        _ => null,
-    };
+    private static object? Element(object? collection, string index) =>
+        collection is IList list && int.TryParse(index, out var i) && i >= 0 && i < list.Count ? list[i] : null;
 
     private void Unsubscribe()
     {

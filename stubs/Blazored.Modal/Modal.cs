@@ -21,7 +21,7 @@ public sealed class ModalOptions
 {
     /// <summary>The shown component draws its own Bootstrap modal markup; the host adds nothing around it.</summary>
     public bool UseCustomLayout { get; set; }
-    /// <summary>A click on the backdrop does not cancel (host layout only).</summary>
+    /// <summary>A click on the backdrop does not cancel (the custom layouts draw their own backdrop).</summary>
     public bool DisableBackgroundCancel { get; set; }
 }
 
@@ -31,13 +31,12 @@ public sealed class BlazoredModalInstance : IModalReference
     private readonly ModalService service;
     private readonly TaskCompletionSource<ModalResult> result = new();
 
-    internal BlazoredModalInstance(ModalService service, string title, Type componentType, ModalParameters parameters, ModalOptions options)
-        => (this.service, Title, ComponentType, Parameters, Options) = (service, title, componentType, parameters, options);
+    internal BlazoredModalInstance(ModalService service, string title, Type componentType, ModalParameters parameters)
+        => (this.service, Title, ComponentType, Parameters) = (service, title, componentType, parameters);
 
     public string Title { get; }
     internal Type ComponentType { get; }
     internal ModalParameters Parameters { get; }
-    internal ModalOptions Options { get; }
 
     Task<ModalResult> IModalReference.Result => result.Task;
 

@@ -35,7 +35,7 @@ internal sealed class ModalService : IModalService
     public IModalReference Show<TComponent>(string title, ModalParameters parameters, ModalOptions options) where TComponent : IComponent
     {
         if (Changed is null) throw new InvalidOperationException("No <BlazoredModal /> host is rendered: place one in App.razor.");
-        var modal = new BlazoredModalInstance(this, title, typeof(TComponent), parameters ?? new(), options ?? new());
+        var modal = new BlazoredModalInstance(this, title, typeof(TComponent), parameters ?? new());
         Open.Add(modal);
         Changed.Invoke();
         return modal;

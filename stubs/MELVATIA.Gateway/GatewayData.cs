@@ -111,6 +111,12 @@ public class GatewayData
             .Single(l => l.LineItemType == Common.Enums.FinancialsLineItemType.TotalProject).TotalValue;
 
     /// <summary>
+    /// The contact types, named by their display names.
+    /// </summary>
+    public static List<ContactTypeDto> ContactTypes() =>
+        Enum.GetValues<Model.Enums.ContactTypeEnum>().Select(t => new ContactTypeDto { Id = t, Name = t.GetDisplayName() }).ToList();
+
+    /// <summary>
     /// The next free id after the given ones.
     /// </summary>
     public static int NextId(IEnumerable<int> ids) => ids.DefaultIfEmpty().Max() + 1;

@@ -67,7 +67,7 @@ public class SignInStandIn(IJSRuntime jsRuntime, IConfiguration configuration, N
     /// <summary>
     /// Like the real provider, returns to the app with a full page load, so that the whole app starts again with the new user.
     /// </summary>
-    private RemoteAuthenticationResult<RemoteAuthenticationState> Changed(ClaimsPrincipal principal, RemoteAuthenticationContext<RemoteAuthenticationState> context, string returnUrl)
+    private RemoteAuthenticationResult<RemoteAuthenticationState> Changed(ClaimsPrincipal principal, RemoteAuthenticationContext<RemoteAuthenticationState> context, string? returnUrl)
     {
         user = principal;
         NotifyAuthenticationStateChanged(Task.FromResult(new AuthenticationState(principal)));

@@ -7,11 +7,7 @@ namespace MELVATIA.Common;
 /// </summary>
 public class EntityChangeTrackerBase
 {
-    public int EntityChangeTrackerId { get; set; }
-
     public string EntityName { get; set; }
-
-    public int EntityId { get; set; }
 
     public EntityChangeTrackerTypeEnum EntityChangeTrackerTypeId { get; set; }
 

@@ -12,7 +12,7 @@ public static class TextJsonSerializer
     /// <summary>
     /// Serializes the object to JSON.
     /// </summary>
-    public static string SerializeJson<T>(this T obj, JsonSerializerOptions? options = null)
+    public static string SerializeJson<T>(this T obj, JsonSerializerOptions options = null)
     {
         return JsonSerializer.Serialize(obj, options ?? defaultOptions);
     }
@@ -20,7 +20,7 @@ public static class TextJsonSerializer
     /// <summary>
     /// Deserializes the JSON text; an empty text gives the default value.
     /// </summary>
-    public static T? DeserializeJson<T>(this string? json, JsonSerializerOptions? options = null)
+    public static T DeserializeJson<T>(this string json, JsonSerializerOptions options = null)
     {
         return string.IsNullOrWhiteSpace(json) ? default : JsonSerializer.Deserialize<T>(json, options ?? defaultOptions);
     }

@@ -11,7 +11,7 @@ public static class DtoExtensions
     /// <summary>
     /// Gives an empty string for null.
     /// </summary>
-    public static string IfNullThenEmptyString(this string? value) => value ?? string.Empty;
+    public static string IfNullThenEmptyString(this string value) => value ?? string.Empty;
 
     /// <summary>
     /// Gives the enum value's <see cref="DisplayAttribute"/> name, else its name; an empty string for null.

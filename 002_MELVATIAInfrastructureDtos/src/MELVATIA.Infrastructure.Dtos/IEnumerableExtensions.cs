@@ -12,16 +12,13 @@ public static class IEnumerableExtensions
     /// </summary>
     public enum AggregateFunction
     {
-        Sum,
-        Min,
-        Max,
-        Average
+        Sum
     }
 
     /// <summary>
     /// Computes the aggregate of every writable numeric property of the items into a new item; the ignored columns stay at their default.
     /// </summary>
-    public static T GetAggregateForAllNumericProperties<T>(this IEnumerable<T> items, AggregateFunction function, string[]? ignoreColumns = null) where T : new()
+    public static T GetAggregateForAllNumericProperties<T>(this IEnumerable<T> items, AggregateFunction function, string[] ignoreColumns = null) where T : new()
     {
         var list = items.ToList();
         var result = new T();
@@ -33,14 +30,7 @@ public static class IEnumerableExtensions
                 continue;
             }
 
-            var values = list.Select(x => property.GetValue(x)).Where(v => v != null).Select(Convert.ToDecimal).ToList();
-            decimal value = function switch
-            {
-                AggregateFunction.Min => values.Count == 0 ? 0 : values.Min(),
-                AggregateFunction.Max => values.Count == 0 ? 0 : values.Max(),
-                AggregateFunction.Average => values.Count == 0 ? 0 : values.Average(),
-                _ => values.Sum()
-            };
+            var value = list.Select(x => property.GetValue(x)).Where(v => v != null).Sum(Convert.ToDecimal);
             property.SetValue(result, Convert.ChangeType(value, type));
         }
 

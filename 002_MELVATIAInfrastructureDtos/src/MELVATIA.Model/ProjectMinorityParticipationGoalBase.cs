@@ -5,8 +5,6 @@ namespace MELVATIA.Model;
 /// </summary>
 public class ProjectMinorityParticipationGoalBase
 {
-    public int ProjectId { get; set; }
-
     public int MinorityParticipationGoalLookupId { get; set; }
 
     public decimal? Result { get; set; }

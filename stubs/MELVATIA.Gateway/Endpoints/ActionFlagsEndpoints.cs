@@ -4,6 +4,7 @@ using System.IO.Compression;
 using System.Reflection;
 using System.Text;
 
+using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Infrastructure.Dtos.Enums;
 using MELVATIA.Infrastructure.Dtos.Outputs;
 
@@ -29,7 +30,7 @@ public static class ActionFlagsEndpoints
                 {
                     foreach (var each in Enum.GetValues<ActionFlagType>().Where(t => t != ActionFlagType.All))
                     {
-                        using var entry = archive.CreateEntry($"{Display(each).GetDescription()}.pdf").Open();
+                        using var entry = archive.CreateEntry($"{Description(each)}.pdf").Open();
                         entry.Write(Report(data, each));
                     }
                 }
@@ -38,12 +39,12 @@ public static class ActionFlagsEndpoints
         });
     }
 
-    private static DisplayAttribute Display(ActionFlagType type) => typeof(ActionFlagType).GetField(type.ToString()).GetCustomAttribute<DisplayAttribute>();
+    private static string Description(ActionFlagType type) => typeof(ActionFlagType).GetField(type.ToString()).GetCustomAttribute<DisplayAttribute>().GetDescription();
 
     private static byte[] Report(GatewayData data, ActionFlagType type)
     {
         var items = data.ActionFlags.Where(f => f.Type == type).SelectMany(f => f.LineItems).ToList();
-        var lines = new List<string> { $"MELVATIA Action Flags: {Display(type).GetName()}", $"{items.Count} flag(s)", "" };
+        var lines = new List<string> { $"MELVATIA Action Flags: {type.GetDisplayName()}", $"{items.Count} flag(s)", "" };
         lines.AddRange(items.Count == 0 ? ["There are no action flags of this type."] : items.SelectMany(Lines));
         return Pdf(lines);
     }

@@ -34,24 +34,13 @@ public static class CompanyEndpoints
 
             lock (data)
             {
-                var stored = data.Companies.FirstOrDefault(c => c.Id == dto.Id);
-                if (dto.Id != 0 && stored is null)
+                if (dto.Id != 0 && data.Companies.All(c => c.Id != dto.Id))
                 {
                     return Results.NotFound();
                 }
 
                 dto.CompanySettingsData = dto.CompanySettingsDataObj?.SerializeJson();
-                dto.AuditFieldsDto = stored?.AuditFieldsDto ?? new AuditFieldsDto { CreatedDateTime = DateTime.UtcNow, CreatedByName = context.User.Identity.Name };
-                (dto.AuditFieldsDto.UpdatedDateTime, dto.AuditFieldsDto.UpdatedByName) = (DateTime.UtcNow, context.User.Identity.Name);
-                if (stored is null)
-                {
-                    dto.Id = GatewayData.NextId(data.Companies.Select(c => c.Id));
-                    data.Companies.Add(dto);
-                }
-                else
-                {
-                    data.Companies[data.Companies.IndexOf(stored)] = dto;
-                }
+                GatewayData.Store(data.Companies, dto, c => c.Id, (c, id) => c.Id = id, dto.AuditFieldsDto ??= new(), context.User.Identity.Name);
             }
 
             return Results.Ok(dto);

@@ -1,12 +1,9 @@
 // Stand-in for the MELVATIA backend gateway, which cannot be had here.
-using System.ComponentModel.DataAnnotations;
-using System.Reflection;
 
 using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Infrastructure.Dtos.Contacts;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Infrastructure.Dtos.Helpers;
-using MELVATIA.Model.Enums;
 
 namespace MELVATIA.Gateway.Endpoints;
 
@@ -61,11 +58,7 @@ public static class ContactsEndpoints
     private static ContactCompanyPageDto CompanyPage(GatewayData data, int? id) => new()
     {
         CustomerDto = data.Customers.FirstOrDefault(c => c.Id == id) ?? new CustomerDto { IsActive = true, AuditFieldsDto = new() },
-        ContactTypes = Enum.GetValues<ContactTypeEnum>().Select(t => new ContactTypeDto
-        {
-            Id = t,
-            Name = typeof(ContactTypeEnum).GetField(t.ToString())!.GetCustomAttribute<DisplayAttribute>()?.Name ?? t.ToString(),
-        }).ToList(),
+        ContactTypes = GatewayData.ContactTypes(),
         People = data.People.Where(p => p.CustomerId == id).ToList(),
     };
 }

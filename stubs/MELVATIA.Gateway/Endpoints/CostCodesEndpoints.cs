@@ -53,7 +53,7 @@ public static class CostCodesEndpoints
 
     private static IResult Page(GatewayData data, int id, CodeTypeEnum codeType) =>
         (id == 0
-            ? new CostCodeLookupDto { CompanyId = data.Companies.FirstOrDefault()?.Id ?? 0, CodeType = codeType, IsActive = true, ChartSettings = new(), AuditFieldsDto = new() }
+            ? new CostCodeLookupDto { CompanyId = data.CompanyId, CodeType = codeType, IsActive = true, ChartSettings = new(), AuditFieldsDto = new() }
             : data.CostCodes.FirstOrDefault(c => c.CostCodeLookupId == id && c.CodeType == codeType)) is { } dto
             ? Results.Ok(new CostCodePageDto { Dto = dto, List = data.StandardCostCodes })
             : Results.NotFound();

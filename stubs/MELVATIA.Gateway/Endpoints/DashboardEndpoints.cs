@@ -1,8 +1,7 @@
 // Stand-in for the MELVATIA backend gateway, which cannot be had here.
-using System.ComponentModel.DataAnnotations;
-using System.Reflection;
 
 using MELVATIA.Common.Constants;
+using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Infrastructure.Dtos.Enums;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Infrastructure.Dtos.ProjectActions;
@@ -63,7 +62,7 @@ public static class DashboardEndpoints
             Description = setup.Description,
             CustomerName = setup.CustomerDto?.Name,
             ProjectStatusTypeId = setup.ProjectStatusTypeId,
-            ProjectStatusTypeName = typeof(Common.Enums.ProjectStatusTypeEnum).GetField(setup.ProjectStatusTypeId.ToString())?.GetCustomAttribute<DisplayAttribute>()?.Name,
+            ProjectStatusTypeName = setup.ProjectStatusTypeId.GetDisplayName(),
             ProposalNumber = proposal?.ProposalNumber,
             BidDueDateTime = proposal?.BidDueDate,
             BidValue = proposal?.CurrentVersion?.TotalValue,
@@ -112,7 +111,7 @@ public static class DashboardEndpoints
 
     private static ProjectListingDto Listing(ProjectDashboardDto p) => new()
     {
-        ProjectId = p.Id, ProjectStatusId = p.ProjectStatusTypeId, ProposalNumber = p.ProposalNumber, Name = p.Name, HasAccess = true,
+        ProjectId = p.Id, ProjectStatusId = p.ProjectStatusTypeId, ProposalNumber = p.ProposalNumber, Name = p.Name,
         Pipeline = Statuses.PipelineStatuses.Contains(p.ProjectStatusTypeId) ? p.BidValue ?? 0 : 0,
         Backlog = Statuses.BacklogStatuses.Contains(p.ProjectStatusTypeId) ? (p.ContractValue ?? 0) - (p.TotalCostToDate ?? 0) : 0,
     };

@@ -1,6 +1,4 @@
 // Stand-in for the MELVATIA backend gateway, which cannot be had here.
-using System.ComponentModel.DataAnnotations;
-using System.Reflection;
 using System.Text.Json;
 
 using MELVATIA.Infrastructure.Dtos;
@@ -8,7 +6,6 @@ using MELVATIA.Infrastructure.Dtos.ChangeLog;
 using MELVATIA.Infrastructure.Dtos.Contacts;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Infrastructure.Dtos.Projects;
-using MELVATIA.Model.Enums;
 
 namespace MELVATIA.Gateway.Endpoints;
 
@@ -70,7 +67,7 @@ public static class ProjectOverviewEndpoints
                         ContactCards = Cards(data, projectId),
                         People = data.People.Where(p => p.IsActive).ToList(),
                         Customers = data.Customers.Where(c => c.IsActive).ToList(),
-                        ContactTypes = Enum.GetValues<ContactTypeEnum>().Select(t => new ContactTypeDto { Id = t, Name = typeof(ContactTypeEnum).GetField(t.ToString()).GetCustomAttribute<DisplayAttribute>()?.Name }).ToList(),
+                        ContactTypes = GatewayData.ContactTypes(),
                     })
                     : Results.NotFound();
             }
@@ -81,10 +78,9 @@ public static class ProjectOverviewEndpoints
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
             {
-                if (dto.ContactCardId == 0) dto.ContactCardId = GatewayData.NextId(data.ContactCards.Select(c => c.ContactCardId));
                 dto.IsUpdated = false;
-                data.ContactCards.RemoveAll(c => c.ContactCardId == dto.ContactCardId);
-                data.ContactCards.Add(dto);
+                // A contact card has no audit fields of its own.
+                GatewayData.Store(data.ContactCards, dto, c => c.ContactCardId, (c, id) => c.ContactCardId = id, new(), null);
                 return Results.Ok(Resolve(data, dto));
             }
         });

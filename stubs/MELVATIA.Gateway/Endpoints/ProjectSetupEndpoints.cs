@@ -1,6 +1,4 @@
 // Stand-in for the MELVATIA backend gateway, which cannot be had here.
-using System.ComponentModel.DataAnnotations;
-using System.Reflection;
 
 using MELVATIA.Common.SerializedObjects;
 using MELVATIA.Infrastructure.Dtos.ChangeLog;
@@ -8,7 +6,6 @@ using MELVATIA.Infrastructure.Dtos.Contacts;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Infrastructure.Dtos.Gateway.ChangeLogs;
 using MELVATIA.Infrastructure.Dtos.Helpers;
-using MELVATIA.Model.Enums;
 using MELVATIA.Model.SELLEMEX.SerializedObjects;
 
 namespace MELVATIA.Gateway.Endpoints;
@@ -51,7 +48,7 @@ public static class ProjectSetupEndpoints
                     Divisions = data.Divisions.Where(d => d.IsActive || d.Id == setup.DivisionId).ToList(),
                     Customers = data.Customers,
                     TeamUsers = data.Users.Where(u => !u.IsDeleted).ToList(),
-                    ContactTypes = Enum.GetValues<ContactTypeEnum>().Select(t => new ContactTypeDto { Id = t, Name = typeof(ContactTypeEnum).GetField(t.ToString()).GetCustomAttribute<DisplayAttribute>()?.Name ?? t.ToString() }).ToList(),
+                    ContactTypes = GatewayData.ContactTypes(),
                     OtherProjects = data.Projects.Where(p => p.ProjectSetupDto.Id != projectId)
                         .Select(p => new SelectOptionDto<int> { Value = p.ProjectSetupDto.Id, Text = p.ProjectSetupDto.Name }).ToList(),
                     MarketSegments = [],

@@ -1,6 +1,4 @@
 // Stand-in for the MELVATIA backend gateway, which cannot be had here.
-using System.ComponentModel.DataAnnotations;
-using System.Reflection;
 using MELVATIA.Common.Enums;
 using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Infrastructure.Dtos.ChangeLog;
@@ -42,7 +40,7 @@ public static class WorkTypesEndpoints
                 {
                     Dto = dto,
                     List = Enum.GetValues<ChangeLogStatusTypeEnum>().Where(t => t != ChangeLogStatusTypeEnum.None)
-                        .Select(t => new ChangeLogStatusTypeLookupDto { ChangeLogStatusTypeId = t, Name = StatusTypeName(t) }).ToList(),
+                        .Select(t => new ChangeLogStatusTypeLookupDto { ChangeLogStatusTypeId = t, Name = t.GetDisplayName() }).ToList(),
                 })
                 : Results.NotFound());
         app.MapPost("changeorderstatus", (ChangeLogStatusTypeLookupDto dto, GatewayData data, HttpContext context) =>
@@ -50,14 +48,11 @@ public static class WorkTypesEndpoints
             if (GatewayApp.Invalid(dto) is { } invalid) return invalid;
             lock (data)
             {
-                dto.ChangeLogStatusTypeName = StatusTypeName(dto.ChangeLogStatusTypeId);
+                dto.ChangeLogStatusTypeName = dto.ChangeLogStatusTypeId.GetDisplayName();
                 dto.IsUpdated = false;
                 GatewayData.Store(data.ChangeLogStatusTypes, dto, s => s.ChangeLogStatusTypeLookupId, (s, id) => s.ChangeLogStatusTypeLookupId = id, dto.AuditFieldsDto ??= new(), context.User.Identity.Name);
             }
             return Results.Ok(dto);
         });
     }
-
-    private static string StatusTypeName(ChangeLogStatusTypeEnum type) =>
-        typeof(ChangeLogStatusTypeEnum).GetField(type.ToString())?.GetCustomAttribute<DisplayAttribute>()?.Name;
 }

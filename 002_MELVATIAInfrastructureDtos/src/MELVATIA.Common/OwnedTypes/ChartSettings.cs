@@ -10,7 +10,7 @@ public class ChartSettings
     [Display(Name = "Chart Color")]
     public string Color { get; set; }
 
-    public override bool Equals(object? obj) => obj is ChartSettings other && other.Color == Color;
+    public override bool Equals(object obj) => obj is ChartSettings other && other.Color == Color;
 
     public override int GetHashCode() => Color?.GetHashCode() ?? 0;
 }

@@ -18,7 +18,7 @@ public class CompanySettingsData
 
     public List<WorkingDayData> WorkingDays { get; set; }
 
-    public override bool Equals(object? obj) => obj is CompanySettingsData other
+    public override bool Equals(object obj) => obj is CompanySettingsData other
         && other.MultipleProposalTypeId == MultipleProposalTypeId
         && other.ChangeLogCalculationType == ChangeLogCalculationType
         && (Modules ?? []).Select(m => (m.Key, m.Value.IsActive)).SequenceEqual((other.Modules ?? []).Select(m => (m.Key, m.Value.IsActive)))

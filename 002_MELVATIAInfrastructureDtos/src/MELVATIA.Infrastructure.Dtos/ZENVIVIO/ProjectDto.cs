@@ -7,7 +7,7 @@ namespace MELVATIA.Infrastructure.Dtos.ZENVIVIO;
 /// </summary>
 public class ProjectDto : ProjectBase
 {
-    public override bool Equals(object? obj) => obj is ProjectDto other && other.ProjectId == ProjectId;
+    public override bool Equals(object obj) => obj is ProjectDto other && other.ProjectId == ProjectId;
 
     public override int GetHashCode() => ProjectId;
 }

@@ -10,7 +10,7 @@ public class CostCodeLookupData
 {
     public List<Wrapper<ASTM2CodeEnum>> ASTM2Codes { get; set; }
 
-    public override bool Equals(object? obj) => obj is CostCodeLookupData other && (ASTM2Codes ?? []).Select(w => w.Value).SequenceEqual((other.ASTM2Codes ?? []).Select(w => w.Value));
+    public override bool Equals(object obj) => obj is CostCodeLookupData other && (ASTM2Codes ?? []).Select(w => w.Value).SequenceEqual((other.ASTM2Codes ?? []).Select(w => w.Value));
 
     public override int GetHashCode() => ASTM2Codes?.Count ?? 0;
 }

@@ -14,7 +14,7 @@ public class ProjectData
     /// </summary>
     public List<WorkingDayData> WorkingDays { get; set; }
 
-    public override bool Equals(object? obj) => obj is ProjectData other && (ProjectTypes ?? []).SequenceEqual(other.ProjectTypes ?? [])
+    public override bool Equals(object obj) => obj is ProjectData other && (ProjectTypes ?? []).SequenceEqual(other.ProjectTypes ?? [])
         && (WorkingDays ?? []).Select(d => d.IsActive).SequenceEqual((other.WorkingDays ?? []).Select(d => d.IsActive));
 
     public override int GetHashCode() => ProjectTypes?.Count ?? 0;

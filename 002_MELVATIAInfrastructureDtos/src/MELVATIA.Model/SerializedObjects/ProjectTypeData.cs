@@ -15,7 +15,7 @@ public class ProjectTypeData
     [Display(Name = "Total Sq Ft")]
     public decimal? Value { get; set; }
 
-    public override bool Equals(object? obj) => obj is ProjectTypeData other && other.ProjectTypeEnum == ProjectTypeEnum && other.IsChecked == IsChecked && other.Value == Value;
+    public override bool Equals(object obj) => obj is ProjectTypeData other && other.ProjectTypeEnum == ProjectTypeEnum && other.IsChecked == IsChecked && other.Value == Value;
 
     public override int GetHashCode() => HashCode.Combine(ProjectTypeEnum, IsChecked, Value);
 }

@@ -9,6 +9,7 @@ using MELVATIA.Infrastructure.Dtos;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Infrastructure.Dtos.ElraNix.Proposals;
 using MELVATIA.Web.Client.Common.Layouts;
+using MELVATIA.Web.Client.Common.Shared;
 using MELVATIA.Web.Client.Common.Helpers;
 using MELVATIA.Web.Client.Core.Services;
 using MELVATIA.Web.Client.Core.Shared.Project;

@@ -19,7 +19,7 @@ public class ProjectData
     [Display(Name = "Update Cycle")]
     public List<Wrapper<bool>> UpdateCycle { get; set; }
 
-    public override bool Equals(object? obj) => obj is ProjectData other && other.GracePeriod == GracePeriod && (UpdateCycle ?? []).SequenceEqual(other.UpdateCycle ?? []);
+    public override bool Equals(object obj) => obj is ProjectData other && other.GracePeriod == GracePeriod && (UpdateCycle ?? []).SequenceEqual(other.UpdateCycle ?? []);
 
     public override int GetHashCode() => GracePeriod;
 }

@@ -10,7 +10,7 @@ public class WBSTaskNamesData
     /// </summary>
     public List<Wrapper<string>> TaskNames { get; set; }
 
-    public override bool Equals(object? obj) => obj is WBSTaskNamesData other && (TaskNames ?? []).SequenceEqual(other.TaskNames ?? []);
+    public override bool Equals(object obj) => obj is WBSTaskNamesData other && (TaskNames ?? []).SequenceEqual(other.TaskNames ?? []);
 
     public override int GetHashCode() => TaskNames?.Count ?? 0;
 }

@@ -10,7 +10,7 @@ public class Wrapper<T>
     /// </summary>
     public T Value { get; set; }
 
-    public override bool Equals(object? obj) => obj is Wrapper<T> other && EqualityComparer<T>.Default.Equals(other.Value, Value);
+    public override bool Equals(object obj) => obj is Wrapper<T> other && EqualityComparer<T>.Default.Equals(other.Value, Value);
 
     public override int GetHashCode() => Value?.GetHashCode() ?? 0;
 }
