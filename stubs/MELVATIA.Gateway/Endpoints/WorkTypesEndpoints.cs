@@ -39,7 +39,7 @@ public static class WorkTypesEndpoints
                 ? Results.Ok(new ChangeOrderStatusPageDto
                 {
                     Dto = dto,
-                    List = Enum.GetValues<ChangeLogStatusTypeEnum>().Where(t => t != ChangeLogStatusTypeEnum.None)
+                    List = Enum.GetValues<ChangeLogStatusTypeEnum>().Distinct().Where(t => t != ChangeLogStatusTypeEnum.None)
                         .Select(t => new ChangeLogStatusTypeLookupDto { ChangeLogStatusTypeId = t, Name = t.GetDisplayName() }).ToList(),
                 })
                 : Results.NotFound());
