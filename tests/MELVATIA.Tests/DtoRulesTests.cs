@@ -7,6 +7,7 @@ using MELVATIA.Infrastructure.Dtos.ChangeOrders;
 using MELVATIA.Infrastructure.Dtos.Contacts;
 using MELVATIA.Infrastructure.Dtos.Gateway;
 using MELVATIA.Infrastructure.Dtos.Projects;
+using MELVATIA.Infrastructure.Dtos.ElraNix.Proposals;
 using MELVATIA.Infrastructure.Dtos.Reports;
 using MELVATIA.Infrastructure.Dtos.SELLEMEX;
 using MELVATIA.Infrastructure.Dtos.Users;
@@ -137,5 +138,18 @@ public class DtoRulesTests
             x => x.Tasks[0].CurrentObservedPercentCompleteEntryFilter = 50, x => x.Tasks[0].NamesData.TaskNames[0].Value = "L2", x => x.LaborCodes[0].AccountingHoursEntry = 1);
         AssertTracksChanges(() => new WBSChangeDto { Name = "Split", Data = new WBSChangeData { Changes = [new() { ChangeType = WBSDataChangeTypeEnum.SplitFrom, From = new() { WBSTaskId = 1, BLHB = 10 } }] } },
             x => x.Name = "Other", x => x.Data.Changes[0].From.BLHB = 9, x => x.Data.Changes.Add(new()));
+    }
+
+    [Fact]
+    public void EqualsMethods_CompareMissingPartsWithoutThrowing()
+    {
+        Assert.False(new ContactCardDto().Equals(new ContactCardDto { CustomerDto = new CustomerDto { Id = 1 } }));
+        Assert.True(new WBSUpdatePeriodDto().Equals(new WBSUpdatePeriodDto()));
+        Assert.False(new ProjectTeamDto { ProjectManagers = [User(2)] }.Equals(new ProjectTeamDto()));
+        Assert.True(new BiddingDto { CustomerDto = new CustomerDto { Id = 1 } }.Equals(new BiddingDto { CustomerDto = new CustomerDto { Id = 1 } }));
+        var noAddress = DtoValidatorTests.Setup();
+        noAddress.AddressObjDto = null;
+        Assert.False(DtoValidatorTests.Setup().Equals(noAddress));
+        Assert.Single(new HashSet<UserDto> { User(1), User(1) });
     }
 }

@@ -193,7 +193,8 @@ public class DtoValidatorTests
             (x => x.WBSTasks[1].CostCodeLookupId = 7, WBSDtoValidator.LABOR_CODE_MESSAGE),
             (x => { x.WBSTasks[1].CostCodeLookupId = 7; x.WBSTasks[1].IsDeleted = true; }, ""),
             (x => x.Data.CostCodeLookupIds.Clear(), $"{WBSDtoValidator.LABOR_CODE_MESSAGE} | {WBSDtoValidator.LABOR_CODE_MESSAGE} | At least one labor code must be selected."),
-            (x => x.WBSTasks[0].InitialBLHB = -1, "BLHB must be between 0 and 99,999"));
+            (x => x.WBSTasks[0].InitialBLHB = -1, "BLHB must be between 0 and 99,999"),
+            (x => x.Data.CostCodeLookupIds = null, $"{WBSDtoValidator.LABOR_CODE_MESSAGE} | {WBSDtoValidator.LABOR_CODE_MESSAGE} | 'Data Cost Code Lookup Ids' must not be empty. | At least one labor code must be selected."));
     }
 
     [Fact]
@@ -205,7 +206,8 @@ public class DtoValidatorTests
             (x => x.NamesData.TaskNames.RemoveAt(2), "There must be at least 3 levels of names."),
             (x => x.NamesData.TaskNames[0].Value = " ", "Level 1 description is required."),
             (x => x.NamesData.TaskNames[2].Value = "Rough/in", "This contains invalid characters(s)."),
-            (x => x.CostCodeLookupId = 0, "Labor Code must be selected."));
+            (x => x.CostCodeLookupId = 0, "Labor Code must be selected."),
+            (x => x.NamesData = null, "'Names Data' must not be empty."));
     }
 
     [Fact]
@@ -252,6 +254,8 @@ public class DtoValidatorTests
             (x => x.SubsidiaryDto.Name = Long(201), "Subsidiary Dto Name must be < 200 characters."),
             (x => x.SubsidiaryDto.SubsidiaryCode = Long(21), "Subsidiary Dto Subsidiary Code must be < 20 characters."),
             (x => { x.SubsidiaryDto.Id = 4; x.DivisionDto = null; }, ""),
+            (x => x.SubsidiaryDto = null, "'Subsidiary Dto' must not be empty."),
+            (x => x.DivisionDto = null, "'Division Dto' must not be empty."),
             (x => x.DivisionDto.Name = "", "Division Dto Name is required."),
             (x => x.DivisionDto.Name = Long(201), "Division Dto Name must be < 200 characters."),
             (x => x.DivisionDto.DivisionCode = Long(21), "Division Dto Division Code must be < 20 characters."));

@@ -61,6 +61,9 @@ public class ProjectOverviewTests
         cut.WaitForAssertion(() => Assert.Contains("B-2601", cut.Markup), Wait);
         Assert.DoesNotContain("Contract Information", cut.Markup);
         Assert.DoesNotContain("Total Project Amount", cut.Markup);
+
+        harness.Services.GetRequiredService<NavigationManager>().NavigateTo("/project");
+        cut.WaitForAssertion(() => Assert.DoesNotContain("B-2601", cut.Markup), Wait);
     }
 
     [Fact]

@@ -65,6 +65,7 @@ public class SinglePointOfReviewCalculationsTests
             code.ProjectedCostAtEndOfJob, code.ProjectedRemainingCost, code.CostBased, code.GainFade));
         Assert.Equal((0m, 20m, 0m), (data.CostCodeData[1].RevisedEstimatedCost, data.CostCodeData[1].ProjectedCostAtEndOfJob, data.CostCodeData[1].OriginalEstimatedCost));
         Assert.Equal((1400m, 1420m, 600m), (data.TotalOriginalEstimatedCost, data.TotalProjectedCostAtEndOfJob, data.TotalOriginalEstimatedProfit));
+        Assert.Equal((300m, 880m), (data.TotalApprovedChangeOrdersEstimatedCost, data.TotalProjectedProfit));
         Assert.Equal((900m, 420m), (data.NetBilled, data.CostIncurredToDate));
         Assert.Equal(1000m - 420m / 1700m * 2300m, data.OverUnderBillings);
         Assert.Equal((2300m - 1420m) / 2300m * 100, data.ProjectedGrossMarginPercent);
@@ -108,5 +109,18 @@ public class SinglePointOfReviewCalculationsTests
 
         Assert.Null(Flag(95));
         Assert.Equal("Estimated Projected Remaining Cost and % Remaining to Spend do not match.", Flag(94));
+    }
+
+    [Fact]
+    public void Calculations_FallBackWhenNothingIsSpentYetOrTheRevisedCostIsMissing()
+    {
+        // 100 % left to spend: the cost-based figure, raised to the revised estimate.
+        var code = new SinglePointOfReviewCostCode { PercentRemainingToSpend = 100, RevisedEstimatedCost = 80 };
+        SinglePointOfReviewCalculations.CalculateCostCodes(new ProjectSinglePointOfReviewDto { Data = new() { LaborCostCodeData = new(), CostCodeData = [code] } });
+        Assert.Equal((null, 80m), (code.PercentRemainingToSpendProjectedCostEndOfJob, code.ProjectedCostAtEndOfJob));
+
+        var data = new SinglePointOfReviewData { GrossBilled = 100, ContractFinancials = [new() { LineItemType = FinancialsLineItemType.TotalProject, TotalValue = 500 }] };
+        SinglePointOfReviewCalculations.CalculateBaseValues(new ProjectSinglePointOfReviewDto { Data = data });
+        Assert.Equal((0m, 100m), (data.OverUnderBillings, data.ProjectedGrossMarginPercent));
     }
 }

@@ -99,7 +99,9 @@ public class UsersTests
     {
         using var harness = new ClientHarness();
         var cut = harness.Open("/SystemUser/2");
-        cut.WaitForElement("button.btn-outline-secondary", Wait).Click();
+        var resetButton = cut.WaitForElement("button.btn-outline-secondary", Wait);
+        Assert.Equal(["Save"], cut.FindAll("[accesskey=S]").Select(e => e.TextContent.Trim()));
+        resetButton.Click();
         cut.WaitForAssertion(() => Assert.Contains("Email sent", cut.Markup), Wait);
         Assert.Equal(["sam.estimator@example.com"], harness.Data.PasswordResetEmails);
     }

@@ -1,6 +1,8 @@
 using AngleSharp.Dom;
 
 using MELVATIA.Common.Enums;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
 using static MELVATIA.Tests.ClientHarness;
 
 namespace MELVATIA.Tests;
@@ -38,7 +40,10 @@ public class WorkTypesTests
     public void NewChangeOrderStatusIsStoredAndListed()
     {
         using var harness = new ClientHarness();
+        // A user who may edit change order statuses but not work types
+        harness.Services.GetRequiredService<IConfiguration>().GetSection("SignIn:Permissions").GetChildren().Single(p => p.Value == "WorkTypeAddEditDelete").Value = "";
         var cut = harness.OpenForm("/changeorderstatus");
+        Assert.Single(cut.FindAll("button[type=submit]"));
         Field(cut, "Name").Change("Owner Review");
         Field(cut, "Change Order Status Mapped To").Change(nameof(ChangeLogStatusTypeEnum.Submitted));
         cut.Find("form").Submit();

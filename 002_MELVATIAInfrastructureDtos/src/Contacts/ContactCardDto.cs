@@ -26,7 +26,7 @@ namespace MELVATIA.Infrastructure.Dtos.Contacts
             var r2 = obj as ContactCardDto;
             if (r2 != null)
             {
-                return (CustomerDto.CustomerEquals(r2.CustomerDto.Id) && (PersonDto == null && r2.PersonDto == null || PersonDto != null && r2.PersonDto != null && PersonDto.PersonEquals(r2.PersonDto.Id)));
+                return ((CustomerDto == null && r2.CustomerDto == null || CustomerDto != null && CustomerDto.CustomerEquals(r2.CustomerDto?.Id)) && (PersonDto == null && r2.PersonDto == null || PersonDto != null && r2.PersonDto != null && PersonDto.PersonEquals(r2.PersonDto.Id)));
             }
             else
             {

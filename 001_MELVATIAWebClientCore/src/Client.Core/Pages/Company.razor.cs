@@ -475,8 +475,9 @@ public class Company : ComponentBase
     {
         var imageFile = await e.File.RequestImageFileAsync("image/png", 300, 300);
         using (var ms = new MemoryStream())
+        using (var stream = imageFile.OpenReadStream(512000))
         {
-            await imageFile.OpenReadStream(512000).CopyToAsync(ms);
+            await stream.CopyToAsync(ms);
             Dto.Logo = "data:image/png;base64," + Convert.ToBase64String(ms.ToArray());
         }
     }

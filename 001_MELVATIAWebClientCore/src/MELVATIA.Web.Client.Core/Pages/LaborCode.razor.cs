@@ -380,6 +380,10 @@ public class LaborCode : ComponentBase
                 dto = dtoOriginal.SerializeJson().DeserializeJson<MELVATIA.Infrastructure.Dtos.CostCodeLookupDto>();
                 editContext = new(dto);
             }
+            else
+            {
+                toastService.ShowError("There was an error saving your labor code.  Please try again");
+            }
 
         } else {
             toastService.ShowInfo($"No Changes Detected.");

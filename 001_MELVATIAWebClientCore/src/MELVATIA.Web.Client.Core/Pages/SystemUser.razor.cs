@@ -124,7 +124,7 @@ public class SystemUser : ComponentBase, IDisposable
         form.OpenElement(33, "button");
         form.AddAttribute(34, "type", "button");
         form.AddAttribute(35, "class", "btn btn-outline-secondary me-2");
-        form.AddAttribute(36, "accesskey", "S");
+        form.AddAttribute(36, "accesskey", "R");
         form.AddAttribute(37, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SendPasswordResetEmail));
         form.AddMarkupContent(38, "<i class=\"fa-solid fa-paper-plane\"></i> Send Password Reset Email");
         form.CloseElement();

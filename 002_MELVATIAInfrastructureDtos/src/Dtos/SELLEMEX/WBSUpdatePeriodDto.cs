@@ -39,7 +39,7 @@ public class WBSUpdatePeriodDto : WBSUpdatePeriodRoot
                 return false;
             }
         }
-        foreach (var laborCode in this.LaborCodes)
+        foreach (var laborCode in this.LaborCodes ?? new())
         {
             var laborCodeToCompare = other.LaborCodes.FirstOrDefault(f => f.CostCodeLookupId == laborCode.CostCodeLookupId);
 

@@ -193,7 +193,7 @@ namespace MELVATIA.Infrastructure.Dtos.Projects
                     dto.MarketSubcategoryId == MarketSubcategoryId &&
                     dto.MarketSectorId == MarketSectorId &&
                     dto.IsMinorityParticipationGoal == IsMinorityParticipationGoal &&
-                    dto.AddressObjDto.Equals(AddressObjDto) &&
+                    Equals(dto.AddressObjDto, AddressObjDto) &&
                     ProjectStatusTypeId == dto.ProjectStatusTypeId &&
                     ContractEquals(dto.ContractDto) &&
                     MinorityParticipationGoalsEquals(dto.MinorityParticipationGoals))

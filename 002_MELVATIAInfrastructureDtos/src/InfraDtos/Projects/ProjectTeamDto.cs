@@ -39,9 +39,9 @@ namespace MELVATIA.Infrastructure.Dtos.Projects
             {
                 if (LeadProjectManagerEquals(dto.LeadProjectManager?.UserId) &&
                     LeadEstimatorEquals(dto.LeadEstimator?.UserId) &&
-                    ProjectManagersEquals(dto.ProjectManagers.Select(x => x.UserId).ToList()) &&
-                    EstimatorsEquals(dto.Estimators.Select(x => x.UserId).ToList()) &&
-                    ProjectCoordinatorsEquals(dto.ProjectCoordinators.Select(x => x.UserId).ToList()) &&
+                    ProjectManagersEquals(dto.ProjectManagers?.Select(x => x.UserId).ToList()) &&
+                    EstimatorsEquals(dto.Estimators?.Select(x => x.UserId).ToList()) &&
+                    ProjectCoordinatorsEquals(dto.ProjectCoordinators?.Select(x => x.UserId).ToList()) &&
                     FieldLeaderEquals(dto.FieldLeader?.UserId))
                     return true;
 

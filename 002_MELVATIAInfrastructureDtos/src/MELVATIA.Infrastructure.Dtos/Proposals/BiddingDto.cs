@@ -53,7 +53,7 @@ public class BiddingDto : BiddingBase
                 Description.IfNullThenEmptyString() == val.Description.IfNullThenEmptyString() &&
                 CustomerDto is not null && CustomerDto.CustomerEquals(val.CustomerDto?.Id) &&
                 StatusTypeId == val.StatusTypeId &&
-                ProjectChangeLogsDto.Equals(val.ProjectChangeLogsDto))
+                Equals(ProjectChangeLogsDto, val.ProjectChangeLogsDto))
             {
                 return true;
             }

@@ -15,13 +15,13 @@ namespace MELVATIA.Infrastructure.Dtos.SELLEMEX
 
             RuleForEach(f => f.WBSTasks)
             .Where(w =>!w.IsDeleted)
-            .Must((f, m) => f.Data.CostCodeLookupIds.Select(s => s.Value).ToList().Contains(m.CostCodeLookupId))  
+            .Must((f, m) => f.Data.CostCodeLookupIds?.Select(s => s.Value).ToList().Contains(m.CostCodeLookupId) == true)  
                 .WithMessage(LABOR_CODE_MESSAGE);
 
             //Must have at least 1 Labor Code that's selected on WBS screen
             RuleFor(f => f.Data.CostCodeLookupIds)
                 .NotNull()
-                .Must(m => m.Count > 0)
+                .Must(m => m?.Count > 0)
                 .WithMessage("At least one labor code must be selected.");
 
 

@@ -75,5 +75,5 @@ public class UserDto
         && other.IsActive == IsActive
         && other.IsDeleted == IsDeleted;
 
-    public override int GetHashCode() => base.GetHashCode();
+    public override int GetHashCode() => UserId.GetHashCode();
 }

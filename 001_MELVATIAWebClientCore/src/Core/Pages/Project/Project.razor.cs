@@ -91,7 +91,13 @@ namespace MELVATIA.Web.Client.Core.Pages
       {
         projectIdOld = projectId;
         PageDto = null;
-        PageDto = await coreAuthorizedClient.GetProjectOverviewPage(projectId.Value);
+        var loadingId = projectId;
+        var pageDto = loadingId.HasValue ? await coreAuthorizedClient.GetProjectOverviewPage(loadingId.Value) : null;
+        // Keep it only if no later navigation has asked for another project while it loaded
+        if (projectIdOld == loadingId)
+        {
+          PageDto = pageDto;
+        }
       }
     }
 

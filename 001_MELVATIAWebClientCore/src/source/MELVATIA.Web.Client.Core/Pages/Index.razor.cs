@@ -178,7 +178,7 @@ namespace MELVATIA.Web.Client.Core.Pages
             if (oldShowArchive != null
                 && oldShowArchive.Value != dashboardSettings.ShowArchive)
             {
-                loadingEnum |= DashboardLoadingEnum.Projects;
+                loadingEnum = loadingEnum.GetValueOrDefault() | DashboardLoadingEnum.Projects;
                 // Setting to null shows loading indicator
                 dto.Projects = null;
             }

@@ -247,6 +247,7 @@ public static class SinglePointOfReviewCalculations
 
         dto.Data.TotalOriginalEstimatedCost = dto.Data.LaborCostCodeData.OriginalEstimatedCost;
         dto.Data.TotalProjectedCostAtEndOfJob = dto.Data.LaborCostCodeData.ProjectedCostAtEndOfJob;
+        dto.Data.TotalApprovedChangeOrdersEstimatedCost = dto.Data.LaborCostCodeData.ApprovedChangeOrdersEstimatedCost;
 
         bool isNotProjectComplete = Math.Abs(dto.Data.ProjectCompletion - PercentRemainingToSpendPercent) > .01;
 
@@ -254,7 +255,8 @@ public static class SinglePointOfReviewCalculations
         {
             foreach (var costCode in dto.Data.CostCodeData)
             {
-                costCode.PercentRemainingToSpendProjectedCostEndOfJob = costCode.CostIncurredToDate.GetValueOrDefault() / (PercentRemainingToSpendPercent - costCode.PercentRemainingToSpend) * PercentRemainingToSpendPercent;
+                costCode.PercentRemainingToSpendProjectedCostEndOfJob = costCode.PercentRemainingToSpend == PercentRemainingToSpendPercent ? null
+                    : costCode.CostIncurredToDate.GetValueOrDefault() / (PercentRemainingToSpendPercent - costCode.PercentRemainingToSpend) * PercentRemainingToSpendPercent;
                 costCode.CostBasedProjectedCostEndOfJob = costCode.CostIncurredToDate.GetValueOrDefault()
                                                         + (costCode.ShowOpenCommittedCosts ? costCode.OpenCommittedCosts.GetValueOrDefault() : 0)
                                                         + (costCode.ShowEstimatedProjectedRemainingCost ? costCode.EstimatedProjectedRemainingCost.GetValueOrDefault() : 0);
@@ -265,7 +267,7 @@ public static class SinglePointOfReviewCalculations
                     costCode.CostBasedProjectedCostEndOfJob = costCode.RevisedEstimatedCost;
                 }
 
-                if (costCode.ShowEstimatedProjectedRemainingCost || costCode.PercentRemainingToSpend is null)
+                if (costCode.ShowEstimatedProjectedRemainingCost || costCode.PercentRemainingToSpendProjectedCostEndOfJob is null)
                 {
                     costCode.ProjectedCostAtEndOfJob = costCode.CostBasedProjectedCostEndOfJob;
                 }
@@ -296,11 +298,12 @@ public static class SinglePointOfReviewCalculations
 
                 dto.Data.TotalOriginalEstimatedCost += costCode.OriginalEstimatedCost;
                 dto.Data.TotalProjectedCostAtEndOfJob += costCode.ProjectedCostAtEndOfJob;
+                dto.Data.TotalApprovedChangeOrdersEstimatedCost += costCode.ApprovedChangeOrdersEstimatedCost;
             }
         }
 
         dto.Data.TotalOriginalEstimatedProfit = (dto.Data.OriginalContractLineItem?.TotalValue).GetValueOrDefault() - dto.Data.TotalOriginalEstimatedCost;
-        dto.Data.TotalApprovedChangeOrdersEstimatedCost = (dto.Data.RevisedContractLineItem?.TotalValue).GetValueOrDefault() - dto.Data.TotalProjectedCostAtEndOfJob;
+        dto.Data.TotalProjectedProfit = (dto.Data.RevisedContractLineItem?.TotalValue).GetValueOrDefault() - dto.Data.TotalProjectedCostAtEndOfJob;
     }
 
     public static decimal CalculateCostCodeCostBased(decimal? costIncurredToDate, decimal projectedCostAtEndOfJob)
@@ -337,7 +340,7 @@ public static class SinglePointOfReviewCalculations
 
         bool isProjectComplete = Math.Abs(dto.Data.ProjectCompletion - 100) < .01;
 
-        if (dto.Data.RevisedContractLineItem.Cost is 0)
+        if (dto.Data.RevisedContractLineItem.Cost is null or 0)
         {
             dto.Data.OverUnderBillings = 0;
         }
@@ -347,7 +350,7 @@ public static class SinglePointOfReviewCalculations
         }
         else
         {
-            dto.Data.OverUnderBillings = gross - (dto.Data.CostIncurredToDate / dto.Data.RevisedContractLineItem.Cost!.Value) * dto.Data.RevisedContractLineItem.TotalValue!.Value; ;
+            dto.Data.OverUnderBillings = gross - (dto.Data.CostIncurredToDate / dto.Data.RevisedContractLineItem.Cost!.Value) * dto.Data.RevisedContractLineItem.TotalValue.GetValueOrDefault(); ;
         }
 
         if (dto.Data.RevisedContractLineItem.TotalValue is null || dto.Data.RevisedContractLineItem.TotalValue == 0)

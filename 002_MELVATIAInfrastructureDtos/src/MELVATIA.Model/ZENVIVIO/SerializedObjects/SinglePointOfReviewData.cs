@@ -99,6 +99,11 @@ public class SinglePointOfReviewData
     public decimal TotalApprovedChangeOrdersEstimatedCost { get; set; }
 
     /// <summary>
+    /// Gets or sets the total projected profit.
+    /// </summary>
+    public decimal TotalProjectedProfit { get; set; }
+
+    /// <summary>
     /// Gets or sets the gross billed amount.
     /// </summary>
     public decimal? GrossBilled { get; set; }

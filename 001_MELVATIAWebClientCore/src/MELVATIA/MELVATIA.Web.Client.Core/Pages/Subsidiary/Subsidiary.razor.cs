@@ -96,8 +96,8 @@ public partial class Subsidiary
     PageDto!.SubsidiaryDto!.IsUpdated = subsidiaryUpdated;
     if (PageDto?.DivisionDto is not null)
       PageDto.DivisionDto.IsUpdated = divisionUpdated;
-    // Check if the Subsidiary is Updated
-    if (PageDto!.SubsidiaryDto!.IsUpdated)
+    // Check if the Subsidiary or its new Division is Updated
+    if (PageDto!.SubsidiaryDto!.IsUpdated || PageDto.DivisionDto?.IsUpdated == true)
     {
       // Assert if the Subsidiary is deleted and was not previously
       if ((PageDto.SubsidiaryDto.IsDeleted == true) && (PageDtoOriginal!.SubsidiaryDto?.IsDeleted == false))

@@ -69,7 +69,7 @@ namespace MELVATIA.Infrastructure.Dtos.Gateway
         /// <returns>hashcode</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return ProjectSetupDto?.CompanyId ?? 0;
         }
 
         /// <summary>

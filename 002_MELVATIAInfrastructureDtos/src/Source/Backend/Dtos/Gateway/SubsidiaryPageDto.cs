@@ -38,29 +38,35 @@ namespace MELVATIA.Infrastructure.Dtos.Gateway
                 .NotNull();
             RuleFor(x => x.SubsidiaryDto.Name)
                 .NotEmpty()
-                .WithMessage("{PropertyName} is required.");
+                .WithMessage("{PropertyName} is required.")
+                .When(x => x.SubsidiaryDto != null);
             RuleFor(x => x.SubsidiaryDto.Name)
                 .MaximumLength(200)
-                .WithMessage("{PropertyName} must be < {MaxLength} characters.");
+                .WithMessage("{PropertyName} must be < {MaxLength} characters.")
+                .When(x => x.SubsidiaryDto != null);
             RuleFor(x => x.SubsidiaryDto.SubsidiaryCode)
                .MaximumLength(20)
-               .WithMessage("{PropertyName} must be < {MaxLength} characters.");
+               .WithMessage("{PropertyName} must be < {MaxLength} characters.")
+               .When(x => x.SubsidiaryDto != null);
 
-            When(x => x.SubsidiaryDto.Id == 0, () =>
+            When(x => x.SubsidiaryDto?.Id == 0, () =>
             {
                 RuleFor(w => w.DivisionDto)
                     .NotNull();
 
                 RuleFor(w => w.DivisionDto.Name)
                     .NotEmpty()
-                    .WithMessage("{PropertyName} is required.");
+                    .WithMessage("{PropertyName} is required.")
+                    .When(w => w.DivisionDto != null);
 
                 RuleFor(x => x.DivisionDto.Name)
                     .MaximumLength(200)
-                    .WithMessage("{PropertyName} must be < {MaxLength} characters.");
+                    .WithMessage("{PropertyName} must be < {MaxLength} characters.")
+                    .When(x => x.DivisionDto != null);
                 RuleFor(x => x.DivisionDto.DivisionCode)
                     .MaximumLength(20)
-                    .WithMessage("{PropertyName} must be < {MaxLength} characters.");
+                    .WithMessage("{PropertyName} must be < {MaxLength} characters.")
+                    .When(x => x.DivisionDto != null);
             });
         }
     }

@@ -43,7 +43,7 @@ namespace MELVATIA.Web.Client.Core.Pages
 
       builder.OpenElement(11, "div");
       builder.AddAttribute(12, "class", "col-sm-4 text-sm-center");
-      if (pageDto != null)
+      if (pageDto?.List != null)
       {
         builder.OpenElement(13, "span");
         builder.AddMarkupContent(14, "\n        Total Active Users:\n        ");

@@ -68,6 +68,10 @@ public partial class CostCode
                 dto = dtoOriginal.SerializeJson().DeserializeJson<CostCodeLookupDto>();
                 editContext = new EditContext(dto);
             }
+            else
+            {
+                toastService.ShowError("There was an error saving your cost code.  Please try again");
+            }
         }
         else
         {

@@ -52,12 +52,14 @@ namespace MELVATIA.Infrastructure.Dtos
         {
             CreatedByName = name;
             CreatedDateTime = auditFields.CreatedDateTime;
+            createdDate = null;
         }
 
         public void SetUpdated(AuditFields auditFields, string name)
         {
             UpdatedByName = name;
             UpdatedDateTime = auditFields.UpdatedDateTime;
+            updatedDate = null;
         }
     }
 }
