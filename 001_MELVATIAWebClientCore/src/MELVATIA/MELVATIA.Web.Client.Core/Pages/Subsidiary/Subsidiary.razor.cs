@@ -97,7 +97,7 @@ public partial class Subsidiary
     if (PageDto?.DivisionDto is not null)
       PageDto.DivisionDto.IsUpdated = divisionUpdated;
     // Check if the Subsidiary or its new Division is Updated
-    if (PageDto!.SubsidiaryDto!.IsUpdated || PageDto.DivisionDto?.IsUpdated == true)
+    if (dataUpdated)
     {
       // Assert if the Subsidiary is deleted and was not previously
       if ((PageDto.SubsidiaryDto.IsDeleted == true) && (PageDtoOriginal!.SubsidiaryDto?.IsDeleted == false))
