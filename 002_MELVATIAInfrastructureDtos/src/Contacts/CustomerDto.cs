@@ -55,7 +55,7 @@ namespace MELVATIA.Infrastructure.Dtos.Contacts
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Id;
         }
     }
 

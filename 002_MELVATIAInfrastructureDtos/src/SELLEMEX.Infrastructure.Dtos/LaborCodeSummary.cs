@@ -60,7 +60,7 @@ namespace MELVATIA.Infrastructure.Dtos.SELLEMEX
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return HashCode.Combine(LaborCode, CostCodeLookupId);
         }
     }
 

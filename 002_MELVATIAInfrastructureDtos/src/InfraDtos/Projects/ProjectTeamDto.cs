@@ -51,7 +51,7 @@ namespace MELVATIA.Infrastructure.Dtos.Projects
             return false;
         }
 
-        public override int GetHashCode() => base.GetHashCode();
+        public override int GetHashCode() => HashCode.Combine(LeadProjectManager?.UserId, LeadEstimator?.UserId, FieldLeader?.UserId);
 
         public bool LeadProjectManagerEquals(int? id)
         {

@@ -35,8 +35,8 @@ public enum ProjectSectionEnum
     ZENVIVIO = 9,
 
     [Display(Name = "Contract Information")]
-    Contract = 10,
+    Contract = ContractInformation,
 
     [Display(Name = "Project Team")]
-    Team = 11
+    Team = ProjectTeam
 }

@@ -21,7 +21,7 @@ public class CompanySettingsData
     public override bool Equals(object obj) => obj is CompanySettingsData other
         && other.MultipleProposalTypeId == MultipleProposalTypeId
         && other.ChangeLogCalculationType == ChangeLogCalculationType
-        && (Modules ?? []).Select(m => (m.Key, m.Value.IsActive)).SequenceEqual((other.Modules ?? []).Select(m => (m.Key, m.Value.IsActive)))
+        && (Modules ?? []).OrderBy(m => m.Key).Select(m => (m.Key, m.Value?.IsActive)).SequenceEqual((other.Modules ?? []).OrderBy(m => m.Key).Select(m => (m.Key, m.Value?.IsActive)))
         && (WorkingDays ?? []).Select(d => d.IsActive).SequenceEqual((other.WorkingDays ?? []).Select(d => d.IsActive));
 
     public override int GetHashCode() => HashCode.Combine(MultipleProposalTypeId, ChangeLogCalculationType);

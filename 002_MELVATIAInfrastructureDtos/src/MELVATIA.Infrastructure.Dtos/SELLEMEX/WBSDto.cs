@@ -2,7 +2,6 @@ using MELVATIA.Model.SELLEMEX;
 using MELVATIA.Model.SELLEMEX.SerializedObjects;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 
 namespace MELVATIA.Infrastructure.Dtos.SELLEMEX
 {
@@ -65,7 +64,7 @@ namespace MELVATIA.Infrastructure.Dtos.SELLEMEX
 
         public override int GetHashCode()
         {
-            return RuntimeHelpers.GetHashCode(this);
+            return HashCode.Combine(Data?.CostCodeLookupIds?.Count ?? 0, WBSTasks?.Count ?? 0);
         }
     }
 }

@@ -57,8 +57,8 @@ namespace MELVATIA.Infrastructure.Dtos.Gateway
 
                 if (!SELLEMEXProjectDtoAreEqual(model?.SELLEMEXProjectDto)) { return false; }
 
-                return model.ProjectSetupDto.Equals(ProjectSetupDto) && model.ProjectTeamDto.Equals(ProjectTeamDto)
-                    && model.ElraNixProjectDto.Equals(ElraNixProjectDto);
+                return Equals(model.ProjectSetupDto, ProjectSetupDto) && Equals(model.ProjectTeamDto, ProjectTeamDto)
+                    && Equals(model.ElraNixProjectDto, ElraNixProjectDto);
             }
             return false;
         }
@@ -119,7 +119,7 @@ namespace MELVATIA.Infrastructure.Dtos.Gateway
                 .SetValidator(new ElraNixDtos.ProjectDtoValidator())
                 .NotNull();
 
-            When(x => x.ElraNixProjectDto != null && Statuses.PipelineStatuses.Contains(x.ProjectSetupDto.ProjectStatusTypeId), () =>
+            When(x => x.ElraNixProjectDto != null && x.ProjectSetupDto != null && Statuses.PipelineStatuses.Contains(x.ProjectSetupDto.ProjectStatusTypeId), () =>
             {
                 RuleFor(p => p.ElraNixProjectDto.ExpectedEndDate)
                     .NotEmpty()
@@ -135,7 +135,7 @@ namespace MELVATIA.Infrastructure.Dtos.Gateway
                     .WithMessage("{PropertyName} is required.");
             });
 
-            When(x => x.ProjectSetupDto.ProjectStatusTypeId == ProjectStatusTypeEnum.Awarded, () =>
+            When(x => x.ProjectSetupDto?.ProjectStatusTypeId == ProjectStatusTypeEnum.Awarded, () =>
             {
                 RuleFor(p => p.ProjectTeamDto.LeadProjectManager)
                     .NotEmpty()
@@ -147,7 +147,7 @@ namespace MELVATIA.Infrastructure.Dtos.Gateway
 
             When(x => (x.SELLEMEXProjectDto?.FirstUpdateDate.HasValue ?? false)
                 && (x.SELLEMEXProjectDto?.UseSELLEMEX ?? false)
-                && x.ProjectSetupDto.ContractDto.EndDate.HasValue, () =>
+                && (x.ProjectSetupDto?.ContractDto?.EndDate.HasValue ?? false), () =>
             {
                 RuleFor(p => p.SELLEMEXProjectDto.FirstUpdateDate)
                     .LessThanOrEqualTo(p => p.ProjectSetupDto.ContractDto.EndDate)

@@ -47,7 +47,7 @@ namespace MELVATIA.Infrastructure.Dtos
                 bool companySettingsDataDtoEquals = true;
                 if (!string.IsNullOrEmpty(CompanySettingsData) || CompanySettingsDataObj != null)
                 {
-                    companySettingsDataDtoEquals = CompanySettingsDataObj.Equals(inputObj.CompanySettingsDataObj);
+                    companySettingsDataDtoEquals = Equals(CompanySettingsDataObj, inputObj.CompanySettingsDataObj);
                 }
 
                 return inputObj.Name.IfNullThenEmptyString() == Name.IfNullThenEmptyString() &&
