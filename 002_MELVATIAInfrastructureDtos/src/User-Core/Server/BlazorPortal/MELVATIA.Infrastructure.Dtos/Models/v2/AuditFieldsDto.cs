@@ -14,14 +14,16 @@ namespace MELVATIA.Infrastructure.Dtos
         public string CreatedByName { get; set; }
 
         private DateOnly? createdDate;
+        private DateTime createdDateSource;
         [Display(Name = "Created Date")]
         [JsonIgnore]
         public DateOnly CreatedDate
         {
             get
             {
-                if (!createdDate.HasValue)
+                if (!createdDate.HasValue || createdDateSource != CreatedDateTime)
                 {
+                    createdDateSource = CreatedDateTime;
                     createdDate = DateOnly.FromDateTime(CreatedDateTime.ToLocalTime().Date);
                 }
 
@@ -30,14 +32,16 @@ namespace MELVATIA.Infrastructure.Dtos
         }
 
         private DateOnly? updatedDate;
+        private DateTime updatedDateSource;
         [Display(Name = "Updated Date")]
         [JsonIgnore]
         public DateOnly UpdatedDate
         {
             get
             {
-                if (!updatedDate.HasValue)
+                if (!updatedDate.HasValue || updatedDateSource != UpdatedDateTime)
                 {
+                    updatedDateSource = UpdatedDateTime;
                     updatedDate = DateOnly.FromDateTime(UpdatedDateTime.ToLocalTime().Date);
                 }
 
@@ -52,14 +56,12 @@ namespace MELVATIA.Infrastructure.Dtos
         {
             CreatedByName = name;
             CreatedDateTime = auditFields.CreatedDateTime;
-            createdDate = null;
         }
 
         public void SetUpdated(AuditFields auditFields, string name)
         {
             UpdatedByName = name;
             UpdatedDateTime = auditFields.UpdatedDateTime;
-            updatedDate = null;
         }
     }
 }
