@@ -9,7 +9,6 @@ namespace MELVATIA.Web.Common;
 public static class PolicyCode
 {
     public const string ChangeLogStatusTypeAdd = "ChangeLogStatusTypeAdd";
-    public const string ChangeLogStatusTypeAddEditDelete = "ChangeLogStatusTypeAddEditDelete";
     public const string ChangeLogStatusTypeView = "ChangeLogStatusTypeView";
     public const string CompanyAdd = "CompanyAdd";
     public const string CompanyEdit = "CompanyEdit";

@@ -141,7 +141,7 @@ namespace MELVATIA.Web.Client.Core.Pages
             builder.OpenElement(33, "div");
             builder.AddAttribute(34, "class", "col col-sm text-sm-end");
             builder.OpenComponent<AuthorizeView>(35);
-            builder.AddAttribute(36, "Policy", "ChangeLogStatusTypeAddEditDelete");
+            builder.AddAttribute(36, "Policy", "ChangeLogStatusTypeAdd");
             builder.AddAttribute(37, "ChildContent", (RenderFragment<AuthenticationState>)(authContext => buttonBuilder =>
                 buttonBuilder.AddMarkupContent(38, "<button type=\"submit\" class=\"btn btn-primary\" accesskey=\"S\"><i class=\"fa-fw fa-solid fa-save\"></i> Save</button>")));
             builder.CloseComponent();
