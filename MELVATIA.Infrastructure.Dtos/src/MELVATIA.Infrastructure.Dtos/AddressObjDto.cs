@@ -32,7 +32,7 @@ namespace MELVATIA.Infrastructure.Dtos
             }
 
             AddressObjDto inputObj = obj as AddressObjDto;
-            if ((object)inputObj != null)
+            if (inputObj != null)
             {
                 return
                     inputObj.Address1.IfNullThenEmptyString() == Address1.IfNullThenEmptyString() &&
@@ -64,8 +64,8 @@ namespace MELVATIA.Infrastructure.Dtos
         {
             RuleFor(x => x.CountryId).NotEmpty().WithMessage("{PropertyName} is required.");
             RuleFor(x => x.Address1).MaximumLength(200).WithMessage("{PropertyName} must be < {MaxLength} characters.");
-            RuleFor(x => x.Address2).MaximumLength(200).WithMessage("{PropertyName} must be < {MaxLength} characters."); ;
-            RuleFor(x => x.Address3).MaximumLength(200).WithMessage("{PropertyName} must be < {MaxLength} characters."); ;
+            RuleFor(x => x.Address2).MaximumLength(200).WithMessage("{PropertyName} must be < {MaxLength} characters.");
+            RuleFor(x => x.Address3).MaximumLength(200).WithMessage("{PropertyName} must be < {MaxLength} characters.");
             RuleFor(x => x.City).MaximumLength(200).WithMessage("{PropertyName} must be < {MaxLength} characters.");
         }
     }

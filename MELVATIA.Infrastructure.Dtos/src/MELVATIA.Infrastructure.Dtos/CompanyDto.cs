@@ -42,7 +42,7 @@ namespace MELVATIA.Infrastructure.Dtos
             }
 
             CompanyDto inputObj = obj as CompanyDto;
-            if ((object)inputObj != null)
+            if (inputObj != null)
             {
                 bool companySettingsDataDtoEquals = true;
                 if (!string.IsNullOrEmpty(CompanySettingsData) || CompanySettingsDataObj != null)

@@ -24,7 +24,7 @@ namespace MELVATIA.Infrastructure.Dtos
         public override bool Equals(object obj)
         {
             CostCodeLookupDto inputObj = obj as CostCodeLookupDto;
-            if ((object)inputObj != null)
+            if (inputObj != null)
             {
                 if (ChartSettings == null && inputObj.ChartSettings != null)
                 {
@@ -39,7 +39,7 @@ namespace MELVATIA.Infrastructure.Dtos
                 {
                     return false;
                 }
-                else if (Data != null && !Data.Equals(inputObj.Data) && Data != null && !Data.Equals(inputObj.Data))
+                else if (Data != null && !Data.Equals(inputObj.Data))
                 {
                     return false;
                 }

@@ -24,7 +24,7 @@ namespace MELVATIA.Infrastructure.Dtos
             }
 
             DivisionDto inputObj = obj as DivisionDto;
-            if ((object)inputObj != null)
+            if (inputObj != null)
             {
                 return
                     inputObj.Name.IfNullThenEmptyString() == Name.IfNullThenEmptyString() &&

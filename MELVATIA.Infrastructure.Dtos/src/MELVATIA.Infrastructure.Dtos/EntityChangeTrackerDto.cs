@@ -235,16 +235,14 @@ namespace MELVATIA.Infrastructure.Dtos
                     case "ChangeLogStatusTypeId":
                         if (c.To is not null)
                         {
-                            var toEnumResult = Enum.TryParse(c.To.ToString(), ignoreCase: true, out ChangeLogStatusTypeEnum toEnum);
-                            if (toEnumResult)
+                            if (Enum.TryParse(c.To.ToString(), ignoreCase: true, out ChangeLogStatusTypeEnum toEnum))
                             {
                                 c.To = toEnum.GetDisplayName();
                             }
                         }
                         if (c.From is not null)
                         {
-                            var fromEnumResult = Enum.TryParse(c.From.ToString(), ignoreCase: true, out ChangeLogStatusTypeEnum fromEnum);
-                            if (fromEnumResult)
+                            if (Enum.TryParse(c.From.ToString(), ignoreCase: true, out ChangeLogStatusTypeEnum fromEnum))
                             {
                                 c.From = fromEnum.GetDisplayName();
                             }
@@ -288,11 +286,11 @@ namespace MELVATIA.Infrastructure.Dtos
                 {
                     if (EntityChangeTrackerTypeId == EntityChangeTrackerTypeEnum.Added)
                     {
-                        c.To = listDataDto.Tags.FirstOrDefault(w => w.TagId == int.Parse(c.To.ToString()))?.Name ?? $"(N/A)";
+                        c.To = listDataDto.Tags.FirstOrDefault(w => w.TagId == int.Parse(c.To.ToString()))?.Name ?? "(N/A)";
                     }
                     if (EntityChangeTrackerTypeId == EntityChangeTrackerTypeEnum.Deleted)
                     {
-                        c.From = listDataDto.Tags.FirstOrDefault(w => w.TagId == int.Parse(c.From.ToString()))?.Name ?? $"(N/A)";
+                        c.From = listDataDto.Tags.FirstOrDefault(w => w.TagId == int.Parse(c.From.ToString()))?.Name ?? "(N/A)";
                     }
                     c.Name = $"Tag - {EntityChangeTrackerTypeId.GetDisplayName()}";
                 }

@@ -58,7 +58,6 @@ namespace MELVATIA.Infrastructure.Dtos
                     result.SubsidiaryCode.IfNullThenEmptyString() == SubsidiaryCode.IfNullThenEmptyString() &&
                     result.Id == Id &&
                     result.CompanyId == CompanyId &&
-                    result.IsActive == IsActive &&
                     result.IndustryClassificationId == IndustryClassificationId;
             }
 

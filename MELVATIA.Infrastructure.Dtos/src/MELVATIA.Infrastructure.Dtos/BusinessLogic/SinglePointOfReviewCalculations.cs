@@ -177,7 +177,7 @@ public static class SinglePointOfReviewCalculations
     {
         const int PercentRemainingToSpendPercent = 100;
 
-        bool isSellemexComplete = Math.Abs((double)dto.Data.SellemexComplete!.GetValueOrDefault() - PercentRemainingToSpendPercent) < .01;
+        bool isSellemexComplete = Math.Abs(dto.Data.SellemexComplete.GetValueOrDefault() - PercentRemainingToSpendPercent) < .01;
         bool usingAlternateCalc = dto.Data.SELLEMEXLastUpdatedDateTime is null;
 
         dto.Data.LaborCostCodeData.ProjectedCostAtEndOfJobFlagText = null;
@@ -350,7 +350,7 @@ public static class SinglePointOfReviewCalculations
         }
         else
         {
-            dto.Data.OverUnderBillings = gross - (dto.Data.CostIncurredToDate / dto.Data.RevisedContractLineItem.Cost!.Value) * dto.Data.RevisedContractLineItem.TotalValue.GetValueOrDefault(); ;
+            dto.Data.OverUnderBillings = gross - (dto.Data.CostIncurredToDate / dto.Data.RevisedContractLineItem.Cost!.Value) * dto.Data.RevisedContractLineItem.TotalValue.GetValueOrDefault();
         }
 
         if (dto.Data.RevisedContractLineItem.TotalValue is null || dto.Data.RevisedContractLineItem.TotalValue == 0)

@@ -28,7 +28,7 @@ namespace MELVATIA.Infrastructure.Dtos.ChangeLog
             }
 
             var p = obj as ChangeLogStatusTypeLookupDto;
-            if ((object)p == null)
+            if (p == null)
             {
                 return false;
             }

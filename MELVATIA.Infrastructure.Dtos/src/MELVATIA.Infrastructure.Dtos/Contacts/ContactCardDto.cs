@@ -23,10 +23,10 @@ namespace MELVATIA.Infrastructure.Dtos.Contacts
                 return false;
             }
 
-            var r2 = obj as ContactCardDto;
-            if (r2 != null)
+            var other = obj as ContactCardDto;
+            if (other != null)
             {
-                return ((CustomerDto == null && r2.CustomerDto == null || CustomerDto != null && CustomerDto.CustomerEquals(r2.CustomerDto?.Id)) && (PersonDto == null && r2.PersonDto == null || PersonDto != null && r2.PersonDto != null && PersonDto.PersonEquals(r2.PersonDto.Id)));
+                return ((CustomerDto == null && other.CustomerDto == null || CustomerDto != null && CustomerDto.CustomerEquals(other.CustomerDto?.Id)) && (PersonDto == null && other.PersonDto == null || PersonDto != null && other.PersonDto != null && PersonDto.PersonEquals(other.PersonDto.Id)));
             }
             else
             {

@@ -40,13 +40,13 @@ namespace MELVATIA.Infrastructure.Dtos.Contacts
 
         public override bool Equals(object obj)
         {
-            var r2 = obj as CustomerDto;
-            if (r2 != null)
+            var other = obj as CustomerDto;
+            if (other != null)
             {
-                return CustomerEquals(r2.Id)
-                    && Name.IfNullThenEmptyString() == r2.Name.IfNullThenEmptyString()
-                    && ContactTypeId == r2.ContactTypeId
-                    && IsActive == r2.IsActive;
+                return CustomerEquals(other.Id)
+                    && Name.IfNullThenEmptyString() == other.Name.IfNullThenEmptyString()
+                    && ContactTypeId == other.ContactTypeId
+                    && IsActive == other.IsActive;
             }
             else
             {

@@ -36,16 +36,16 @@ namespace MELVATIA.Infrastructure.Dtos.Contracts
                 return false;
             }
 
-            var r2 = obj as ContractDto;
-            if (r2 != null)
+            var other = obj as ContractDto;
+            if (other != null)
             {
-                return AwardedDate == r2.AwardedDate
-                    && ContractTypeId == r2.ContractTypeId
-                    && EndDate == r2.EndDate
-                    && r2.RetentionPercent == RetentionPercent
-                    && IsTaxExempt == r2.IsTaxExempt
-                    && StartDate == r2.StartDate
-                    && ProjectNumber == r2.ProjectNumber;
+                return AwardedDate == other.AwardedDate
+                    && ContractTypeId == other.ContractTypeId
+                    && EndDate == other.EndDate
+                    && other.RetentionPercent == RetentionPercent
+                    && IsTaxExempt == other.IsTaxExempt
+                    && StartDate == other.StartDate
+                    && ProjectNumber == other.ProjectNumber;
 
             }
             else
@@ -63,7 +63,7 @@ namespace MELVATIA.Infrastructure.Dtos.Contracts
     {
         public ContractDtoValidator()
         {
-            DateTime maxAppStartDate = System.DateTime.Today;
+            DateTime maxAwardedDate = DateTime.Today;
 
             RuleFor(p => p.AwardedDate).NotEmpty()
                 .WithMessage("{PropertyName} is required.");
@@ -79,7 +79,7 @@ namespace MELVATIA.Infrastructure.Dtos.Contracts
             RuleFor(x => x.EndDate).GreaterThanOrEqualTo(o => o.StartDate)
                 .WithMessage("{PropertyName} must be >= Start Date.");
 
-            RuleFor(x => x.AwardedDate).LessThanOrEqualTo(maxAppStartDate)
+            RuleFor(x => x.AwardedDate).LessThanOrEqualTo(maxAwardedDate)
                 .WithMessage(
                     "Awarded date must be today or in the past"
                 );

@@ -5,7 +5,7 @@ using MELVATIA.Model.Enums;
 namespace MELVATIA.Infrastructure.Dtos.Gateway
 {
     /// <summary>
-    /// A DTO that contains information specific to a <see cref="SystemUserDto"/>
+    /// A DTO that contains information specific to a <see cref="UserDto"/>
     /// </summary>
     public class SystemUserPageDto
     {

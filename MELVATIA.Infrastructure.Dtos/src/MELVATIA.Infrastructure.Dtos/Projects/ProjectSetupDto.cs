@@ -133,8 +133,7 @@ namespace MELVATIA.Infrastructure.Dtos.Projects
         {
             get 
             {
-                var projectTypeTotalValue = ProjectTypeTotalValue;
-                return projectTypeTotalValue?.ToValueString() ?? "No Data"; 
+                return ProjectTypeTotalValue?.ToValueString() ?? "No Data"; 
             }
         }
 

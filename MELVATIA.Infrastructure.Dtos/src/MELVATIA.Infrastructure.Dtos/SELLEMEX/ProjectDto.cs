@@ -20,11 +20,7 @@ namespace MELVATIA.Infrastructure.Dtos.SELLEMEX
                     && p.DivisionId == DivisionId 
                     && p.UseSELLEMEX == UseSELLEMEX)
                 {
-                    var pFirstUpdateDate = p.FirstUpdateDate;
-                    var baseFirstUpdateDate = FirstUpdateDate;
-                    if (pFirstUpdateDate.HasValue != baseFirstUpdateDate.HasValue) return false;
-                    if (!pFirstUpdateDate.HasValue) return true;
-                    return pFirstUpdateDate.GetValueOrDefault() == baseFirstUpdateDate.GetValueOrDefault();
+                    return p.FirstUpdateDate == FirstUpdateDate;
                 }
                 return false;
             }

@@ -84,9 +84,9 @@ public class WBSTaskSummaryDto : WBSTaskDto
         }
         set
         {
-            const int bias = 100;
+            const int percentScale = 100;
             currentObservedPercentCompleteFilter = value;
-            CurrentObservedPercentComplete = value is null ? null : value / bias;
+            CurrentObservedPercentComplete = value is null ? null : value / percentScale;
         }
     }
 

@@ -18,8 +18,8 @@ public class WBSTaskSummaryValidator : AbstractValidator<WBSTaskSummaryDto>
             RuleFor(f => f.CurrentObservedPercentCompleteEntryFilter)
                 .Must(m =>
                 {
-                    const int bias = 100;
-                    return m >= 0 && m <= bias;
+                    const int maxPercent = 100;
+                    return m >= 0 && m <= maxPercent;
                 })
                 .WithMessage(errorMessage);
         });

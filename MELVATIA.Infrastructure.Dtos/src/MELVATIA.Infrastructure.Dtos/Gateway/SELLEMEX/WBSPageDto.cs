@@ -37,17 +37,17 @@ namespace MELVATIA.Infrastructure.Dtos.Gateway.SELLEMEX
                 return false;
             }
 
-            var r2 = obj as WBSPageDto;
-            if (r2 != null)
+            var other = obj as WBSPageDto;
+            if (other != null)
             {
-                if ((Dto == null && r2.Dto != null) || (Dto != null && r2.Dto == null) ||
-                    (ChangeDto == null && r2.ChangeDto != null) || (ChangeDto != null && r2.ChangeDto == null))
+                if ((Dto == null && other.Dto != null) || (Dto != null && other.Dto == null) ||
+                    (ChangeDto == null && other.ChangeDto != null) || (ChangeDto != null && other.ChangeDto == null))
                 {
                     return false;
                 }
 
-                return ((Dto == null || Dto.Equals(r2.Dto)) &&
-                    (ChangeDto == null || ChangeDto.Equals(r2.ChangeDto)));
+                return ((Dto == null || Dto.Equals(other.Dto)) &&
+                    (ChangeDto == null || ChangeDto.Equals(other.ChangeDto)));
             }
             else
             {
@@ -74,10 +74,10 @@ namespace MELVATIA.Infrastructure.Dtos.Gateway.SELLEMEX
                     .Where(w => w.ChangeType == Model.SELLEMEX.Enums.WBSDataChangeTypeEnum.SplitFrom && w.From != null)
                     .Must((page, change) =>
                     {
-                        var bassik = page.Dto.WBSTasks.Where(w => w.EditingWSBParentTaskId == change.From.WBSTaskId)
+                        var splitTasksBLHB = page.Dto.WBSTasks.Where(w => w.EditingWSBParentTaskId == change.From.WBSTaskId)
                                 .Sum(s => s.BLHB);
 
-                        Console.WriteLine($"{bassik} {change.From.BLHB}");
+                        Console.WriteLine($"{splitTasksBLHB} {change.From.BLHB}");
                         return change.From.BLHB == page.Dto.WBSTasks.Where(w => w.EditingWSBParentTaskId == change.From.WBSTaskId)
                                 .Sum(s => s.BLHB);
                     }).WithMessage("Split tasks BLHB must add up to task being split.");

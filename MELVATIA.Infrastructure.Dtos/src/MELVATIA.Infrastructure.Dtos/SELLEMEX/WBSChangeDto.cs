@@ -22,14 +22,13 @@ namespace MELVATIA.Infrastructure.Dtos.SELLEMEX
             var p = obj as WBSChangeDto;
             if (p is not null)
             {
-                if (ActivateWBSChange == p.ActivateWBSChange
+                if (!(ActivateWBSChange == p.ActivateWBSChange
                     && IsUpdated == p.IsUpdated
                     && this.WBSChangeId == p.WBSChangeId
                     && this.ChangeOrderId == p.ChangeOrderId
                     && this.WBSId == p.WBSId
                     && this.Name.IfNullThenEmptyString() == p.Name.IfNullThenEmptyString()
-                    && this.ImplementationDate == p.ImplementationDate) { }
-                else return false;
+                    && this.ImplementationDate == p.ImplementationDate)) return false;
                 return this.Data.Equals(p.Data);
             }
             return false;
