@@ -11,7 +11,7 @@ using static MELVATIA.Tests.ClientHarness;
 namespace MELVATIA.Tests;
 
 /// <summary>
-/// Job 16: the project change log, through the page with the in-process gateway.
+/// The project change log, through the page with the in-process gateway.
 /// </summary>
 public class ChangeLogTests
 {

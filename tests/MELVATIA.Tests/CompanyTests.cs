@@ -1,7 +1,7 @@
 namespace MELVATIA.Tests;
 
 /// <summary>
-/// Job 3: company settings and the companies list, through the pages with the in-process gateway.
+/// Company settings and the companies list, through the pages with the in-process gateway.
 /// </summary>
 public class CompanyTests
 {

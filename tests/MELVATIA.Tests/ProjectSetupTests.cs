@@ -10,7 +10,7 @@ using static MELVATIA.Tests.ClientHarness;
 namespace MELVATIA.Tests;
 
 /// <summary>
-/// Job 15: the project setup page (sections, save, delete) with the in-process gateway.
+/// The project setup page (sections, save, delete) with the in-process gateway.
 /// </summary>
 public class ProjectSetupTests
 {

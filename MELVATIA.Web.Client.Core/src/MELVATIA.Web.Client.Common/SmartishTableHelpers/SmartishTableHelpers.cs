@@ -12,20 +12,20 @@ public static class SmartishTableHelpers
     /// The text operator of every property, set to <paramref name="defaultOperator"/>.
     /// </summary>
     public static Dictionary<string, StringOperators> GetStringOperatorsForTypeProperties(List<PropertyInfo> objectProperties, StringOperators defaultOperator = default) =>
-        ForEach(objectProperties, defaultOperator);
+        MapNamesTo(objectProperties, defaultOperator);
 
     /// <summary>
     /// The number operator of every property, set to <paramref name="defaultOperator"/>.
     /// </summary>
     public static Dictionary<string, NumericOperators> GetNumericOperatorsForTypeProperties(List<PropertyInfo> objectProperties, NumericOperators defaultOperator = default) =>
-        ForEach(objectProperties, defaultOperator);
+        MapNamesTo(objectProperties, defaultOperator);
 
     /// <summary>
     /// The date operator of every property, set to <paramref name="defaultOperator"/>.
     /// </summary>
     public static Dictionary<string, DateTimeOperators> GetDateTimeOperatorsForTypeProperties(List<PropertyInfo> objectProperties, DateTimeOperators defaultOperator = default) =>
-        ForEach(objectProperties, defaultOperator);
+        MapNamesTo(objectProperties, defaultOperator);
 
-    private static Dictionary<string, T> ForEach<T>(List<PropertyInfo> properties, T value) =>
+    private static Dictionary<string, T> MapNamesTo<T>(List<PropertyInfo> properties, T value) =>
         properties.Select(p => p.Name).Distinct().ToDictionary(name => name, _ => value);
 }

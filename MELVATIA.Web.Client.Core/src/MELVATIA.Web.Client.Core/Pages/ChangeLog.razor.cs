@@ -217,7 +217,7 @@ namespace MELVATIA.Web.Client.Core.Pages
                                         .GroupBy(x => 1)
                                         .Select(g => new FinancialLineItemDto()
                                             {
-                                                LineItemName = $"Total Included:",
+                                                LineItemName = "Total Included:",
                                                 TotalValue = g.Sum(s => s.SubmittedPrice),
                                                 Cost = g.Sum(s => s.EstimatedCost),
                                                 LaborCost = g.Sum(s => s.EstimatedLaborCost),
@@ -225,7 +225,7 @@ namespace MELVATIA.Web.Client.Core.Pages
                                             })
                                         .FirstOrDefault() ?? new FinancialLineItemDto
                                             {
-                                                LineItemName = $"Total Included:",
+                                                LineItemName = "Total Included:",
                                                 TotalValue = 0,
                                                 Cost = 0,
                                                 LaborCost = 0,
@@ -239,7 +239,7 @@ namespace MELVATIA.Web.Client.Core.Pages
                                         .GroupBy(x => 1)
                                         .Select(g => new FinancialLineItemDto()
                                             {
-                                                LineItemName = $"Total Pending:",
+                                                LineItemName = "Total Pending:",
                                                 TotalValue = g.Sum(s => s.SubmittedPrice),
                                                 Cost = g.Sum(s => s.EstimatedCost),
                                                 LaborCost = g.Sum(s => s.EstimatedLaborCost),
@@ -247,7 +247,7 @@ namespace MELVATIA.Web.Client.Core.Pages
                                             })
                                         .FirstOrDefault() ?? new FinancialLineItemDto
                                             {
-                                                LineItemName = $"Total Pending:",
+                                                LineItemName = "Total Pending:",
                                                 TotalValue = 0,
                                                 Cost = 0,
                                                 LaborCost = 0,
@@ -266,16 +266,16 @@ namespace MELVATIA.Web.Client.Core.Pages
 
                 if (Layout.Dto!.ProjectStatusTypeId == ProjectStatusTypeEnum.Complete)
                 {
-                    var choCount = Dto.ChangeLogs.Any(x => x.SelectedChangeOrder is { ExternalChangeOrderNumber: "Contract" } && x.CurrentStatus == ChangeLogStatusTypeEnum.ApprovedAndPartOfContract);
+                    var hasContractLineItem = Dto.ChangeLogs.Any(x => x.SelectedChangeOrder is { ExternalChangeOrderNumber: "Contract" } && x.CurrentStatus == ChangeLogStatusTypeEnum.ApprovedAndPartOfContract);
 
-                    if (!choCount)
+                    if (!hasContractLineItem)
                     {
-                        var p1 = new ModalParameters();
-                        p1.Add("MainText", "At least one line item must approved and part of the Contract!");
+                        var parameters = new ModalParameters();
+                        parameters.Add("MainText", "At least one line item must approved and part of the Contract!");
 
                         await modalService.Show<AlertDialog>(
                                                                 "No Items Selected to be Contract!",
-                                                                p1,
+                                                                parameters,
                                                                 new ModalOptions() { UseCustomLayout = true }
                                                             ).Result;
 
@@ -288,12 +288,12 @@ namespace MELVATIA.Web.Client.Core.Pages
 
                 if (UseProposalData && Dto.ProposalListDto.ProposalDtos.Any(x => x.FinancialsHaveChanged && x.StatusTypeId == ProjectStatusTypeEnum.Issued))
                 {
-                    var p1 = new ModalParameters();
-                    p1.Add("ProposalList", Dto.ProposalListDto);
+                    var parameters = new ModalParameters();
+                    parameters.Add("ProposalList", Dto.ProposalListDto);
 
                     var confirmDialog = modalService.Show<ProposalVersionChangeDialog>(
                                                 "Proposal Has Changed.",
-                                                p1,
+                                                parameters,
                                                 new ModalOptions() { UseCustomLayout = true }
                                             );
 
@@ -316,13 +316,13 @@ namespace MELVATIA.Web.Client.Core.Pages
                 //Set project status to the same as what it is now.
                 Dto.ProjectStatus = Layout.Dto.ProjectStatusTypeId;
 
-                var result1 = await coreAuthorizedClient.SaveProjectChangeLogs(Dto);
+                var savedDto = await coreAuthorizedClient.SaveProjectChangeLogs(Dto);
 
-                if (result1 != null)
+                if (savedDto != null)
                 {
                     Layout.LoadProjectHeader();
 
-                    DtoOriginal = result1;
+                    DtoOriginal = savedDto;
                     toastService.ShowSuccess("Save Successful");
 
                     Dto = DtoOriginal.SerializeJson().DeserializeJson<ProjectChangeLogsDto>();
@@ -331,11 +331,11 @@ namespace MELVATIA.Web.Client.Core.Pages
                                                 .Where(w => w.SelectedChangeOrder != null)
                                                 .Select(s => s.SelectedChangeOrder).ToList();
 
-                    var rt = Dto.ChangeLogs
+                    var projectTags = Dto.ChangeLogs
                                 .Where(w => w.ProjectTags != null)
                                 .SelectMany(s => s.ProjectTags).ToList();
 
-                    changeList.UpdateListDataDtoWithIds(updatedChangeOrders, rt);
+                    changeList.UpdateListDataDtoWithIds(updatedChangeOrders, projectTags);
 
                     editContext = new EditContext(Dto);
                     editContext.OnFieldChanged += EditContext_OnFieldChanged;

@@ -1,4 +1,3 @@
-#pragma warning disable 1591
 
 using Blazored.LocalStorage;
 using Microsoft.AspNetCore.Authorization;
@@ -30,7 +29,7 @@ namespace MELVATIA.Web.Client.Core.Pages
 {
     [Authorize]
     [Authorize(Policy = "ChangeLogStatusTypeView")]
-    [Route(template: "/changeorderstatuses")]
+    [Route("/changeorderstatuses")]
     public class ChangeOrderStatuses : ComponentBase
     {
         [Inject] private CoreAuthorizedClient coreAuthorizedClient { get; set; }
@@ -220,15 +219,15 @@ namespace MELVATIA.Web.Client.Core.Pages
             builder.CloseRegion();
         }
 
-        private void AddOperatorSelect<TOperator>(RenderTreeBuilder builder, TOperator value, Action<TOperator> setValue, TOperator listArgument)
+        private void AddOperatorSelect<TOperator>(RenderTreeBuilder builder, TOperator value, Action<TOperator> setValue, TOperator except)
             where TOperator : struct, Enum
         {
             builder.OpenElement(0, "select");
             builder.AddAttribute(1, "class", "form-select form-select-sm");
-            builder.AddAttribute(2, "value", BindConverter.FormatValue<TOperator>(value, (CultureInfo)null));
-            builder.AddAttribute(3, "onchange", EventCallback.Factory.CreateBinder<TOperator>(this, setValue, value, (CultureInfo)null));
+            builder.AddAttribute(2, "value", BindConverter.FormatValue<TOperator>(value));
+            builder.AddAttribute(3, "onchange", EventCallback.Factory.CreateBinder<TOperator>(this, setValue, value));
             builder.SetUpdatesAttributeName("value");
-            foreach (TOperator option in EnumExtensions.GetList<TOperator>(listArgument))
+            foreach (TOperator option in EnumExtensions.GetList<TOperator>(except))
             {
                 builder.OpenElement(4, "option");
                 builder.AddAttribute(5, "value", option);
@@ -255,8 +254,8 @@ namespace MELVATIA.Web.Client.Core.Pages
                 input.AddAttribute(8, "type", "text");
                 input.AddAttribute(9, "name", "Search");
                 input.AddAttribute(10, "class", "form-control form-control-sm");
-                input.AddAttribute(11, "value", BindConverter.FormatValue(filterContext.FilterValue, (CultureInfo)null));
-                input.AddAttribute(12, "oninput", EventCallback.Factory.CreateBinder(this, (string value) => filterContext.FilterValue = value, filterContext.FilterValue, (CultureInfo)null));
+                input.AddAttribute(11, "value", BindConverter.FormatValue(filterContext.FilterValue));
+                input.AddAttribute(12, "oninput", EventCallback.Factory.CreateBinder(this, (string value) => filterContext.FilterValue = value, filterContext.FilterValue));
                 input.SetUpdatesAttributeName("value");
                 input.CloseElement();
             }));
@@ -302,8 +301,8 @@ namespace MELVATIA.Web.Client.Core.Pages
             builder.OpenElement(0, "td");
             builder.OpenElement(1, "select");
             builder.AddAttribute(2, "class", "form-select form-select-sm");
-            builder.AddAttribute(3, "value", BindConverter.FormatValue<BooleanOperators?>(activeOperator, (CultureInfo)null));
-            builder.AddAttribute(4, "onchange", EventCallback.Factory.CreateBinder<BooleanOperators?>(this, value => activeOperator = value, activeOperator, (CultureInfo)null));
+            builder.AddAttribute(3, "value", BindConverter.FormatValue<BooleanOperators?>(activeOperator));
+            builder.AddAttribute(4, "onchange", EventCallback.Factory.CreateBinder<BooleanOperators?>(this, value => activeOperator = value, activeOperator));
             builder.SetUpdatesAttributeName("value");
 
             builder.OpenElement(5, "option");
@@ -334,9 +333,7 @@ namespace MELVATIA.Web.Client.Core.Pages
         {
             pageDto = await coreAuthorizedClient.GetChangeOrderStatusesPage();
 
-            stringOperators = SmartishTableHelpers.GetStringOperatorsForTypeProperties(
-                                objectProperties: dtoProperties,
-                                defaultOperator: default);
+            stringOperators = SmartishTableHelpers.GetStringOperatorsForTypeProperties(dtoProperties);
         }
     }
 }

@@ -464,7 +464,7 @@ public class Company : ComponentBase
             DtoOriginal = PageDto.CompanyDto;
             if(DtoOriginal is not null)
             {
-                Dto = MELVATIA.Common.TextJsonSerializer.DeserializeJson<MELVATIA.Infrastructure.Dtos.CompanyDto>(MELVATIA.Common.TextJsonSerializer.SerializeJson(DtoOriginal));
+                Dto = MELVATIA.Common.TextJsonSerializer.DeserializeJson<CompanyDto>(MELVATIA.Common.TextJsonSerializer.SerializeJson(DtoOriginal));
                 countryDto = PageDto.Countries?.FirstOrDefault(w => w.CountryId == Dto.CountryId);
                 editContext = new EditContext(Dto);
             }            
@@ -512,7 +512,7 @@ public class Company : ComponentBase
             {
                 DtoOriginal = apiResponse;
                 toastService.ShowSuccess("Save Successful");
-                Dto = MELVATIA.Common.TextJsonSerializer.DeserializeJson<MELVATIA.Infrastructure.Dtos.CompanyDto>(MELVATIA.Common.TextJsonSerializer.SerializeJson(DtoOriginal));
+                Dto = MELVATIA.Common.TextJsonSerializer.DeserializeJson<CompanyDto>(MELVATIA.Common.TextJsonSerializer.SerializeJson(DtoOriginal));
                 editContext = new EditContext(Dto);
             }
         }
@@ -528,10 +528,10 @@ public class Company : ComponentBase
     [CascadingParameter]
     private Task<AuthenticationState> authenticationStateTask { get; set; }
 
-    private Microsoft.AspNetCore.Components.Forms.EditContext editContext;
+    private EditContext editContext;
 
     [Inject]
-    private MELVATIA.Web.Client.Core.Services.CoreAuthorizedClient coreAuthorizedClient { get; set; }
+    private CoreAuthorizedClient coreAuthorizedClient { get; set; }
 
     [Inject]
     private IToastService toastService { get; set; }

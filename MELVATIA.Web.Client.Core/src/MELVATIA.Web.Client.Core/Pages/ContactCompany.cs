@@ -1,4 +1,3 @@
-#pragma warning disable 1591
 
 namespace MELVATIA.Web.Client.Core.Pages
 {
@@ -45,9 +44,9 @@ namespace MELVATIA.Web.Client.Core.Pages
   public class ContactCompany : ComponentBase
   {
     private UserClaimBuilder userInfo;
-    private Microsoft.AspNetCore.Components.Forms.EditContext editContext;
+    private EditContext editContext;
 
-    [Parameter] public Int32? Id { get; set; }
+    [Parameter] public int? Id { get; set; }
 
     [CascadingParameter]
     private Task<AuthenticationState> authenticationStateTask { get; set; }
@@ -84,8 +83,8 @@ namespace MELVATIA.Web.Client.Core.Pages
 
       builder.OpenComponent<EditForm>(7);
       builder.AddAttribute(8, "EditContext", this.editContext);
-      builder.AddAttribute(9, "OnValidSubmit", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Forms.EditContext>(this, this.Save));
-      builder.AddAttribute(10, "ChildContent", (RenderFragment<Microsoft.AspNetCore.Components.Forms.EditContext>)(context => this.BuildForm));
+      builder.AddAttribute(9, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, this.Save));
+      builder.AddAttribute(10, "ChildContent", (RenderFragment<EditContext>)(context => this.BuildForm));
       builder.CloseComponent();
     }
 
@@ -226,12 +225,12 @@ namespace MELVATIA.Web.Client.Core.Pages
     private void BuildContactTypeOptions(RenderTreeBuilder builder)
     {
       builder.AddMarkupContent(68, "<option value=\"0\">Select...</option>");
-      foreach (ContactTypeDto g in this.PageDto.ContactTypes)
+      foreach (ContactTypeDto contactType in this.PageDto.ContactTypes)
       {
         builder.OpenElement(69, "option");
-        builder.AddAttribute(70, "selected", this.PageDto.CustomerDto.ContactTypeId == g.Id);
-        builder.AddAttribute(71, "value", g.Id);
-        builder.AddContent(72, g.Name);
+        builder.AddAttribute(70, "selected", this.PageDto.CustomerDto.ContactTypeId == contactType.Id);
+        builder.AddAttribute(71, "value", contactType.Id);
+        builder.AddContent(72, contactType.Name);
         builder.CloseElement();
       }
     }
@@ -243,7 +242,7 @@ namespace MELVATIA.Web.Client.Core.Pages
       this.PageDtoOriginal = await this.coreAuthorizedClient.GetContactCompanyPage(Id);
       if (this.PageDtoOriginal?.CustomerDto is not null)
       {
-        this.PageDto = TextJsonSerializer.DeserializeJson<ContactCompanyPageDto>(TextJsonSerializer.SerializeJson(this.PageDtoOriginal, null));
+        this.PageDto = TextJsonSerializer.DeserializeJson<ContactCompanyPageDto>(TextJsonSerializer.SerializeJson(this.PageDtoOriginal));
         this.editContext = new(this.PageDto);
       }
     }
@@ -262,7 +261,7 @@ namespace MELVATIA.Web.Client.Core.Pages
 
           this.toastService.ShowSuccess("Save Successful");
 
-          this.PageDto = TextJsonSerializer.DeserializeJson<ContactCompanyPageDto>(TextJsonSerializer.SerializeJson(this.PageDtoOriginal, null));
+          this.PageDto = TextJsonSerializer.DeserializeJson<ContactCompanyPageDto>(TextJsonSerializer.SerializeJson(this.PageDtoOriginal));
 
           this.editContext = new(this.PageDto);
         }

@@ -1,4 +1,3 @@
-#pragma warning disable 1591
 
 namespace MELVATIA.Web.Client.Core.Pages
 {

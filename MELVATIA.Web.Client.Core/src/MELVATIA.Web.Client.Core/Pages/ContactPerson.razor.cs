@@ -204,7 +204,7 @@ public class ContactPerson : ComponentBase
       DtoOriginal = PageDto.PersonDto;
       if (DtoOriginal is not null)
       {
-        Dto = TextJsonSerializer.DeserializeJson<PersonDto>(TextJsonSerializer.SerializeJson<PersonDto>(DtoOriginal, null), null);
+        Dto = TextJsonSerializer.DeserializeJson<PersonDto>(TextJsonSerializer.SerializeJson(DtoOriginal));
 
         if (Dto is not null && Dto.CustomerId > 0 && !Dto.CustomerIsActive)
         {
@@ -232,7 +232,7 @@ public class ContactPerson : ComponentBase
           //on unsaved changes component
           //so we clone our object again and create a new editContext for binding 
           //validation messages.
-          Dto = TextJsonSerializer.DeserializeJson<PersonDto>(TextJsonSerializer.SerializeJson<PersonDto>(DtoOriginal, null), null);
+          Dto = TextJsonSerializer.DeserializeJson<PersonDto>(TextJsonSerializer.SerializeJson(DtoOriginal));
 
           editContext = new(Dto);
         }

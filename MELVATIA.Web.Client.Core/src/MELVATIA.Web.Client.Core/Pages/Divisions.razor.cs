@@ -36,7 +36,7 @@ public partial class Divisions : ComponentBase
     {
         stringOperators = SmartishTableHelpers.GetStringOperatorsForTypeProperties(dtoProperties);
 
-        DivisionsPageDto? response = (await coreAuthorizedClient.GetDivisionsPage());
+        DivisionsPageDto? response = await coreAuthorizedClient.GetDivisionsPage();
         list = response?.List;
     }
 }

@@ -36,7 +36,7 @@ namespace MELVATIA.Web.Client.Core.Pages
     #region Model
     private CoreDashboardPageDto dto;
 
-    private List<Model.Enums.JobTypeEnum> jobTypes = EnumExtensions.GetList<Model.Enums.JobTypeEnum>();
+    private List<JobTypeEnum> jobTypes = EnumExtensions.GetList<JobTypeEnum>();
 
     private List<ProjectDashboardDto> projects;
     #endregion

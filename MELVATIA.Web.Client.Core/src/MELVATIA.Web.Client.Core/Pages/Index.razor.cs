@@ -21,11 +21,11 @@ using SmartishTable.Filters;
 using System.Linq;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using global::MELVATIA.Web.Common;
+using MELVATIA.Web.Common;
 using System;
 using Microsoft.Extensions.Localization;
 using System.Reflection;
-using global::MELVATIA.Web.Client.Core.Services;
+using MELVATIA.Web.Client.Core.Services;
 
 namespace MELVATIA.Web.Client.Core.Pages
 {

@@ -50,9 +50,9 @@ public class LaborCode : ComponentBase
 
     #region Initialization
 
-    MELVATIA.Infrastructure.Dtos.CostCodeLookupDto dtoOriginal;
+    CostCodeLookupDto dtoOriginal;
 
-    MELVATIA.Infrastructure.Dtos.CostCodeLookupDto dto;
+    CostCodeLookupDto dto;
 
     #endregion
 
@@ -105,12 +105,12 @@ public class LaborCode : ComponentBase
     /// This will return a Wrapper<ASTM2CodeEnum> instance so that this type can be
     /// bound to the current collection type.
     /// </summary>
-    /// <param name="ASTM2Code"></param>
+    /// <param name="option"></param>
     /// <returns></returns>
-    private Wrapper<ASTM2CodeEnum> ASTM2CodesBindConverter(SelectOptionDto<ASTM2CodeEnum> ASTM2Code)
+    private Wrapper<ASTM2CodeEnum> ASTM2CodesBindConverter(SelectOptionDto<ASTM2CodeEnum> option)
     {
         return new Wrapper<ASTM2CodeEnum> {
-            Value = ASTM2Code.Value
+            Value = option.Value
         };
     }
 
@@ -126,7 +126,7 @@ public class LaborCode : ComponentBase
             items = ASTM2CodesList.Where(w => w.Text.ToLower().Contains(searchText.ToLower()));
         }
 
-        return Task.FromResult(items.AsEnumerable());
+        return Task.FromResult(items);
     }
 
     #region Rendering
@@ -340,13 +340,13 @@ public class LaborCode : ComponentBase
         {
             if (dtoOriginal.Data == null)
             {
-                dtoOriginal.Data = new MELVATIA.Model.SerializedObjects.CostCodeLookupData()
+                dtoOriginal.Data = new CostCodeLookupData()
                 {
                     ASTM2Codes = new List<Wrapper<ASTM2CodeEnum>>()
                 };
             }
             
-            dto = dtoOriginal.SerializeJson().DeserializeJson<MELVATIA.Infrastructure.Dtos.CostCodeLookupDto>();
+            dto = dtoOriginal.SerializeJson().DeserializeJson<CostCodeLookupDto>();
             editContext = new(dto);
         }
 
@@ -369,15 +369,15 @@ public class LaborCode : ComponentBase
 
         if (dto.IsUpdated)
         {
-            var val = await coreAuthorizedClient.SaveCostCode(dto);
+            var savedDto = await coreAuthorizedClient.SaveCostCode(dto);
 
-            if (val != null)
+            if (savedDto != null)
             {
-                dtoOriginal = val;
+                dtoOriginal = savedDto;
 
-                toastService.ShowSuccess($"Save Successful");
+                toastService.ShowSuccess("Save Successful");
 
-                dto = dtoOriginal.SerializeJson().DeserializeJson<MELVATIA.Infrastructure.Dtos.CostCodeLookupDto>();
+                dto = dtoOriginal.SerializeJson().DeserializeJson<CostCodeLookupDto>();
                 editContext = new(dto);
             }
             else
@@ -386,7 +386,7 @@ public class LaborCode : ComponentBase
             }
 
         } else {
-            toastService.ShowInfo($"No Changes Detected.");
+            toastService.ShowInfo("No Changes Detected.");
         }
     }
 }

@@ -109,10 +109,10 @@ namespace MELVATIA.Web.Client.Core.Pages
 
       if (PageDto == null)
       {
-        builder.OpenComponent<MELVATIA.Web.Client.Common.Helpers.PageHeader>(3);
+        builder.OpenComponent<PageHeader>(3);
         builder.AddAttribute(4, "Name", "Project Overview");
         builder.CloseComponent();
-        builder.OpenComponent<MELVATIA.Web.Client.Common.Helpers.BusyIndicator>(5);
+        builder.OpenComponent<BusyIndicator>(5);
         builder.CloseComponent();
         return;
       }

@@ -98,14 +98,14 @@ public partial class ProjectSELLEMEX : ComponentBase, IDisposable
 
     private async Task Save()
     {
-        if (dataUpdated == true)
+        if (dataUpdated)
         {
             if (Dto.SellemexProjectID > 0)
             {
                 if (Layout.Dto.ProjectNumber != PageDto.SELLEMEXProjects.Where(x => x.IdProject == Dto.SellemexProjectID).First().ProjectNumber)
                 {
                     ModalParameters parameters = new();
-                    parameters.Add("MainText", $"The project numbers do not match. Are you sure you want to connect this project?");
+                    parameters.Add("MainText", "The project numbers do not match. Are you sure you want to connect this project?");
                     var result = await modalService.Show<ConfirmDialog>("Confirm Connection", parameters, new ModalOptions() { UseCustomLayout = true }).Result;
                     if (result.Cancelled)
                     {
@@ -163,7 +163,7 @@ public partial class ProjectSELLEMEX : ComponentBase, IDisposable
 
     public bool SELLEMEXProjectIdHasChanged()
     {
-        return Dto.SellemexProjectID > 0 ? true : false;
+        return Dto.SellemexProjectID > 0;
     }
 
     public void SELLEMEXProjectIdChangeEvent()

@@ -245,7 +245,7 @@ public class ProjectSetup : ComponentBase, IDisposable
             content.AddAttribute(95, "DtoOriginal", DtoOriginal.ProjectTeamDto);
             content.AddAttribute(96, "TeamUsers", PageDto.TeamUsers);
             content.AddAttribute(97, "IsReadonly", Layout.IsReadonly);
-            content.AddAttribute(98, "ProjectStatusTypeId", (ProjectStatusTypeEnum?)Dto.ProjectSetupDto.ProjectStatusTypeId);
+            content.AddAttribute(98, "ProjectStatusTypeId", Dto.ProjectSetupDto.ProjectStatusTypeId);
             content.CloseComponent();
         }));
         builder.CloseComponent();
@@ -342,7 +342,7 @@ public class ProjectSetup : ComponentBase, IDisposable
         {
             builder.OpenComponent<AuthorizeView>(147);
             builder.AddAttribute(148, "Policy", "ProjectDelete");
-            builder.AddAttribute(149, "ChildContent", (RenderFragment<AuthenticationState>)(deleteButton => deleteBuilder =>
+            builder.AddAttribute(149, "ChildContent", (RenderFragment<AuthenticationState>)(authContext => deleteBuilder =>
             {
                 deleteBuilder.OpenElement(150, "div");
                 deleteBuilder.AddAttribute(151, "class", "mb-1 text-end");

@@ -169,14 +169,14 @@ namespace MELVATIA.Web.Client.Core.Pages
             builder.CloseComponent();
         }
 
-        private void AddOperatorSelect<TOperator>(RenderTreeBuilder builder, TOperator currentOperator, Action<TOperator> setOperator, TOperator listOperator) where TOperator : struct, Enum
+        private void AddOperatorSelect<TOperator>(RenderTreeBuilder builder, TOperator currentOperator, Action<TOperator> setOperator, TOperator except) where TOperator : struct, Enum
         {
             builder.OpenElement(0, "select");
             builder.AddAttribute(1, "class", "form-select form-select-sm");
             builder.AddAttribute(2, "value", BindConverter.FormatValue(currentOperator));
             builder.AddAttribute(3, "onchange", EventCallback.Factory.CreateBinder(this, setOperator, currentOperator));
             builder.SetUpdatesAttributeName("value");
-            foreach (var option in EnumExtensions.GetList(listOperator))
+            foreach (var option in EnumExtensions.GetList(except))
             {
                 builder.OpenElement(4, "option");
                 builder.AddAttribute(5, "value", option);

@@ -127,7 +127,7 @@ public partial class Subsidiary
 					PageDtoOriginal.Divisions = null;
 				}
 				// Notify success
-				toastService.ShowSuccess("Save Successful", null);
+				toastService.ShowSuccess("Save Successful");
         // Clone DTO to PageDto
         PageDto = TextJsonSerializer.DeserializeJson<SubsidiaryPageDto>(TextJsonSerializer.SerializeJson(PageDtoOriginal));
         // Assign EditForm Model
@@ -135,6 +135,6 @@ public partial class Subsidiary
       }
     }
     else
-      toastService.ShowInfo("No Changes Detected.", null);
+      toastService.ShowInfo("No Changes Detected.");
   }
 }

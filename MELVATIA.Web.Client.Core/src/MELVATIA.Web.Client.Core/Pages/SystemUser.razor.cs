@@ -56,13 +56,9 @@ public class SystemUser : ComponentBase, IDisposable
   private bool dataUpdated => NotificationsOriginal == null ||
                               PageDto?.NotificationTypes == null
                                 ? Dto?.Equals(DtoOriginal) == false
-                                : NotificationsOriginal.Join<KeyValuePair<NotificationTypeEnum, bool>,
-                                                             SelectOptionDto<NotificationTypeEnum>,
-                                                             NotificationTypeEnum,
-                                                             (KeyValuePair<NotificationTypeEnum, bool> po,
-                                                               SelectOptionDto<NotificationTypeEnum> p)>(PageDto.NotificationTypes, po => po.Key, p => p.Value, (po, p) => (po, p))
+                                : NotificationsOriginal.Join(PageDto.NotificationTypes, po => po.Key, p => p.Value, (po, p) => (po, p))
                                                             .Where(a => a.po.Value != a.p.isSelected)
-                                                            .Select(a => 1).Any() || Dto?.Equals(DtoOriginal) == false;
+                                                            .Any() || Dto?.Equals(DtoOriginal) == false;
 
   protected override void BuildRenderTree(RenderTreeBuilder builder)
   {
@@ -163,7 +159,7 @@ public class SystemUser : ComponentBase, IDisposable
 
     if (DtoOriginal != null)
     {
-      Dto = TextJsonSerializer.DeserializeJson<UserDto>(TextJsonSerializer.SerializeJson<UserDto>(DtoOriginal, null), null); //Deepcopy to prevent dirtying the original data.
+      Dto = TextJsonSerializer.DeserializeJson<UserDto>(TextJsonSerializer.SerializeJson(DtoOriginal)); //Deepcopy to prevent dirtying the original data.
 
       SetupNotifications();
 
@@ -216,7 +212,7 @@ public class SystemUser : ComponentBase, IDisposable
 
         toastService.ShowSuccess("Save Successful");
 
-      Dto = TextJsonSerializer.DeserializeJson<UserDto>(TextJsonSerializer.SerializeJson<UserDto>(DtoOriginal, null), null); //Deepcopy to prevent dirtying the original data.
+      Dto = TextJsonSerializer.DeserializeJson<UserDto>(TextJsonSerializer.SerializeJson(DtoOriginal)); //Deepcopy to prevent dirtying the original data.
 
       SetupNotifications();
 

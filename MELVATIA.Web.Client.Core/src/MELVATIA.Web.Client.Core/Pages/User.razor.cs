@@ -55,7 +55,7 @@ public partial class User : IDisposable
   {
     PageDto = pageDto;
     DtoOriginal = PageDto.UserDto;
-    Dto = TextJsonSerializer.DeserializeJson<UserDto>(TextJsonSerializer.SerializeJson<UserDto>(DtoOriginal, null), null); //Deepcopy to prevent dirtying the original data.
+    Dto = TextJsonSerializer.DeserializeJson<UserDto>(TextJsonSerializer.SerializeJson(DtoOriginal)); //Deepcopy to prevent dirtying the original data.
 
     foreach (var notificationType in PageDto.NotificationTypes)
     {

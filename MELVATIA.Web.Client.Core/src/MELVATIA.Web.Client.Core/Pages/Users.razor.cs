@@ -1,5 +1,4 @@
 using MELVATIA.Infrastructure.Dtos.Gateway;
-using MELVATIA.Infrastructure.Dtos.Users;
 using MELVATIA.Web.Client.Common.Helpers;
 using MELVATIA.Web.Client.Core.Services;
 using MELVATIA.Web.Client.Core.Shared;
@@ -76,7 +75,7 @@ namespace MELVATIA.Web.Client.Core.Pages
       }
 
       builder.OpenComponent<UsersList>(27);
-      builder.AddAttribute(28, "List", (List<UserDto>)pageDto.List);
+      builder.AddAttribute(28, "List", pageDto.List);
       builder.CloseComponent();
     }
 

@@ -145,12 +145,12 @@ namespace MELVATIA.Web.Client.Core.Pages
           options.AddAttribute(61, "value");
           options.AddContent(62, "*Not Mapped*");
           options.CloseElement();
-          foreach (var e in pageDto.List)
+          foreach (var workType in pageDto.List)
           {
             options.OpenElement(63, "option");
-            options.AddAttribute(64, "selected", dto.WorkTypeId == e.WorkTypeId);
-            options.AddAttribute(65, "value", e.WorkTypeId);
-            options.AddContent(66, e.Name);
+            options.AddAttribute(64, "selected", dto.WorkTypeId == workType.WorkTypeId);
+            options.AddAttribute(65, "value", workType.WorkTypeId);
+            options.AddContent(66, workType.Name);
             options.CloseElement();
           }
         }));

@@ -44,7 +44,7 @@ public class ProjectOverviewData : ComponentBase {
             builder.AddAttribute(10, "href", DataEditUrl);
             builder.AddAttribute(11, "class", "btn btn-sm btn-link");
             builder.OpenComponent<EditIcon>(12);
-            builder.AddAttribute(13, "ShowReadonly", (object)false);
+            builder.AddAttribute(13, "ShowReadonly", false);
             builder.CloseComponent();
             builder.AddContent(14, " ");
             builder.AddContent(15, DataValue);

@@ -25,8 +25,8 @@ public class ProjectTypeInformation : ComponentBase {
         builder.OpenElement(6, "label");
         builder.AddAttribute(7, "class", "form-check-label");
         builder.OpenComponent<InputCheckbox>(8);
-        builder.AddAttribute(9, "class", (object)"form-check-input");
-        builder.AddAttribute(10, "Value", (object)Dto.IsChecked);
+        builder.AddAttribute(9, "class", "form-check-input");
+        builder.AddAttribute(10, "Value", Dto.IsChecked);
         builder.AddAttribute(11, "ValueChanged", EventCallback.Factory.Create<bool>(this, (bool value) => { Dto.IsChecked = value; }));
         builder.AddAttribute(12, "ValueExpression", (Expression<Func<bool>>)(() => Dto.IsChecked));
         builder.CloseComponent();
@@ -43,10 +43,10 @@ public class ProjectTypeInformation : ComponentBase {
         builder.OpenElement(20, "fieldset");
         builder.AddAttribute(21, "disabled", !Dto.IsChecked);
         builder.OpenComponent<EditNumber<decimal?>>(22);
-        builder.AddAttribute(23, "LabelClass", (object)"d-none");
-        builder.AddAttribute(24, "Property", (object)PropertyReflections.GetprojectTypeDataProperty("Value"));
-        builder.AddAttribute(25, "Suffix", (object)"Sq Ft");
-        builder.AddAttribute(26, "Value", (object?)Dto.Value);
+        builder.AddAttribute(23, "LabelClass", "d-none");
+        builder.AddAttribute(24, "Property", PropertyReflections.GetprojectTypeDataProperty("Value"));
+        builder.AddAttribute(25, "Suffix", "Sq Ft");
+        builder.AddAttribute(26, "Value", Dto.Value);
         builder.AddAttribute(27, "ValueChanged", EventCallback.Factory.Create<decimal?>(this, (decimal? value) => { Dto.Value = value; }));
         builder.AddAttribute(28, "ValueExpression", (Expression<Func<decimal?>>)(() => Dto.Value));
         builder.CloseComponent();

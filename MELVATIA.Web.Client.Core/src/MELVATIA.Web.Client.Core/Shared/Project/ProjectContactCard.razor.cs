@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Blazored.Toast.Services;
 using MELVATIA.Infrastructure.Dtos.Contacts;
-using MELVATIA.Model;
 using MELVATIA.Web.Client.Core.Services;
 using MELVATIA.Web.Client.Common.Helpers;
 using MELVATIA.Web.Client.Core.Code;
@@ -137,10 +136,10 @@ namespace MELVATIA.Web.Client.Core.Shared.Project
                     builder.AddMarkupContent(70, "<hr>");
                     builder.OpenElement(71, "div");
                     builder.AddAttribute(72, "class", "contactcardmoreinfo subdetail-text");
-                    AddDetailRow(builder, 73, "Phone", StringExtensions.FormatPhoneNumber(((PersonBase)ContactCardDto.PersonDto).Phone));
-                    AddDetailRow(builder, 74, "Email", ((PersonBase)ContactCardDto.PersonDto).Email);
-                    AddDetailRow(builder, 75, "Title", ((PersonBase)ContactCardDto.PersonDto).JobTitle);
-                    AddDetailRow(builder, 76, "Notes", ((PersonBase)ContactCardDto.PersonDto).Notes);
+                    AddDetailRow(builder, 73, "Phone", StringExtensions.FormatPhoneNumber(ContactCardDto.PersonDto.Phone));
+                    AddDetailRow(builder, 74, "Email", ContactCardDto.PersonDto.Email);
+                    AddDetailRow(builder, 75, "Title", ContactCardDto.PersonDto.JobTitle);
+                    AddDetailRow(builder, 76, "Notes", ContactCardDto.PersonDto.Notes);
                     builder.CloseElement();
                     builder.OpenElement(77, "div");
                     builder.AddAttribute(78, "class", "expandbuttonwrapper");
@@ -204,11 +203,11 @@ namespace MELVATIA.Web.Client.Core.Shared.Project
         {
             if (editedContactCard.IsUpdated)
             {
-                var epSavedResult = await coreAuthorizedClient.SaveContactCard(editedContactCard);
-                if (epSavedResult != null) 
+                var savedContactCard = await coreAuthorizedClient.SaveContactCard(editedContactCard);
+                if (savedContactCard != null) 
                 { 
-                    (ContactCardDto.CustomerDto, ContactCardDto.PersonDto) = (epSavedResult.CustomerDto, epSavedResult.PersonDto);
-                    ContactCardDto = epSavedResult;
+                    (ContactCardDto.CustomerDto, ContactCardDto.PersonDto) = (savedContactCard.CustomerDto, savedContactCard.PersonDto);
+                    ContactCardDto = savedContactCard;
                     EditMode = false;
                     toastService.ShowSuccess("Save Successful");
                 }
